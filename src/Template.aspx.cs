@@ -1,0 +1,519 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Text;
+using PelsaVio.Data;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using PelsaVio.Web;
+
+public partial class manage_Template : System.Web.UI.Page
+{
+    protected string _defaultTemplate;
+    protected string _strCMD;
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        Msg.CssClass = "msg";
+
+        _defaultTemplate = FSO.ReadFile(Server.MapPath("~/App_Data/DefaultTemplate.txt")).ToString().Trim();
+        Msg.Visible = false;
+        if (!IsPostBack)
+        {
+            Bind();
+                Response.Cookies["tmplate"]["TemplateNum"] = "0";
+                Response.Cookies["tmplate"].Expires = DateTime.Now.AddDays(1);
+        }
+    }
+    protected void Bind()
+    {
+        string _path = Server.MapPath("~/App_Data/Template/");
+        System.Collections.SortedList _templateSList = FSO.FolderLsit(_path);
+        TemplateList.DataSource = _templateSList;
+        TemplateList.DataBind();
+    }
+    protected void TemplateList_PageIndexChanging(object sender, GridViewPageEventArgs e)
+    {
+        TemplateList.PageIndex = e.NewPageIndex;
+        Bind();
+    }
+    protected void TemplateList_RowDataBound(object sender, GridViewRowEventArgs e)
+    {
+        //设置默认模板提示
+        Label TemplateFolderLable = (Label)e.Row.Cells[0].FindControl("TemplateFolderLable");
+        if (TemplateFolderLable != null)
+        {
+            string _folder = TemplateFolderLable.Text;
+            CheckBox TemplateCheckBox = (CheckBox)e.Row.FindControl("TemplateCheckBox");
+          
+            if (_folder == _defaultTemplate.Trim())
+            {
+                TemplateCheckBox.Checked = true;
+            }
+        }
+
+
+        Button EnabledBt = (Button)e.Row.FindControl("EnabledBt");
+        Button UpdateBt = (Button)e.Row.FindControl("UpdateBt");
+        Button DelBt = (Button)e.Row.FindControl("DelBt");
+        if(DelBt!=null)
+        {
+            if (!ManagerLogin.ValidateRole("D_Template.aspx_a"))
+            { EnabledBt.Enabled = false; }
+            if (!ManagerLogin.ValidateRole("D_Template.aspx_b"))
+            { UpdateBt.Enabled = false; }
+            if (!ManagerLogin.ValidateRole("D_Template.aspx_c"))
+            { DelBt.Enabled = false; }
+        }
+    }
+
+    protected void TemplateList_RowCommand(object sender, GridViewCommandEventArgs e)
+    {
+        //调用相应的命令，用户自定义的命令用RowCommand来响应  
+        string commandName = e.CommandName;//获取命令名称，命令名称是在模板列定义的Button的CommandName属性中定义的  
+        //语法(GridViewCommandEventArgs.CommandArgument 属性)：获取与该命令相关联的参数  返回类型：System.Object    需要强制转换成String 
+        string commandArgument = e.CommandArgument.ToString();
+        switch (commandName)
+        {
+            case "TemplateEnabled":
+                try
+                {
+                    TemplateEnabled(commandArgument);
+                  
+                    Msg.Text = "模板启用成功！";
+                      Response.Cookies["tmplate"]["TemplateNum"] = "0";
+                }
+
+                catch
+                {
+                    int n = Convert.ToInt32(Request.Cookies["tmplate"]["TemplateNum"].ToString().Trim());
+                    n++;
+                    if (n > 5)
+                    {
+                        Msg.CssClass = "errorMsg";
+                        Msg.Text = "失败！网站目录无写入修改权限。";
+                        Response.Cookies["tmplate"]["TemplateNum"] = "0";
+                        Msg.Visible = true;
+                        MsgUpdatePanel.Update();
+                        return;
+                    }
+                    else
+                    {
+                        Response.Cookies["tmplate"]["TemplateNum"] = n.ToString();
+                    }
+                    Msg.Text = "正在启用模板，请稍等。。。";
+                    //刷提示框
+                    {
+                        System.Web.UI.ClientScriptManager cs = this.Page.ClientScript;
+                        string cbReference = cs.GetPostBackEventReference((Control)e.CommandSource, "");
+                        cbReference = string.Format("function strCMD(){{" + cbReference + ";}};");
+                        ScriptManager.RegisterStartupScript((Control)e.CommandSource, typeof(Control), "reload", cbReference + "setTimeout('strCMD()',5000);", true);//同样可以刷新功能
+                    }
+
+
+                }
+                Msg.Visible = true;
+                MsgUpdatePanel.Update();
+                break;
+            case "UpdateTemplate":
+                try
+                {
+                    TemplateEnabled(commandArgument);
+                    Msg.Text = "模板更新成功！";
+                    
+                     Response.Cookies["tmplate"]["TemplateNum"] = "0";
+
+                }
+                catch
+                {
+                    int n = Convert.ToInt32(Request.Cookies["tmplate"]["TemplateNum"].ToString().Trim());
+                    n++;
+                    if (n > 5)
+                    {
+                        Msg.CssClass = "errorMsg";
+                        Msg.Text = "失败！网站目录无写入修改权限。";
+                        Response.Cookies["tmplate"]["TemplateNum"] = "0";
+                        Msg.Visible = true;
+                        MsgUpdatePanel.Update();
+                        return;
+                    }
+                    else
+                    {
+                        Response.Cookies["tmplate"]["TemplateNum"] = n.ToString();
+                    }
+                    Msg.Text = "正在更新模板，请稍等。。。";
+
+                    //刷提示框
+                    {
+                        System.Web.UI.ClientScriptManager cs = this.Page.ClientScript;
+                        string cbReference = cs.GetPostBackEventReference((Control)e.CommandSource, "");
+                        cbReference = string.Format("function strCMD(){{" + cbReference + ";}};");
+                        ScriptManager.RegisterStartupScript((Control)e.CommandSource, typeof(Control), "reload", cbReference + "setTimeout('strCMD()',5000);", true);//同样可以刷新功能
+                    }
+
+                }
+                Msg.Visible = true;
+                MsgUpdatePanel.Update();
+                break;
+            case "DeleteTemplate":
+                try
+                { DeleteTemplate(commandArgument); Msg.Text = "模板删除成功！"; }
+                catch { Msg.CssClass = "errorMsg"; Msg.Text = "模板删除失败，请重试一次！"; }
+                MsgUpdatePanel.Update();
+                Msg.Visible = true;
+                break;
+            default:
+                MsgUpdatePanel.Update();
+                break;
+
+        }
+    }
+
+    protected void TemplateEnabled(string commandArgument)
+    {
+        //a)编辑Master文件：
+        //a1)将App_Data下对应的模板中的html文件复制到站点根目录下的Master文件夹，并更名为Master文件，
+        //并修改Master中对置文件目录相对路径
+
+        string _tMapPath = Server.MapPath(string.Format("~/App_Data/Template/{0}/", commandArgument));
+        string _mMapPath = Server.MapPath("~/Master/");
+       
+        if (true)
+        {
+            DirectoryInfo delDir = new DirectoryInfo(_mMapPath);
+
+            // 获取目录下的子目录  
+            DirectoryInfo[] dirs = delDir.GetDirectories();
+            foreach (DirectoryInfo Master in dirs)
+            {
+                string _folder = Master.FullName;
+                if (!_folder.Contains("Default"))
+                { FSO.Del(_folder); }
+            }
+        }
+
+        FSO.Copy(_tMapPath, _mMapPath);
+
+        DirectoryInfo languageDirectoryInfo = new DirectoryInfo(_mMapPath);
+        DirectoryInfo[] languageList = languageDirectoryInfo.GetDirectories();
+        foreach (DirectoryInfo Master in languageList)
+        {
+            DirectoryInfo templateDirectoryInfo = Master;
+            FileInfo[] _templateHtmList = templateDirectoryInfo.GetFiles("*.htm", SearchOption.TopDirectoryOnly);
+            foreach (FileInfo fileInfo in _templateHtmList)
+            {
+                string _FilePath = fileInfo.FullName;//获取或设置文件的完全路径
+                string _tHtml = FSO.ReadFile(_FilePath);
+
+                string _mHtml = ParseTemplate(_tHtml, Master);
+                //执行文件输出
+                FSO.WriteFile(_FilePath, _mHtml);
+                //修改文件扩展名
+
+                fileInfo.MoveTo(_FilePath.Replace(fileInfo.Extension, ".master"));
+            }
+        }
+
+        //写入文本文件
+        FSO.WriteFile(Server.MapPath("~/App_Data/DefaultTemplate.txt"), commandArgument);
+
+        _defaultTemplate = commandArgument;
+        Bind();
+
+        //清除缓存
+        IDictionaryEnumerator CacheEnum = Cache.GetEnumerator();
+        while (CacheEnum.MoveNext())
+        {
+            Cache.Remove(CacheEnum.Key.ToString());
+        }
+        //设置HTML更新时间		
+        string _HTMLUpdatePath = HttpContext.Current.Server.MapPath("~/App_Data/HTMLUpdateTime.txt");
+        FSO.WriteFile(_HTMLUpdatePath, DateTime.Now.ToString());
+
+    }
+
+    /// <summary>
+    /// 模板解析
+    /// </summary>
+    /// <param name="inputTemplateStr"></param>
+    /// <returns></returns>
+    protected string ParseTemplate(string inputTemplateStr, DirectoryInfo languageDirectoryInfo)
+    {
+        //预处理模板信息，以利于解析
+        StringBuilder strBuilder = new StringBuilder(inputTemplateStr);
+        //将PelsaVio的系统标签格式转化为ASP.NET标签格式
+        strBuilder.Replace("<%contentplaceholder", "<asp:contentplaceholder");
+        strBuilder.Replace("<%", "<pelsaVio:");
+        strBuilder.Replace("%>", " runat=\"server\" />");
+
+        string _htmlStr = strBuilder.ToString();
+
+        //去除乱码
+        _htmlStr = Regex.Replace(_htmlStr, @"<title[\S\s]*?>[\S\s]*?</title>", "");
+        _htmlStr = Regex.Replace(_htmlStr, @"<meta[\S\s]*?>[\S\s]*?</meta>", "");
+        _htmlStr = Regex.Replace(_htmlStr, @"<meta[\S\s]*?>", "");
+
+
+        string HeadContent = "";
+        string BodyContent = "";
+
+        //解析Html,获取Head、body当中的值
+        Regex ExpRegex = new Regex(@"<head[\S\s]*?>([\S\s]*?)</head>");
+        Match ExpMatch = ExpRegex.Match(_htmlStr);
+        if (ExpMatch.Success)
+        {
+            HeadContent = ExpMatch.Groups[1].Value.Trim(new char[2] { '\n', '\r' }); ;
+        }
+
+        Regex BodyRegex = new Regex(@"<body[\S\s]*?>([\S\s]*?)</body>");
+        Match BodyMatch = BodyRegex.Match(_htmlStr);
+        if (BodyMatch.Success)
+            BodyContent = BodyMatch.Groups[1].Value.Trim(new char[2] { '\n', '\r' }); ;
+
+        #region  设置文件根目录
+
+        DirectoryInfo[] languagesList = languageDirectoryInfo.GetDirectories();
+        for (int k = 0; k < languagesList.Length; k++)
+        {
+            string _languageFileName = languagesList[k].Name.ToString();
+            string _name = languageDirectoryInfo.Name.ToString();
+            HeadContent = HeadContent.Replace(_languageFileName + "/", String.Format("master/{0}/{1}/", _name, _languageFileName));
+            BodyContent = BodyContent.Replace(_languageFileName + "/", String.Format("master/{0}/{1}/", _name, _languageFileName));
+
+            string replaceStr = String.Format("master/{0}/(?<filePath>{1}/[\\S\\s]*?.css)", _name, _languageFileName);
+            HeadContent = Regex.Replace(HeadContent,replaceStr,"${filePath}");
+        }
+        #endregion
+        String TemplateStr = FSO.ReadFile(Server.MapPath("~/App_Data/Template.master"));
+        TemplateStr = TemplateStr.Replace("$HeadContent$", HeadContent);
+        TemplateStr = TemplateStr.Replace("$BodyContent$", BodyContent);
+        return TemplateStr;
+    }
+    //删除模板
+    protected void DeleteTemplate(string commandArgument)
+    {
+        string _path = Server.MapPath(string.Format("~/App_Data/Template/{0}/", commandArgument));
+        FSO.Del(_path);
+        Bind();
+    }
+}
+
+public partial class manage_PicClass : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        Msg.CssClass = "msg";
+        Msg.Visible = false;
+        if (!IsPostBack)
+        {
+            Bind();
+        }
+    }
+    protected void Bind()
+    {
+        string _menuId = ManageSiteInfo.GetMenuId();
+        if (_menuId == null)
+        {
+            ManagerLogin.Out();
+        }
+        else
+        {
+            DbFactory dbFactory = new DbFactory();
+
+            IDb _db = dbFactory.DriverDb();
+            _db.Open();
+            string _strWhere = String.Format("MenuId={0}", _menuId);
+            DataTable picClassTable = _db.DataTable("OrderId,ClassName,FileName,ParentId,PicClassId", "PicClass", _strWhere, "OrderId ASC");
+            _db.Close();
+            picClassTable.Columns.Add("ClassNameText");
+            DataTable picClassTree = picClassTable.Clone();
+
+
+            Function.PopulateTable(picClassTable, picClassTree, "ClassName", "PicClassId", "ParentId", 0, 0);
+            PicClassList.DataSource = picClassTree;
+            PicClassList.DataBind();
+            //绑定下拉列表
+            ClassList.DataSource = picClassTree;
+            ClassList.DataTextField = "ClassNameText";
+            ClassList.DataValueField = "PicClassId";
+            ClassList.DataBind();
+
+        }
+    }
+    protected void PicClassList_PageIndexChanging(object sender, GridViewPageEventArgs e)
+    {
+        PicClassList.PageIndex = e.NewPageIndex;
+        Bind();
+    }
+    protected void PicClassList_RowCancelingEdit(object sender, GridViewCancelEditEventArgs e)
+    {
+        PicClassList.EditIndex = -1;
+        Bind();
+    }
+    protected void PicClassList_RowDeleting(object sender, GridViewDeleteEventArgs e)
+    {
+        int index = e.RowIndex;//得到当前行
+        string picClassId = PicClassList.DataKeys[index].Values[0].ToString();//获取ID
+        DbFactory dbFactory = new DbFactory();
+        IDb _db = dbFactory.DriverDb();
+        _db.Open();
+        DataTable provinceCityTable = _db.DataTable("PicClassId,ParentId", "PicClass", String.Format("menuId={0}", ManageSiteInfo.GetMenuId()), "");
+        string childrenPicClassIdStr = Function.ChildIdList(provinceCityTable, "PicClassId", "ParentId", picClassId, true);
+        _db.Delete("PicClass", String.Format("PicClassId IN({0})", childrenPicClassIdStr));
+        _db.Delete("pic", String.Format("PicClassId IN({0})", childrenPicClassIdStr));
+        _db.Close();
+        Bind();
+        Msg.Text = "分类删除成功！";
+        Msg.Visible = true;
+        MsgUpdatePanel.Update();
+        AddPicClassUpdatePanel.Update();
+    }
+
+    protected void PicClassList_RowEditing(object sender, GridViewEditEventArgs e)
+    {
+        PicClassList.EditIndex = e.NewEditIndex;
+        Bind();
+    }
+
+    protected void PicClassList_RowUpdating(object sender, GridViewUpdateEventArgs e)
+    {
+        if (IsValid)
+        {
+            int index = e.RowIndex;//得到当前行
+            string orderId = ((TextBox)PicClassList.Rows[index].Cells[1].Controls[0]).Text.ToString();
+            string className = ((TextBox)PicClassList.Rows[index].FindControl("ClassName")).Text.ToString();
+            string fileName = ((TextBox)PicClassList.Rows[index].FindControl("FileName")).Text.ToString();
+
+            //连接数据库
+            DbFactory dbFactory = new DbFactory();
+            IDb _db = dbFactory.DriverDb();
+            _db.Open();
+            string[,] newValues = {
+               {"ClassName",className,"NVarChar","0"}
+               ,{"FileName",fileName,"NVarChar","32"}
+               ,{"OrderId",orderId,"int","0"}
+            };
+            string picClassId = PicClassList.DataKeys[index].Values[0].ToString();//获取ID
+            string _strWhere = String.Format("PicClassId={0}", picClassId);
+            _db.Update("PicClass", newValues, _strWhere);
+            _db.Close();
+
+            Msg.Text = "分类编辑成功！";
+            Msg.Visible = true;
+        }
+
+
+        //回到不可编辑状态以显示数据列表
+        PicClassList.EditIndex = -1;
+        Bind();
+        MsgUpdatePanel.Update();
+        AddPicClassUpdatePanel.Update();
+    }
+
+
+
+    protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
+    {
+        DbFactory dbFactory = new DbFactory();
+        IDb _db = dbFactory.DriverDb();
+        _db.Open();
+        int _count = _db.Scalar("count(FileName)", "PicClass", String.Format("FileName='{0}'", args.Value.ToString().Replace("'", "''")));
+        _db.Close();
+        if (_count > 0)
+        { args.IsValid = false; }
+        else
+        { args.IsValid = true; }
+    }
+    protected void PicClassList_RowDataBound(object sender, GridViewRowEventArgs e)
+    {
+        HiddenField ParentIdHiddenField = (HiddenField)e.Row.FindControl("ParentIdHiddenField");
+        string parentId="";
+        if (ParentIdHiddenField != null)
+        { parentId = ParentIdHiddenField.Value.ToString(); }
+        if (parentId == "0")
+        {
+            ((Button)e.Row.FindControl("DelBt")).Visible = false;
+            ((Button)e.Row.FindControl("EditBt")).Visible = false;
+        }
+        int _dataItemIndex = e.Row.DataItemIndex - PicClassList.PageIndex * PicClassList.PageSize;
+        if (_dataItemIndex < 0)
+        {
+            return;
+        }
+
+        string pClassId = PicClassList.DataKeys[_dataItemIndex].Values[0].ToString();
+
+        //权限判断
+        Button EditBt = (Button)e.Row.FindControl("EditBt");
+        Button DelBt = (Button)e.Row.FindControl("DelBt");
+        if (DelBt != null)
+        {
+            if (!ManagerLogin.ValidateRole(String.Format("2_{0}_d", pClassId)))
+            { EditBt.Enabled = false; }
+            if (!ManagerLogin.ValidateRole(String.Format("2_{0}_e", pClassId)))
+            { DelBt.Enabled = false; }
+        }
+    }
+
+    protected void AddClass_Click(object sender, EventArgs e)
+    {
+        if (IsValid)
+        {
+            
+            if (!ManagerLogin.ValidateRole(String.Format("2_{0}_f", ClassList.SelectedValue)))
+            {
+                Msg.CssClass = "errorMsg";
+                Msg.Text = "您无此权限";
+                Msg.Visible = true;
+                MsgUpdatePanel.Update();
+            }
+            else 
+            {
+                DbFactory dbFactory = new DbFactory();
+
+                IDb _db = dbFactory.DriverDb();
+                _db.Open();
+
+                string[,] _NewValues = {
+               {"ParentId",ClassList.SelectedValue.ToString(),"int","0"}
+               ,{"ClassName",ClassName.Text,"NVarChar","0"}
+               ,{"FileName",FileName.Text,"NVarChar","32"}
+               ,{"MenuId",ManageSiteInfo.GetMenuId(),"int","0"}
+               ,{"OrderId",OrderId.Text,"int","0"}
+               ,{"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
+            };
+                _db.Insert("PicClass", _NewValues);
+                _db.Close();
+
+                Msg.Text = "分类添加成功！";
+                Msg.Visible = true;
+                ClassName.Text = "";
+                FileName.Text = "";
+                Bind();
+                MsgUpdatePanel.Update();
+                PicClassListUpdatePanel.Update();
+            }
+        }
+    }
+    protected void PicClassListCustomValidator_ServerValidate(object source, ServerValidateEventArgs args)
+    {
+        string _picClassId = PicClassList.DataKeys[PicClassList.EditIndex].Values[0].ToString();
+        DbFactory dbFactory = new DbFactory();
+        IDb _db = dbFactory.DriverDb();
+        _db.Open();
+        int _count = _db.Scalar("count(FileName)", "PicClass", String.Format("FileName='{0}' AND PicClassId<>{1}", args.Value.ToString().Replace("'", "''"), _picClassId));
+        _db.Close();
+        if (_count > 0)
+        { args.IsValid = false; }
+        else
+        { args.IsValid = true; }
+    }
+}
