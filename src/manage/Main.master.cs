@@ -110,9 +110,15 @@ public partial class manage_Main : System.Web.UI.MasterPage
     }
     #endregion
 
+    /// <summary>
+    /// Switching language reloads the desktop so that every panel reads the settings for the new
+    /// language.
+    /// </summary>
     protected void SiteLanguageList_SelectedIndexChanged(object sender, EventArgs e)
     {
-
+        ManageSiteInfo.SetSiteLanguage(SiteLanguageList.SelectedValue.ToString());
+        SiteLanguageStr.Text = SiteLanguageList.SelectedItem.Text;
+        Response.Redirect("Default.aspx",true);
     }
     protected void ClearCacheButton_Click(object sender, EventArgs e)
     {

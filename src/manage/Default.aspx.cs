@@ -35,6 +35,7 @@ public partial class manage_Default : System.Web.UI.Page
         DomainNameLabel.Text = serverName;
         string siteNS = System.Web.Configuration.WebConfigurationManager.AppSettings["pelsaVioSN"];
         SNBox.Text= siteNS;
+        //授权状态
         string isOKString = "免费版授权(须保留星河所有版权信息，不得商业用途！)";
         isOKString = isOKString.Replace("\\\"", "\"");
         isOKString = isOKString.Replace("\\\\", "\\");

@@ -1,9 +1,12 @@
 using System;
 using System.Web;
+using System.Web.Security;
+using System.Web.SessionState;
+using PelsaVio.Web;
 
 namespace ASP
 {
-    public class global_asax : System.Web.HttpApplication
+    public class Global : System.Web.HttpApplication
     {
         private void Application_Start(object sender, EventArgs e)
         {

@@ -1,0 +1,72 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+
+namespace PelsaVio.Tests
+{
+    /// <summary>
+    /// A copy of src/ served by host/start on a free loopback port, with a new database.
+    /// </summary>
+    public sealed class SiteFixture : IDisposable
+    {
+        public readonly string Root;
+        public readonly int Port;
+        private readonly Process _host;
+
+        public SiteFixture()
+        {
+            string repo = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(repo, "host", "start"))) repo = Path.GetDirectoryName(repo);
+            Root = Path.Combine(Path.GetTempPath(), "pelsavio-site-" + Guid.NewGuid().ToString("N"));
+            Copy(Path.Combine(repo, "src"), Root);
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            _host = Process.Start(new ProcessStartInfo("bash", string.Format("\"{0}\" \"{1}\" {2}", Path.Combine(repo, "host", "start"), Root, Port)) { UseShellExecute = false });
+            for (int i = 0; i < 240; i++)
+            {
+                try
+                {
+                    if (new Browser(this).Get("manage/Login.aspx").Contains("LoginBt")) return;
+                }
+                catch (Exception) { }
+                Thread.Sleep(500);
+            }
+            throw new Exception("the site did not start");
+        }
+
+        public string Url(string path)
+        {
+            return string.Format("http://127.0.0.1:{0}/{1}", Port, path);
+        }
+
+        public string DataFile(string name)
+        {
+            return File.ReadAllText(Path.Combine(Root, "App_Data", name));
+        }
+
+        public void Dispose()
+        {
+            Process.Start("kill", "-TERM " + _host.Id).WaitForExit();
+            _host.WaitForExit(20000);
+            try { Directory.Delete(Root, true); } catch (IOException) { }
+        }
+
+        private static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from))
+                if (!file.EndsWith(".db")) File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+            foreach (string dir in Directory.GetDirectories(from))
+                if (Path.GetFileName(dir) != "obj") Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
+        }
+    }
+
+    [CollectionDefinition("Site")]
+    public class SiteCollection : ICollectionFixture<SiteFixture> { }
+}
