@@ -50,6 +50,21 @@ namespace PelsaVio.Tests
             return File.ReadAllText(Path.Combine(Root, "App_Data", name));
         }
 
+        /// <summary>Runs SQL on the site's database (a test's own rows).</summary>
+        public string Sql(string sql)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("sqlite3", "\"" + Path.Combine(Root, "App_Data", "PelsaVio.db") + "\"") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
+            using (Process sqlite = Process.Start(start))
+            {
+                sqlite.StandardInput.WriteLine(".timeout 5000");
+                sqlite.StandardInput.WriteLine(sql);
+                sqlite.StandardInput.Close();
+                string output = sqlite.StandardOutput.ReadToEnd();
+                sqlite.WaitForExit();
+                return output.Trim();
+            }
+        }
+
         public void Dispose()
         {
             Process.Start("kill", "-TERM " + _host.Id).WaitForExit();

@@ -20,7 +20,7 @@ namespace PelsaVio.Web
                 return false;
             IDb db = new DbFactory().DriverDb();
             db.Open();
-            DataRow row = db.TopRow("MemberId,MemberName,Password,RoleId", "member", string.Format("MemberName='{0}'", memberName.Replace("'", "''")), "");
+            DataRow row = db.TopRow("MemberId,MemberName,Password,RoleId", "member", "MemberName=@p0", "", memberName);
             db.Close();
             if (row == null || !string.Equals((string)row["Password"], Function.MD5(password), StringComparison.OrdinalIgnoreCase))
                 return false;
