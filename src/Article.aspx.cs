@@ -3,325 +3,187 @@ using System.Data;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
+using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using System.Web.UI.HtmlControls;
-using FredCK.FCKeditorV2;
 using PelsaVio.Data;
 using PelsaVio.Web;
+using PelsaVio.Control;
+using Wuqi.Webdiyer;
+using System.Data.SqlClient;
 
-public class manage_Article : System.Web.UI.Page
+public partial class Article : System.Web.UI.Page
 {
-    protected Label Msg;
-    protected UpdatePanel MsgUpdatePanel;
-    protected Label SearchMenuName;
-    protected DropDownList SearchClassList;
-    protected TextBox SearchKey;
-    protected HiddenField IsSearch;
-    protected Button SearchBt;
-    protected GridView ArticleList;
-    protected UpdatePanel ArticleListUpdatePanel;
-    protected Label MenuName;
-    protected Literal SaveType;
-    protected HiddenField EditId;
-    protected DropDownList ArticleClassList;
-    protected TextBox ArticleTitle;
-    protected RequiredFieldValidator RequiredFieldValidator1;
-    protected TextBox Author;
-    protected RequiredFieldValidator RequiredFieldValidator2;
-    protected TextBox AddTime;
-    protected RequiredFieldValidator RequiredFieldValidator3;
-    protected CustomValidator CustomValidator1;
-    protected FCKeditor ArticleContent;
-    protected Button Save;
-    protected UpdatePanel ArticleSaveUpdatePanel;
+    protected string dateTimeFormat = "yyyy/MM/dd";
+    protected string articleListTitle;
 
-    protected void Page_Load(object sender, EventArgs e)
+    protected override void InitializeCulture()
     {
-        Msg.Visible = false;
-        Msg.CssClass = "msg";
-        if (!IsPostBack)
-        {
-            //绑定文章类别
-            Bind();
-        }
+        UICulture = Website.GetUICulture();
     }
-    protected void Bind()
+
+    private void Page_PreInit(object sender, EventArgs e)
     {
-        string MenuId = ManageSiteInfo.GetMenuId();
-        DbFactory df = new DbFactory();
-        IDb d = df.DriverDb();
-        d.Open();
-        DataRow dr = d.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", MenuId), "");
+        string _FileName = Request.QueryString["FileName"].Trim();
+        string _SiteLanguage = Website.GetLanguage();
 
-        //如果此模块不存在文章分类表中，则添加
-        int num = d.Scalar("count(ArticleClassId)", "ArticleClass", string.Format("MenuId={0}", MenuId));
-        if (num < 1)
+
+        //主题风格目录
+        string _urlUICulture = "~/Master/" + Website.GetUICulture();
+
+        // For articles only the list-style master "-1_" is tried before the page-type default.
+        // Here the name check sits inside the first condition.
+        string _newMasterPageFile = _urlUICulture + "/" + _FileName + "-1_" + _SiteLanguage + ".master";
+
+        if (Strings.RegexValid(_FileName, "^[a-z0-9_]{0,30}$") && FSO.FileValid(Server.MapPath(_newMasterPageFile)))
         {
-
-            string[,] para = new string[,]
+            MasterPageFile = _newMasterPageFile;
+        }
+        else
+        {
+            _newMasterPageFile = _urlUICulture + "/Article.master";
+            if (FSO.FileValid(Server.MapPath(_newMasterPageFile)))
             {
-            {"ClassName",(string)dr["MenuName"],"NVarChar","0"},
-            {"FileName",(string)dr["FileName"],"NVarChar","32"},
-            {"MenuId",MenuId,"int","0"},
-            {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
-            };
-            d.Insert("ArticleClass", para);
-        }
-        DataTable ClassTable = d.DataTable("ClassName,ParentId,ArticleClassId", "ArticleClass", string.Format("MenuId={0}", MenuId), "OrderId ASC");
-        ClassTable.Columns.Add("ClassNameText");
-        DataTable newClassTable = ClassTable.Clone();
-        Function.PopulateTable(ClassTable, newClassTable, "ClassName", "ArticleClassId", "ParentId", 0, 0);
-        ArticleClassList.DataSource = newClassTable;
-        ArticleClassList.DataTextField = "ClassNameText";
-        ArticleClassList.DataValueField = "ArticleClassId";
-        ArticleClassList.DataBind();
-
-        if (Session["penName"] != null)
-        {
-            Author.Text = (string)Session["penName"];
-        }
-        AddTime.Text = DateTime.Now.ToString();
-
-
-
-        //菜单名称
-        string menuName = (string)dr["MenuName"];
-        //搜索菜单名称
-        MenuName.Text = menuName;
-        SearchMenuName.Text = menuName;
-
-
-
-        //绑定文章记录
-        string sql;
-        if (IsSearch.Value == "1")//搜索标识
-        {
-            //搜索分类
-            string classId = SearchClassList.SelectedValue.ToString();
-            string classIdChildList = Function.ChildIdList(ClassTable, "ArticleClassId", "ParentId", classId, true);
-            sql = string.Format("MenuId={0} AND ArticleClassId IN({1})", MenuId, classIdChildList);
-            //搜索文本
-            string searchText = SearchKey.Text;
-            if (searchText != "" && searchText != null)
-            {
-                sql = string.Format("{0} AND (Title LIKE '%{1}%' OR ArticleContent LIKE '%{1}%')", sql, searchText.Replace("'", "''"));
-            }
-        }
-        else//搜索标识为假
-        {
-            sql = string.Format("MenuId={0}", MenuId);
-        }
-        DataTable dt = d.DataTable("ClassName,ArticleClassId,ArticleId,Title,Author,AddTime", "ArticleList", sql, "AddTime DESC");
-        d.Close();
-        ArticleList.DataSource = dt;
-        ArticleList.DataBind();
-        if (!IsPostBack)
-        {
-            //搜索类别列表
-            SearchClassList.DataSource = newClassTable;
-            SearchClassList.DataTextField = "ClassNameText";
-            SearchClassList.DataValueField = "ArticleClassId";
-            SearchClassList.DataBind();
-        }
-    }
-    protected void Save_Click(object sender, EventArgs e)
-    {
-        if (IsValid)
-        {
-            string saveType = this.SaveType.Text.Trim();
-            if (saveType == "添加")
-            {
-                //判断用户是否有添加权限
-                if (!ManagerLogin.ValidateRole(string.Format("1_{0}_c", ArticleClassList.SelectedValue)))
-                {
-                    Msg.CssClass = "errorMsg";
-                    Msg.Text = "您无此权限";
-                    Msg.Visible = true;
-                    MsgUpdatePanel.Update();
-                    return;
-                }
-                DbFactory df = new DbFactory();
-                IDb d = df.DriverDb();
-                d.Open();
-                string[,] para = new string[,]
-                    {
-                        {"ArticleClassId",ArticleClassList.SelectedValue.ToString(),"int","0"},
-                        {"Title",ArticleTitle.Text,"NVarChar","0"},
-                        {"Author",Author.Text,"NVarChar","32"},
-                        {"ArticleContent",ArticleContent.Value.ToString(),"NText","0"},
-                        {"MenuId",ManageSiteInfo.GetMenuId(),"int","0"},
-                        {"AddTime",AddTime.Text,"DateTime","0"},
-                        {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
-                    };
-                d.Insert("Article", para);
-                d.Close();
-                Msg.Text = "文章添加成功！";
-                Msg.Visible = true;
-                //添加记录后清空表单
-
-                ArticleTitle.Text = "";
-                ArticleContent.Value = "";
-                AddTime.Text = DateTime.Now.ToString();
-                //刷新显示记录表
-                IsSearch.Value = "0";
-                Bind();
+                MasterPageFile = _newMasterPageFile;
             }
             else
             {
-                Save.Enabled = true;//按钮始终可用
-                //判断管理有有编辑权限
-                if (!ManagerLogin.ValidateRole(string.Format("1_{0}_a", ArticleClassList.SelectedValue)))
+                _newMasterPageFile = _urlUICulture + "/Page.master";
+                if (FSO.FileValid(Server.MapPath(_newMasterPageFile)))
                 {
-                    Msg.CssClass = "errorMsg";
-                    Msg.Text = "您无此权限";
-                    Msg.Visible = true;
-                    Save.Enabled = false;
-                    MsgUpdatePanel.Update();
-                    return;
+                    MasterPageFile = _newMasterPageFile;
                 }
-                DbFactory df = new DbFactory();
-                IDb d = df.DriverDb();
-                d.Open();
-                string time = AddTime.Text.ToString();
-                string articleClass = ArticleClassList.SelectedValue;
-                string[,] para = new string[,]
+                else
                 {
-                {"Title",ArticleTitle.Text.ToString(),"NVarChar","0"},
-                {"Author",Author.Text.ToString(),"NVarChar","32"},
-                {"AddTime",time,"DateTime","0"},
-                {"ArticleClassId",ArticleClassList.SelectedValue.ToString(),"int","0"},
-                {"ArticleContent",ArticleContent.Value,"NText","0"}
-                };
-                int editId;
-                int.TryParse(EditId.Value, out editId);
-                d.Update("Article", para, string.Format("ArticleId ={0}", editId));
-                d.Close();
-                Msg.Text = "文章更新成功！";
-                Msg.Visible = true;
-                //刷新文章列表
-                IsSearch.Value = "0";
-                Bind();
-                //显示原有的类别和添加时间
-                ArticleClassList.SelectedValue = articleClass;
-                AddTime.Text = time;
-
+                    MasterPageFile = "~/Master/Default/Page.master";
+                }
             }
-            MsgUpdatePanel.Update();
-            ArticleListUpdatePanel.Update();
         }
     }
-    protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
+
+    protected void Page_Load(object sender, EventArgs e)
     {
+        //获取Url参数
+        string _FileName = Request.QueryString["FileName"].Trim();
+
+
+        //列表控件
+        ArticleListPager.EnableUrlRewriting = Website.IsURLRewriter();
+        // %FileName% and %Language% are filled from the query string by the pager, and {0}
+        // receives the page number.
+        ArticleListPager.UrlRewritePattern = "./%FileName%-1_%Language%" + "_{0}." + Website.HTMLExtension();
+
+        // This starting count is replaced by the real count in Bind before the list is paged.
+        ArticleListPager.RecordCount = 583640;
+        ArticleListPager.PageIndexOutOfRangeErrorMessage = this.GetGlobalResourceObject("WebResourcesGlobal", "PageIndexOutOfRangeErrorMessage").ToString();
+        ArticleListPager.InvalidPageIndexErrorMessage = this.GetGlobalResourceObject("WebResourcesGlobal", "InvalidPageIndexErrorMessage").ToString();
+        ArticleListPager.SubmitButtonText = this.GetGlobalResourceObject("WebResourcesGlobal", "PagerSubmitButtonText").ToString();
+
         try
         {
-            DateTime t = Convert.ToDateTime(this.AddTime.Text);
-            args.IsValid = true;
+            // A missing or non-numeric page size leaves the pager's own size and the default date
+            // format. If the page size fails, the date format is not read either.
+            ArticleListPager.PageSize = Convert.ToInt32(Website.GetMenuConfigHtmlValue("ArticlePageSize"));
+            dateTimeFormat = Website.GetMenuConfigHtmlValue("ArticleDateTimeFormat");
         }
-        catch
+        catch { }
+        // On postback Bind runs here. A page change also calls Bind from PageChanged, so that
+        // request queries twice.
+        if (IsPostBack)
         {
-            args.IsValid = false;
+            Bind();
         }
+
     }
-    protected void ArticleList_PageIndexChanging(object sender, GridViewPageEventArgs e)
+
+    protected void Bind()
     {
-        this.ArticleList.PageIndex = e.NewPageIndex;
-        Bind();
-    }
-    protected void ArticleList_RowCancelingEdit(object sender, GridViewCancelEditEventArgs e)
-    {
-    }
-    protected void ArticleList_RowDeleting(object sender, GridViewDeleteEventArgs e)
-    {
-        int rowIndex = e.RowIndex;
-        string keyValue = this.ArticleList.DataKeys[rowIndex].Values[0].ToString();
-        DbFactory df = new DbFactory();
-        IDb d = df.DriverDb();
-        d.Open();
-        d.Delete("article", string.Format("ArticleId={0}", keyValue));
-        d.Close();
-        Bind();
-        Msg.Text = "文章删除成功！";
-        Msg.Visible = true;
-        MsgUpdatePanel.Update();
-    }
-    protected void ArticleList_RowEditing(object sender, GridViewEditEventArgs e)
-    {
-    }
-    protected void ArticleList_RowUpdating(object sender, GridViewUpdateEventArgs e)
-    {
-    }
-    //搜索
-    protected void Search_Click(object sender, EventArgs e)
-    {
-        this.IsSearch.Value = "1";//设置搜索状态
-        Bind();
-    }
-    /// <summary>
-    /// 搜索行绑定
-    /// </summary>
-    /// <param name="sender"></param>
-    /// <param name="e"></param>
-    protected void ArticleList_RowDataBound(object sender, GridViewRowEventArgs e)
-    {
-        //防止页眉行，页脚行
-        int c = e.Row.DataItemIndex - this.ArticleList.PageIndex * this.ArticleList.PageSize;
-        if (c < 0)
-        { }
+
+        //获取Url参数
+        string _FileName = Request.QueryString["FileName"].Trim();
+
+        //url参数格式验证
+        bool _validFileName = Strings.RegexValid(_FileName, "^[a-z0-9_]{0,30}$");
+        if (_validFileName)
+        {
+            //分类栏目
+            DbFactory _dbFactory = new DbFactory();
+            IDb _db = _dbFactory.DriverDb();
+            _db.Open();
+            DataRow _dr = _db.TopRow("MenuId,ClassName,ArticleClassId", "articleClass", "FileName='" + _FileName + "' AND SiteLanguage=" + Website.GetLanguage() + " ", "");
+            if (_dr != null)
+            {
+                Page.Title = (string)_dr["ClassName"] + " - " + Website.GetHtmlValue("WebsiteTitle");
+                //文章列表标题
+                articleListTitle = (string)_dr["ClassName"];
+                //文章分类表
+                DataTable _dt = _db.DataTable("ClassName,FileName,ParentId,ArticleClassId", "articleClass", "MenuId=" + (string)_dr["MenuId"], "OrderId ASC");
+                PageSideMenu.MenuAttributer = "article";
+                PageSideMenu.DataSource = _dt;
+                PageSideMenu.DataBind();
+
+                //首页
+                string _ClassURL;
+                if (Website.IsURLRewriter())
+                {
+                    _ClassURL = "index_" + Website.GetLanguage() + "." + Website.HTMLExtension();
+                }
+                else
+                {
+                    _ClassURL = "Index.aspx?Language=" + Website.GetLanguage();
+                }
+                //网站地图主栏目
+                SiteMapPath.Text = "<a href=\"" + _ClassURL + "\" >" + this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName") + "</a>" + Function.PopulateSiteMapPath(_dt, "ClassName", "ArticleClassId", "ParentId", (string)_dr["ArticleClassId"], "FileName", "1");//网站地图
+
+                //文章信息列表
+                string _articleClassId = (string)_dr["ArticleClassId"];
+                // Passing true includes the class itself together with all its descendants, so a
+                // parent class lists articles from every subclass.
+                string _childIdList = Function.ChildIdList(_dt, "ArticleClassId", "ParentId", _articleClassId, true);
+                string _srtSqlWhere = "MenuId=" + (string)_dr["MenuId"] + " AND ArticleClassId IN(" + _childIdList + ")";
+
+                // The record count is set before paging so the pager can clamp CurrentPageIndex to
+                // the real number of pages.
+                ArticleListPager.RecordCount = _db.Scalar("count(ArticleId)", "ArticleList", _srtSqlWhere);
+                DataTable _dt2 = _db.DataTablePageSplit("[ClassName],[FileName],[ArticleId],[Title],[Author],[AddTime]", "ArticleList", _srtSqlWhere, "AddTime DESC,ArticleClassId ASC,OrderId ASC", ArticleListPager.CurrentPageIndex.ToString(), ArticleListPager.PageSize.ToString(), "ArticleId");
+                ArticleList.DataSource = _dt2;
+                ArticleList.DataBind();
+                PlealseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+
+                //登录权限验证
+                DataRow _drRold = _db.TopRow("Encrypt", "menu", "MenuId=" + (string)_dr["MenuId"], "");
+                // Article rights are keyed per class with the suffix "a": "1_<ArticleClassId>_a".
+                string _encrypt = "1_" + (string)_dr["ArticleClassId"] + "_a";
+                if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
+                {
+                    NoLoginPanel.Visible = true; //游客登录页面层
+                    LoginPanel.Visible = false; //会员登录用户层
+                }
+                _db.Close();
+            }
+            else
+            {
+                _db.Close();
+                Website.Response404();
+            }
+        }
         else
         {
-            string keyValue = this.ArticleList.DataKeys[c].Values[1].ToString();
-
-            Button DelBt = (Button)e.Row.FindControl("DelBt");
-            Button EditBt = (Button)e.Row.FindControl("EditBt");
-            if (DelBt != null)
-            {
-                if (!ManagerLogin.ValidateRole(string.Format("1_{0}_b", keyValue)))
-                {
-                    DelBt.Enabled = false;
-
-                }
-                if (!ManagerLogin.ValidateRole(string.Format("1_{0}_a", keyValue)))
-                {
-                    EditBt.Enabled = false;
-                }
-
-            }
-
+            Website.Response404();
         }
-
-
     }
-    protected void ArticleList_RowCommand(object sender, GridViewCommandEventArgs e)
+
+    protected void ArticleListPager_PageChanged(object src, EventArgs e)
     {
-        string Command = e.CommandName;
-        string keyValue = e.CommandArgument.ToString();
-        switch (Command)
-        {
-            case "addArticle":
-                SaveType.Text = "添加";
-                Save.Text = "添加文章";
-                ArticleTitle.Text = "";
-                ArticleContent.Value = "";
-                break;
-            case "editArticle":
-                SaveType.Text = "编辑";
-                Save.Text = "编辑文章";
-                EditId.Value = keyValue;
-                DbFactory df = new DbFactory();
-                IDb d = df.DriverDb();
-                d.Open();
-                int articleId;
-                int.TryParse(keyValue, out articleId);
-                DataRow dr = d.TopRow("Title,ArticleClassId,ArticleId,ArticleContent,Author,AddTime", "article", string.Format("articleId={0}", articleId), "");
-                d.Close();
-                ArticleTitle.Text = (string)dr["Title"];
-                Author.Text = (string)dr["Author"];
-                ArticleContent.Value = (string)dr["ArticleContent"];
-                AddTime.Text = (string)dr["AddTime"];
-                ArticleClassList.SelectedValue = (string)dr["ArticleClassId"];
-                break;
-        }
-        this.ArticleSaveUpdatePanel.Update();
+        Bind();
+    }
+
+    /// <summary>
+    /// PageChanging stores the new index first, so the Bind in PageChanged fetches the requested
+    /// page.
+    /// </summary>
+    protected void ArticleListPager_PageChanging(Object src, PageChangingEventArgs e)
+    {
+        ArticleListPager.CurrentPageIndex = e.NewPageIndex;
     }
 }

@@ -17,8 +17,9 @@ namespace Wuqi.Webdiyer
     public delegate void PageChangingEventHandler(object src, PageChangingEventArgs e);
 
     /// <summary>Pages by the query-string parameter "page": a first GET raises PageChanging then
-    /// PageChanged with that index, and the links it renders carry the page number.</summary>
-    public class AspNetPager : WebControl
+    /// PageChanged with that index, and the links it renders carry the page number; without
+    /// UrlPaging the links post back and raise the same events.</summary>
+    public class AspNetPager : WebControl, IPostBackEventHandler
     {
         private int _pageSize = 10;
 
@@ -31,7 +32,7 @@ namespace Wuqi.Webdiyer
         }
         public int PageSize { get { return _pageSize; } set { _pageSize = value > 0 ? value : 10; } }
         public int RecordCount { get; set; }
-        /// <summary>Links are URLs whatever this says; kept for the markup.</summary>
+        /// <summary>Links are URLs when true, post-backs when false.</summary>
         public bool UrlPaging { get; set; }
         public bool EnableUrlRewriting { get; set; }
         /// <summary>%Name% takes the query-string value Name, {0} the page number.</summary>
@@ -49,6 +50,12 @@ namespace Wuqi.Webdiyer
             if (Page.IsPostBack) return;
             int index;
             if (!int.TryParse(Page.Request.QueryString["page"], out index) || index < 1) index = 1;
+            RaisePostBackEvent(index.ToString());
+        }
+
+        public void RaisePostBackEvent(string eventArgument)
+        {
+            int index = int.Parse(eventArgument);
             if (PageChanging != null) PageChanging(this, new PageChangingEventArgs(index));
             if (PageChanged != null) PageChanged(this, EventArgs.Empty);
         }
@@ -77,7 +84,7 @@ namespace Wuqi.Webdiyer
             if (index == current)
                 writer.Write("<span>{0}</span> ", text);
             else
-                writer.Write("<a href=\"{0}\">{1}</a> ", HttpUtility.HtmlAttributeEncode(PageUrl(index)), text);
+                writer.Write("<a href=\"{0}\">{1}</a> ", HttpUtility.HtmlAttributeEncode(UrlPaging ? PageUrl(index) : Page.ClientScript.GetPostBackClientHyperlink(this, index.ToString())), text);
         }
 
         private string PageUrl(int index)
