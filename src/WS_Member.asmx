@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="WS_Member.asmx.cs" Class="WS_Member" %>
