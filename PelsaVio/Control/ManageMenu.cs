@@ -13,7 +13,7 @@ namespace PelsaVio.Control
     /// The back office's menus, drawn from App_Data/ManageMenuTree.xml and, for content, from the
     /// menu table of the language being edited. Level "Top" lists the site's content menus with their
     /// module pages, "Left" the top menus of the tree, "Main" the system pages under them. Only the entries
-    /// the manager's rights allow (A_/B_/C_ + href) are shown. Opening a content menu
+    /// the manager's rights allow (A_/B_/C_ + href; the content menus: A_ContentManage.aspx) are shown. Opening a content menu
     /// (?MenuId=n) keeps its id in the cookie that ManageSiteInfo.GetMenuId() reads.
     /// </summary>
     public class ManageMenu : System.Web.UI.Control
@@ -76,6 +76,7 @@ namespace PelsaVio.Control
 
         private void RenderContent(StringBuilder html)
         {
+            if (!ManagerLogin.ValidateRole("A_ContentManage.aspx")) return;
             IDb db = new DbFactory().DriverDb();
             db.Open();
             DataTable menus = db.DataTable("MenuId,MenuName,Attributer", "menu", "Attributer<901 AND SiteLanguage=" + ManageSiteInfo.SiteLanguage(), "Location ASC, OrderId ASC,MenuId ASC");

@@ -326,7 +326,7 @@ public partial class manage_ManagerRole : System.Web.UI.Page
             db.Insert("managerRole", paramArr);
             db.Close();
 
-            Msg.Text = "会员组添加成功！";
+            Msg.Text = "管理员组添加成功！";
             Msg.Visible = true;
             AddRoleTitle.Text = "";
             Bind();

@@ -1,0 +1,184 @@
+using System;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace PelsaVio.Tests
+{
+    /// <summary>Back office: managers, manager groups, member groups and members.</summary>
+    [Collection("Site")]
+    public class UserManageTests
+    {
+        private const string AdminMD5 = "21232F297A57A5A743894A0E4A801FC3"; // the password "admin"
+        private readonly SiteFixture _site;
+
+        public UserManageTests(SiteFixture site)
+        {
+            _site = site;
+        }
+
+        private Browser Admin(string page)
+        {
+            Browser b = new Browser(_site);
+            b.SignIn("admin", "admin");
+            b.Get("manage/" + page);
+            return b;
+        }
+
+        private static string Unique(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        // The full name of a button in the grid row that shows the text.
+        private static string RowButton(Browser b, string text, string button)
+        {
+            foreach (Match row in Regex.Matches(b.Html, "<tr>.*?</tr>", RegexOptions.Singleline))
+                if (row.Value.Contains(">" + text + "<"))
+                    return Regex.Match(row.Value, "name=\"([^\"]*\\$" + button + ")\"").Groups[1].Value;
+            throw new Exception(text + " is not listed");
+        }
+
+        private string Manager(string roleId, string loginUrl)
+        {
+            string name = Unique("m");
+            _site.Sql(string.Format("INSERT INTO manager (ManagerName,Password,PenName,RoleId,LoginUrl) VALUES ('{0}','{1}','{0}',',{2},','{3}');", name, AdminMD5, roleId, loginUrl));
+            return name;
+        }
+
+        private string ArticleClass(string encrypt)
+        {
+            string file = Unique("c");
+            _site.Sql(string.Format("INSERT INTO menu (MenuName,FileName,Attributer,Encrypt,SiteLanguage) VALUES ('{0}','{0}',1,{1},1);" +
+                "INSERT INTO articleClass (ClassName,FileName,ParentId,MenuId,SiteLanguage) VALUES ('{0}','{0}',0,last_insert_rowid(),1);", file, encrypt));
+            return _site.Sql(string.Format("SELECT ArticleClassId FROM articleClass WHERE FileName='{0}';", file));
+        }
+
+        [Fact]
+        public void AddedManagerSignsInToHisStartPage()
+        {
+            string name = Unique("n");
+            Browser admin = Admin("Manager.aspx");
+            admin.Click("Save", "ManagerName", name, "Password", "pw1", "PenName", "笔名", "LoginUrl", "Member.aspx", "ManagerRoleCheckBoxList$0", "on");
+            Assert.Contains("管理员添加成功！", admin.Html);
+
+            Browser manager = new Browser(_site);
+            manager.SignIn(name, "pw1");
+            Assert.EndsWith("/manage/Member.aspx", manager.Address.AbsolutePath);
+            Assert.Contains(name + "&nbsp;您好！", manager.Html);
+        }
+
+        [Fact]
+        public void ADuplicateManagerNameIsRefused()
+        {
+            Browser admin = Admin("Manager.aspx");
+            admin.Click("Save", "ManagerName", "ADMIN", "Password", "pw", "PenName", "x");
+            Assert.Contains("此登录名已存在", admin.Html);
+            Assert.Equal("1", _site.Sql("SELECT count(*) FROM manager WHERE ManagerName LIKE 'admin';"));
+        }
+
+        [Fact]
+        public void EditingWithoutAPasswordKeepsItAndDeleteRemovesTheManager()
+        {
+            string name = Manager("1", "");
+            Browser admin = Admin("Manager.aspx");
+            admin.Click(RowButton(admin, name, "EditBt"));
+            string penName = Regex.Match(admin.Html, "<input[^>]*value=\"" + name + "\"[^>]*name=\"([^\"]+)\"").Groups[1].Value;
+            admin.Click("UpdateBt", penName, "新笔名", "ChangPassword", "");
+            Assert.Contains("管理员 " + name + " 的信息修改成功!", admin.Html);
+            Assert.Equal("新笔名|" + AdminMD5, _site.Sql(string.Format("SELECT PenName,Password FROM manager WHERE ManagerName='{0}';", name)));
+
+            admin.Click(RowButton(admin, name, "DelBt"));
+            Assert.Contains("管理员删除成功！", admin.Html);
+            Assert.Equal("0", _site.Sql(string.Format("SELECT count(*) FROM manager WHERE ManagerName='{0}';", name)));
+        }
+
+        [Fact]
+        public void AGroupsTickedRightsAreWhatItsManagerIsAllowed()
+        {
+            string classId = ArticleClass("0"), title = Unique("g");
+            Browser admin = Admin("ManagerRole.aspx");
+            admin.Click("AddClass", "AddRoleTitle", title);
+            Assert.Contains("管理员组添加成功！", admin.Html);
+            admin.Click(RowButton(admin, title, "EditBt"));
+            Func<string, string> box = value => "ctl00_MidContent_HouTaiTreeView_cs_" + Regex.Match(admin.Html, "&#39;([0-9_]+)&#39;,&#39;" + value + "&#39;").Groups[1].Value;
+            string manager = box("C_Manager.aspx");
+            admin.Click("Save", box("A_SystemManage.aspx"), "on", box("B_UserManage.aspx"), "on", manager, "on", manager + "_0", "on", "checkbox1", "1_" + classId + "_a");
+            Assert.Contains("管理员组权限定义成功！", admin.Html);
+            Assert.Contains("value=\"1_" + classId + "_a\" checked=\"checked\"", admin.Html);
+
+            string roleId = _site.Sql(string.Format("SELECT RoleId FROM managerRole WHERE Title='{0}';", title));
+            Browser b = new Browser(_site);
+            b.SignIn(Manager(roleId, "Manager.aspx"), "admin");
+            Assert.EndsWith("/manage/Manager.aspx", b.Address.AbsolutePath);
+            Assert.Contains("<a href=\"Manager.aspx\">管理员</a>", b.Html); // C_Manager.aspx
+            Assert.DoesNotContain("ManagerRole.aspx", b.Html);
+            Assert.DoesNotContain("系统设置", b.Html);
+            Assert.DoesNotContain("Article.aspx?MenuId=", b.Html); // no A_ContentManage.aspx
+            Assert.DoesNotMatch("name=\"ctl00\\$MidContent\\$Save\"[^>]*disabled", b.Html); // D_Manager.aspx_a
+            Assert.Matches("name=\"[^\"]*EditBt\"[^>]*disabled", b.Html); // no D_Manager.aspx_b
+        }
+
+        [Fact]
+        public void AManagerGroupStillInUseIsNotDeleted()
+        {
+            string title = Unique("g");
+            _site.Sql(string.Format("INSERT INTO managerRole (Title,SiteLanguage) VALUES ('{0}',1);", title));
+            string roleId = _site.Sql(string.Format("SELECT RoleId FROM managerRole WHERE Title='{0}';", title));
+            string name = Manager(roleId, "");
+            Browser admin = Admin("ManagerRole.aspx");
+            admin.Click(RowButton(admin, title, "DelBt"));
+            Assert.Contains("组删除出错：还有管理员属于此组", admin.Html);
+
+            _site.Sql(string.Format("UPDATE manager SET RoleId=',1,' WHERE ManagerName='{0}';", name));
+            admin.Click(RowButton(admin, title, "DelBt"));
+            Assert.Contains("组删除成功！", admin.Html);
+            Assert.Equal("0", _site.Sql(string.Format("SELECT count(*) FROM managerRole WHERE Title='{0}';", title)));
+        }
+
+        [Fact]
+        public void AMemberGroupsRightsAreSavedFromItsTree()
+        {
+            string classId = ArticleClass("1"), title = Unique("r");
+            Browser admin = Admin("MemberRole.aspx");
+            admin.Click("AddClass", "AddRoleTitle", title);
+            Assert.Contains("会员组添加成功！", admin.Html);
+            admin.Click(RowButton(admin, title, "EditBt"));
+            admin.Click("Save", "checkbox2", "1_" + classId + "_b");
+            Assert.Contains("会员组权限定义成功！", admin.Html);
+            Assert.Contains("value=\"1_" + classId + "_b\" checked=\"checked\"", admin.Html);
+            Assert.Equal("1_" + classId + "_b,", _site.Sql(string.Format("SELECT RoleList FROM memberRole WHERE Title='{0}';", title)));
+        }
+
+        [Fact]
+        public void TheVisitorsGroupIsNotDeleted()
+        {
+            Browser admin = Admin("MemberRole.aspx");
+            admin.Click(RowButton(admin, "游客", "DelBt"));
+            Assert.Contains("此组被设置为“未登录会员组”或“会员注册默认组”", admin.Html);
+            Assert.Equal("1", _site.Sql("SELECT count(*) FROM memberRole WHERE RoleId=1;"));
+        }
+
+        [Fact]
+        public void ManagerSearchesPagesEditsAndDeletesMembers()
+        {
+            string prefix = Unique("u");
+            for (int i = 0; i < 11; i++)
+                _site.Sql(string.Format("INSERT INTO Member (MemberName,Password,FullName,SiteLanguage,RoleId) VALUES ('{0}{1}','{2}','',1,2);", prefix, i, AdminMD5));
+            Browser admin = Admin("Member.aspx");
+            admin.Click("SearchBt", "MemberNameKey", prefix);
+            Assert.Equal(10, Regex.Matches(admin.Html, ">" + prefix).Count);
+            admin.PostBack("ctl00$MidContent$MemberList", "Page$2");
+            Assert.Single(Regex.Matches(admin.Html, ">" + prefix));
+
+            string name = Regex.Match(admin.Html, ">(" + prefix + "[0-9]+)<").Groups[1].Value;
+            admin.Click(RowButton(admin, name, "EditBt"));
+            admin.Click("Save", "FullName", "张三", "PassWord", "");
+            Assert.Contains("会员资料更新成功！", admin.Html);
+            Assert.Equal("张三|" + AdminMD5 + "|2", _site.Sql(string.Format("SELECT FullName,Password,RoleId FROM Member WHERE MemberName='{0}';", name)));
+
+            admin.Click(RowButton(admin, name, "DelBt"));
+            Assert.Contains("会员删除成功！", admin.Html);
+            Assert.Equal("0", _site.Sql(string.Format("SELECT count(*) FROM Member WHERE MemberName='{0}';", name)));
+        }
+    }
+}
