@@ -245,7 +245,7 @@ public partial class manage_OrderList : System.Web.UI.Page
                 DbFactory dbf = new DbFactory();
                 IDb db = dbf.DriverDb();
                 db.Open();
-                DataRow orderTable = db.TopRow("*", "orderList", "SiteLanguage=" + Website.GetLanguage() + " AND OrderId=" + orderId + "", "OrderId DESC");
+                DataRow orderTable = db.TopRow("*", "orderList", "SiteLanguage=" + ManageSiteInfo.SiteLanguage() + " AND OrderId=" + orderId + "", "OrderId DESC");
                 OrderId.Text = orderTable["OrderId"].ToString();
                 ConsigneeName.Text = orderTable["ConsigneeName"].ToString();
                 ConsigneeEmail.Text = orderTable["ConsigneeEmail"].ToString();
@@ -268,10 +268,11 @@ public partial class manage_OrderList : System.Web.UI.Page
                 string PurchaserState = orderTable["PurchaserState"].ToString();
                 string BargainorState = orderTable["BargainorState"].ToString();
 
-                DataTable goodsListTable = db.DataTable("*", "goodsList", "SiteLanguage=" + Website.GetLanguage() + " AND OrderNum='" + OrderNum.Text + "'", "GoodsId DESC");
+                DataTable goodsListTable = db.DataTable("*", "goodsList", "SiteLanguage=" + ManageSiteInfo.SiteLanguage() + " AND OrderNum='" + OrderNum.Text + "'", "GoodsId DESC");
                 GoodsList.DataSource = goodsListTable;
                 GoodsList.DataBind();
 
+                Button1.Enabled = Button2.Enabled = Button0.Visible = true; // 归档订单的按钮状态不带到下一张订单
                 if (BargainorState == "3")
                 {
                     Button1.Enabled = false;

@@ -13,7 +13,7 @@ using PelsaVio.Web;
 /// <summary> 
 /// Product 的摘要说明
 /// </summary>
-public class manage_Product : System.Web.UI.Page
+public partial class manage_Product : System.Web.UI.Page
 {
     protected Label Msg;
     protected UpdatePanel MsgUpdatePanel;
@@ -39,21 +39,6 @@ public class manage_Product : System.Web.UI.Page
     protected Button Save;
     protected UpdatePanel AttributeUpdatePanel;
 
-    /// <summary>
-    /// Page_Load
-    /// </summary>
-    /// <param name="sender"></param>
-    /// <param name="e"></param>
-    protected void Page_Load(object sender, EventArgs e)
-    {
-        Msg.Visible = false;
-
-        if (!this.IsPostBack)
-        {
-            this.Bind();
-        }
-
-    }
     /// <summary>
     /// 绑定数据
     /// </summary>
@@ -122,83 +107,5 @@ public class manage_Product : System.Web.UI.Page
         {
             this.Save.Enabled = false;
         }
-    }
-    protected void Save_Click(object sender, EventArgs e)
-    {
-        if (IsValid)
-        {
-            //从cookie得到菜单id
-            string menuId = ManageSiteInfo.GetMenuId();
-
-            string[] attribute = new string[15];
-            for (int i = 0; i < 15; i++)
-            {
-                TextBox tb = (TextBox)Attribute0.Parent.FindControl("Attribute" + i.ToString());
-                if (i < System.Convert.ToInt32(AttributeNum.SelectedValue))
-                {
-                    attribute[i] = tb.Text;
-                }
-                else
-                {
-                    attribute[i] = " ";
-                }
-            }
-            //得到数据库对象
-            DbFactory dbFactory = new DbFactory();
-            IDb dbTable = dbFactory.DriverDb();
-            dbTable.Open();
-            //修改配置表
-            string[,] values ={
-                                  {"AttributeNum", AttributeNum.SelectedValue.ToString(), "int", "0"}
-                                  ,{"Attribute0", attribute[0], "NVarChar", "0"}
-                                  ,{"Attribute1", attribute[1], "NVarChar", "0"}
-                                  ,{"Attribute2", attribute[2], "NVarChar", "0"}
-                                  ,{"Attribute3", attribute[3], "NVarChar", "0"}
-                                  ,{"Attribute4", attribute[4], "NVarChar", "0"}
-                                  ,{"Attribute5", attribute[5], "NVarChar", "0"}
-                                  ,{"Attribute6", attribute[6], "NVarChar", "0"}
-                                  ,{"Attribute7", attribute[7], "NVarChar", "0"}
-                                  ,{"Attribute8", attribute[8], "NVarChar", "0"}
-                                  ,{"Attribute9", attribute[9], "NVarChar", "0"}
-                                  ,{"Attribute10", attribute[10], "NVarChar", "0"}
-                                  ,{"Attribute11", attribute[11], "NVarChar", "0"}
-                                  ,{"Attribute12", attribute[12], "NVarChar", "0"}
-                                  ,{"Attribute13", attribute[13], "NVarChar", "0"}
-                                  ,{"Attribute14", attribute[14], "NVarChar", "0"}
-                              };
-
-            int productConfigId;
-            int.TryParse(this.ProductConfigId.Value, out productConfigId);
-            dbTable.Update("ProductConfig", values, string.Format("ProductConfigId={0}", productConfigId));
-
-            //释放该表
-            dbTable.Close();
-            Msg.Text = "配置更新成功！";
-            Msg.Visible = true;
-            this.Bind();
-            this.MsgUpdatePanel.Update();
-        }
-    }
-    protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
-    {
-        bool blFind = true;
-        //循环检查填写的属性名称是否全
-        for (int i = 0; i < Convert.ToInt32(AttributeNum.SelectedValue); i++)
-        {
-            TextBox tb = (TextBox)Attribute0.Parent.FindControl("Attribute" + i.ToString());
-            string test = tb.Text.Trim();
-            if (test == null || test == "")
-            {
-                blFind = false;
-                i = 15;
-            }
-        }
-        args.IsValid = blFind;
-
-    }
-    protected void AttributeUpdatePanel_Init(object sender, EventArgs e)
-    {
-        string running = "attributeTrLoad();";
-        ScriptManager.RegisterStartupScript(this.Page, typeof(Page), "attributeTrLoad", running, true);
     }
 }

@@ -18,67 +18,6 @@ public partial class manage_Product : System.Web.UI.Page
              Bind();
         }
     }
-    protected void Bind()
-    {
-        string menuId = PelsaVio.Web.ManageSiteInfo.GetMenuId();
-        DbFactory dbf = new DbFactory();
-        IDb idb = dbf.DriverDb();
-        idb.Open();
-        DataRow drMenu = idb.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", menuId), "");
-        int num = idb.Scalar("count(ProductClassId)", "ProductClass", string.Format("MenuId={0}", menuId));
-        if (num < 1)
-        {
-            string[,] paramsString = new string[4, 4];
-            paramsString[0, 0] = "ClassName";
-            paramsString[0, 1] = (string)drMenu["MenuName"];
-            paramsString[0, 2] = "NVarChar";
-            paramsString[0, 3] = "0";
-            paramsString[1, 0] = "FileName";
-            paramsString[1, 1] = (string)drMenu["FileName"];
-            paramsString[1, 2] = "NVarChar";
-            paramsString[1, 3] = "32";
-            paramsString[2, 0] = "MenuId";
-            paramsString[2, 1] = menuId;
-            paramsString[2, 2] = "int";
-            paramsString[2, 3] = "0";
-            paramsString[3, 0] = "SiteLanguage";
-            paramsString[3, 1] = PelsaVio.Web.ManageSiteInfo.SiteLanguage();
-            paramsString[3, 2] = "int";
-            paramsString[3, 3] = "0";
-
-            idb.Insert("ProductClass", paramsString);
-        }
-        num = idb.Scalar("count(ProductConfigId)", "ProductConfig", string.Format("MenuId={0}", menuId));
-        if (num < 1)
-        {
-            string[,] paramsString = new string[1, 4];
-            paramsString[0, 0] = "MenuId";
-            paramsString[0, 1] = menuId;
-            paramsString[0, 2] = "int";
-            paramsString[0, 3] = "0";
-            idb.Insert("ProductConfig", paramsString);
-
-        }
-        DataRow dr = idb.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", string.Format("MenuId={0}", menuId), "");
-        ProductConfigId.Value = ((string)dr["ProductConfigId"]).ToString();
-        int attributeNum = Convert.ToInt32((string)dr["AttributeNum"]);
-        AttributeNum.SelectedValue = attributeNum.ToString();
-        for (int i = 0; i < attributeNum; i++)
-        {
-            string value =(string)dr["Attribute" + i.ToString()];
-            string attributeName = "Attribute" + i.ToString();
-            TextBox attribute = (TextBox)Attribute0.Parent.FindControl(attributeName);
-            attribute.Text = value;
-        }
-
-        MenuName.Text = (string)drMenu["MenuName"];
-        AttributeNum.Attributes.Add("onchange", "attributeTrShow(this)");
-
-        if (!PelsaVio.Web.ManagerLogin.ValidateRole(string.Format("m{0}_h", (string)drMenu["MenuId"])))
-        {
-            Save.Enabled = false;
-        }
-    }
     protected void Save_Click(object sender, EventArgs e)
     {
         if (IsValid)
