@@ -39,7 +39,7 @@ namespace FredCK.FCKeditorV2
 
         protected override void RenderContents(HtmlTextWriter writer)
         {
-            writer.WriteLine(); // a browser drops the first newline of a textarea
+            writer.Write("\n"); // a browser drops the first newline of a textarea (WriteLine would indent the value)
             writer.Write(HttpUtility.HtmlEncode(Value));
         }
 
