@@ -154,7 +154,7 @@ public partial class Article : System.Web.UI.Page
                 DataRow _drRold = _db.TopRow("Encrypt", "menu", "MenuId=" + (string)_dr["MenuId"], "");
                 // Article rights are keyed per class with the suffix "a": "1_<ArticleClassId>_a".
                 string _encrypt = "1_" + (string)_dr["ArticleClassId"] + "_a";
-                if (MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
+                if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
                 {
                     NoLoginPanel.Visible = true; //游客登录页面层
                     LoginPanel.Visible = false; //会员登录用户层

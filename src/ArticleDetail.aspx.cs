@@ -138,7 +138,7 @@ public partial class ArticleDetail : System.Web.UI.Page, System.Web.SessionState
 
                 string code = string.Format("1_{0}_b", (string)objRow2["ArticleClassId"]);
 
-                if (MemberLogin.RoleValidate((string)objRow5["Encrypt"], code))
+                if (PelsaVio.Web.MemberLogin.RoleValidate((string)objRow5["Encrypt"], code))
                 {
                     NoLoginPanel.Visible = true;
                     LoginPanel.Visible = false;

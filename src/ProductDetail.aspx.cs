@@ -178,7 +178,7 @@ public partial class ProductDetail : System.Web.UI.Page
                 // RoleValidate returns true, the guest notice is shown in place of the member
                 // content.
                 string _encrypt = "3_" + (string)_dr["ProductClassId"] + "_b";
-                if (MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
+                if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
                 {
                     NoLoginPanel.Visible = true; //游客登录页面层
                     LoginPanel.Visible = false; //会员登录用户层

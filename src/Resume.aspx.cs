@@ -150,7 +150,7 @@ public partial class Resume : System.Web.UI.Page
                 DataRow _drRold = _db.TopRow("Encrypt", "menu", "MenuId=" + _MenuId, "");
                 // Job rights are keyed by menu rather than by class: "5_<MenuId>_b".
                 string _encrypt = "5_" + _MenuId + "_b";
-                if (MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
+                if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
                 {
                     NoLoginPanel.Visible = true;
                     LoginPanel.Visible = false;

@@ -1,0 +1,109 @@
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace PelsaVio.Tests
+{
+    [Collection("Site")]
+    public class PublicFrameTests
+    {
+        private readonly SiteFixture _site;
+
+        public PublicFrameTests(SiteFixture site)
+        {
+            _site = site;
+        }
+
+        private static string Title(string html)
+        {
+            return Regex.Match(html, "<title>\\s*(.*?)\\s*</title>", RegexOptions.Singleline).Groups[1].Value;
+        }
+
+        /// <summary>The name of a button in the template list's row of the given folder.</summary>
+        private static string RowButton(string html, string folder, string button)
+        {
+            return Regex.Match(html, ">" + folder + "</span>.*?name=\"([^\"]*\\$" + button + ")\"", RegexOptions.Singleline).Groups[1].Value;
+        }
+
+        [Fact]
+        public void HomePageShowsTheSiteTitle()
+        {
+            Assert.Equal("企业网站", Title(new Browser(_site).Get("")));
+        }
+
+        [Fact]
+        public void LanguageIsKeptForTheVisitAndRefusedWhenNotDigits()
+        {
+            Browser b = new Browser(_site);
+            Assert.Equal("Company Website", Title(b.Get("Index.aspx?Language=2")));
+            Assert.Equal("Company Website", Title(b.Get("Index.aspx")));
+            Assert.Equal("Company Website", Title(b.Get("Index.aspx?Language=1%20OR%201=1")));
+            Assert.Equal("企业网站", Title(new Browser(_site).Get("Index.aspx?Language=x2")));
+        }
+
+        [Fact]
+        public void RewrittenHomeLinkOpensTheHomePageInItsLanguage()
+        {
+            Assert.Equal("Company Website", Title(new Browser(_site).Get("index_2.html")));
+        }
+
+        [Fact]
+        public void MemberSignsInWithTheBoxAndOutAgain()
+        {
+            // the password "pw9" as Function.MD5 stores it
+            _site.Sql("INSERT INTO member (MemberName,Password,RoleId) VALUES ('box9','159DF4FECFDAF332C4293DFCAC7063B7',2);");
+            Browser b = new Browser(_site);
+            b.Get("Index.aspx");
+            b.Click("LoginButton", "MemberName", "box9", "Password", "wrong");
+            Assert.Contains("用户名或密码错误", b.Html);
+            b.Click("LoginButton", "MemberName", "box9", "Password", "pw9");
+            Assert.Contains("欢迎您，box9", b.Html);
+            b.PostBack(Regex.Match(b.Html, "__doPostBack\\(&#39;([^&]*OutButton)").Groups[1].Value, "");
+            Assert.DoesNotContain("欢迎您", b.Html);
+            Assert.Contains("LoginButton", b.Html);
+        }
+
+        [Fact]
+        public void EnabledTemplateBecomesTheMastersOfThePublicPages()
+        {
+            Browser b = new Browser(_site);
+            b.SignIn("admin", "admin");
+            b.Get("manage/Template.aspx");
+            b.Click(RowButton(b.Html, "Default", "EnabledBt"));
+            Assert.Contains("模板启用成功！", b.Html);
+            Assert.Equal("Default", _site.DataFile("DefaultTemplate.txt"));
+            string home = new Browser(_site).Get("Index.aspx");
+            Assert.Contains("Master/zh-CN/css/style.css", home);
+            Assert.Contains("LoginButton", home);
+            Assert.Equal("企业网站", Title(home));
+        }
+
+        [Fact]
+        public void DeletedTemplateLeavesTheList()
+        {
+            string folder = Path.Combine(_site.Root, "App_Data", "Template", "old9");
+            Directory.CreateDirectory(folder);
+            Browser b = new Browser(_site);
+            b.SignIn("admin", "admin");
+            b.Get("manage/Template.aspx");
+            b.Click(RowButton(b.Html, "old9", "DelBt"));
+            Assert.Contains("模板删除成功！", b.Html);
+            Assert.False(Directory.Exists(folder));
+            Assert.DoesNotContain(">old9<", b.Html);
+        }
+
+        [Fact]
+        public async Task ErrorPageSendsTheVisitorToTheConfiguredDomain()
+        {
+            using (HttpClient client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }))
+            {
+                HttpResponseMessage response = await client.GetAsync(_site.Url("error.aspx"));
+                Assert.Equal(HttpStatusCode.Found, response.StatusCode);
+                Assert.Equal("127.0.0.1:8080", response.Headers.Location.Authority);
+            }
+        }
+    }
+}
