@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -9,6 +10,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.Services;
 using System.Web.Script.Services;
 using PelsaVio.Data;
+using PelsaVio.Web;
 
 /// <summary>
 /// WS_Vote 的摘要说明

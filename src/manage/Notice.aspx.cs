@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using PelsaVio.Data;
+using PelsaVio.Web;
 
 public partial class manage_Notice : System.Web.UI.Page
 {
@@ -27,6 +28,7 @@ public partial class manage_Notice : System.Web.UI.Page
     
     protected void Bind()
     {
+        //取数据
         DbFactory dbf = new DbFactory();
         IDb idb = dbf.DriverDb();
         idb.Open();
@@ -64,6 +66,7 @@ public partial class manage_Notice : System.Web.UI.Page
     {
         int rowIndex = e.RowIndex;
         string noticeId = NoticeList.DataKeys[rowIndex].Values[0].ToString();
+        //取数据
         DbFactory dbf = new DbFactory();
         IDb idb = dbf.DriverDb();
         idb.Open();
@@ -95,6 +98,7 @@ public partial class manage_Notice : System.Web.UI.Page
         Button DelBt = (Button)e.Row.FindControl("DelBt");
         if (DelBt != null)
         {
+            //权限
             if (!PelsaVio.Web.ManagerLogin.ValidateRole("D_Notice.aspx_a"))
             {
                 AddBt.Enabled = false;
@@ -130,6 +134,7 @@ public partial class manage_Notice : System.Web.UI.Page
             string saveType = SaveType.Text.Trim();
             if (saveType == "添加")
             {
+                //保存数据
                 DbFactory dbf = new DbFactory();
                 IDb idb = dbf.DriverDb();
                 idb.Open();
@@ -164,6 +169,7 @@ public partial class manage_Notice : System.Web.UI.Page
             }
             else
             {
+                //更新数据
                 DbFactory dbf = new DbFactory();
                 IDb idb = dbf.DriverDb();
                 idb.Open();
@@ -219,6 +225,7 @@ public partial class manage_Notice : System.Web.UI.Page
                 Save.Enabled = true;
 
                 EditId.Value = value;
+                //取数据
                 DbFactory dbf1 = new DbFactory();
                 IDb idb1 = dbf1.DriverDb();
                 idb1.Open();
