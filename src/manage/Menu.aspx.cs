@@ -198,7 +198,8 @@ public partial class manage_Menu : System.Web.UI.Page
     {
         DropDownList target = (DropDownList)e.Row.FindControl("TargetList");
         DropDownList location = (DropDownList)e.Row.FindControl("LocationList");
-        if (target != null)
+        // Mono's FindControl goes on to the containers above the row, where the add form has its own TargetList.
+        if (target != null && target.NamingContainer == e.Row)
         {
             MenuProvider mp = new MenuProvider();
             target.DataSource = mp.Target;

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="WS_Vote.asmx.cs" Class="WS_Vote" %>
