@@ -1,6 +1,9 @@
 using System;
 using System.Web.UI;
 using System.Web;
+using System.Web.Security;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Data;
 
@@ -18,11 +21,13 @@ public partial class Cart : System.Web.UI.Page
     /// 页面语言动态化 通过读取资源文件 重写Page的InitializeCulture方法 实现
     /// </summary>
     /// <returns></returns>
-    protected override void InitializeCulture()
+    #region PreInit
+    protected override void InitializeCulture() //页面本地化语言
     {
 
         UICulture = Website.GetUICulture();//在Page_Init之前执行               
     }
+    #endregion
 
     protected void Page_Load(object sender, EventArgs e)
     {

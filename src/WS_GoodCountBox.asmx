@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="WS_GoodCountBox.asmx.cs" Class="WS_GoodCountBox" %>
