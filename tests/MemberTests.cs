@@ -16,7 +16,7 @@ namespace PelsaVio.Tests
         {
             browser.Get("Register.aspx?Language=1");
             string read = PictureCode.Read(browser.GetBytes("web/Code.aspx"));
-            return browser.Click("RegButton", "MemberName", name, "Password", password, "RepeatPassword", repeat, "FullName", "张三",
+            return browser.Click("RegButton", "MainContent$MemberName", name, "MainContent$Password", password, "RepeatPassword", repeat, "FullName", "张三",
                 "Email", "a@b.cn", "Tel", "123", "Address", "北京", "Code", code ?? read);
         }
 
@@ -51,7 +51,7 @@ namespace PelsaVio.Tests
             Register(browser, "member5", "secret5", "secret5");
             browser.Get("MemberEdit.aspx?Language=1");
             Assert.Contains("member5", browser.Html);
-            browser.Click("SaveButton", "FullName", "李四", "Password", "newpass5");
+            browser.Click("SaveButton", "FullName", "李四", "MainContent$Password", "newpass5");
             Assert.Contains("资料已保存", browser.Html);
             Assert.Equal("李四", _site.Sql("SELECT FullName FROM member WHERE MemberName='member5';"));
             Assert.Contains("true", new Browser(_site).Json("WS_Member.asmx/Login", "{\"memberName\":\"member5\",\"password\":\"newpass5\"}"));

@@ -48,7 +48,7 @@ namespace PelsaVio.Tests
         {
             Browser b = AdminInEnglish();
             b.Get("manage/Website.aspx");
-            string page = b.Click("Save", "WebsiteName", "Example Ltd", "WebsiteTitle", "Example", "KeyWords", "k", "Description", "d", "CopyRight", "(c)");
+            string page = b.Click("Save", "WebsiteName", "Example Ltd", "WebsiteTitle", "Company Website", "KeyWords", "k", "Description", "d", "CopyRight", "(c)");
             Assert.Contains("站点信息配置更新成功！", page);
             Assert.Equal("Example Ltd", Xml("Website.xml", "/Doc/Info[Language=2]/WebsiteName"));
             Assert.Equal("企业网站", Xml("Website.xml", "/Doc/Info[Language=1]/WebsiteName"));
@@ -120,7 +120,8 @@ namespace PelsaVio.Tests
             Browser b = new Browser(_site);
             b.SignIn("admin", "admin");
             Assert.Contains("登录后台", b.Get("manage/LogList.aspx"));
-            string last = b.PostBack("LogList", "Page$Last");
+            MatchCollection pages = Regex.Matches(b.Html, "Page\\$(\\d+)");
+            string last = pages.Count == 0 ? b.Html : b.PostBack("LogList", pages[pages.Count - 1].Value);
             Assert.Contains("日志删除成功！", b.Click(DeleteButton(last, "old entry 3")));
             Assert.Equal("0", _site.Sql("SELECT count(*) FROM log WHERE Info='old entry 3'"));
         }
