@@ -17,7 +17,7 @@ namespace Wuqi.Webdiyer
     public delegate void PageChangingEventHandler(object src, PageChangingEventArgs e);
 
     /// <summary>Pages by the query-string parameter "page": a first GET raises PageChanging then
-    /// PageChanged with that index, and the links it renders carry the page number; without
+    /// PageChanged with that index (not while the pager is hidden), and the links it renders carry the page number; without
     /// UrlPaging the links post back and raise the same events.</summary>
     public class AspNetPager : WebControl, IPostBackEventHandler
     {
@@ -47,7 +47,7 @@ namespace Wuqi.Webdiyer
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            if (Page.IsPostBack) return;
+            if (Page.IsPostBack || !Visible) return;
             int index;
             if (!int.TryParse(Page.Request.QueryString["page"], out index) || index < 1) index = 1;
             RaisePostBackEvent(index.ToString());
