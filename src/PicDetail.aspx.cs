@@ -21,6 +21,7 @@ public partial class PicDetail : System.Web.UI.Page
     protected Label PicTitle;
     protected System.Web.UI.WebControls.Image BigImage;
     protected Literal PicContent;
+    protected Label AddTime;
     protected Panel LoginPanel;
 
     protected int _width = 100;
@@ -118,6 +119,8 @@ public partial class PicDetail : System.Web.UI.Page
                 PicTitle.Text = (string)dataRow["Title"];
                 //文档标内容
                 PicContent.Text = (string)dataRow["PicContent"];
+                //日期
+                AddTime.Text = Convert.ToDateTime((string)dataRow["AddTime"]).ToString(dateFormat);
                 //大图
                 BigImage.ImageUrl = (string)dataRow["PicPathBig"];
                 BigImage.Width = _width;

@@ -149,7 +149,7 @@ public partial class ProductDetail : System.Web.UI.Page
                 {
                     // Argument {3} is the attribute index, giving each label and value its own CSS
                     // class, e.g. "attribute2".
-                    _htmlAttributer.AppendFormat("<div>\n<span>{0}{1}</span class=\"attributeLabel{3}\">\n<span class=\"attribute{3}\">{2}</span>\n</div>\n", (string)_drAttribute["Attribute" + i.ToString()], this.GetLocalResourceObject("Colon.Text").ToString(), (string)_dr["Attribute" + i.ToString()], i.ToString());
+                    _htmlAttributer.AppendFormat("<div>\n<span class=\"attributeLabel{3}\">{0}{1}</span>\n<span class=\"attribute{3}\">{2}</span>\n</div>\n", (string)_drAttribute["Attribute" + i.ToString()], this.GetLocalResourceObject("Colon.Text").ToString(), (string)_dr["Attribute" + i.ToString()], i.ToString());
                 }
                 Attribute1Literal.Text = _htmlAttributer.ToString();
 
@@ -178,7 +178,7 @@ public partial class ProductDetail : System.Web.UI.Page
                 // RoleValidate returns true, the guest notice is shown in place of the member
                 // content.
                 string _encrypt = "3_" + (string)_dr["ProductClassId"] + "_b";
-                if (MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
+                if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
                 {
                     NoLoginPanel.Visible = true; //游客登录页面层
                     LoginPanel.Visible = false; //会员登录用户层

@@ -159,7 +159,7 @@ public partial class Pic : System.Web.UI.Page, System.Web.SessionState.IRequires
 
                 string code = string.Format("2_{0}_a", (string)objRow2["PicClassId"]);
 
-                if (MemberLogin.RoleValidate((string)objRow5["Encrypt"], code))
+                if (PelsaVio.Web.MemberLogin.RoleValidate((string)objRow5["Encrypt"], code))
                 {
                     NoLoginPanel.Visible = true;
                     LoginPanel.Visible = false;

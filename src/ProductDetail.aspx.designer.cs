@@ -1,0 +1,72 @@
+public partial class ProductDetail {
+    
+    /// <summary>
+    /// PageSideMenu 控件。
+    /// </summary>
+    protected global::PelsaVio.Control.SideMenu PageSideMenu;
+    
+    /// <summary>
+    /// SiteMapPath 控件。
+    /// </summary>
+    protected global::System.Web.UI.WebControls.Literal SiteMapPath;
+    
+    /// <summary>
+    /// PlealseLogin 控件。
+    /// </summary>
+    protected global::System.Web.UI.WebControls.Label PlealseLogin;
+    
+    /// <summary>
+    /// NoLoginPanel 控件。
+    /// </summary>
+    protected global::System.Web.UI.WebControls.Panel NoLoginPanel;
+    
+    /// <summary>
+    /// ProductTitle 控件。
+    /// </summary>
+    protected global::System.Web.UI.WebControls.Label ProductTitle;
+    
+    /// <summary>
+    /// BigImage 控件。
+    /// </summary>
+    protected global::System.Web.UI.WebControls.Image BigImage;
+    
+    /// <summary>
+    /// ClassName 控件。
+    /// </summary>
+    protected global::System.Web.UI.WebControls.Label ClassName;
+    
+    /// <summary>
+    /// ProductNumber 控件。
+    /// </summary>
+    protected global::System.Web.UI.WebControls.Label ProductNumber;
+    
+    /// <summary>
+    /// Price 控件。
+    /// </summary>
+    protected global::System.Web.UI.WebControls.Label Price;
+    
+    /// <summary>
+    /// Attribute1Literal 控件。
+    /// </summary>
+    protected global::System.Web.UI.WebControls.Literal Attribute1Literal;
+    
+    /// <summary>
+    /// ProductShortContent 控件。
+    /// </summary>
+    protected global::System.Web.UI.WebControls.Label ProductShortContent;
+    
+    /// <summary>
+    /// CartButton 控件。
+    /// </summary>
+    protected global::System.Web.UI.WebControls.Button CartButton;
+    
+    /// <summary>
+    /// ProductContent 控件。
+    /// </summary>
+    protected global::System.Web.UI.WebControls.Literal ProductContent;
+    
+    /// <summary>
+    /// LoginPanel 控件。
+    /// </summary>
+    protected global::System.Web.UI.WebControls.Panel LoginPanel;
+}
