@@ -149,7 +149,7 @@ public partial class ProductDetail : System.Web.UI.Page
                 {
                     // Argument {3} is the attribute index, giving each label and value its own CSS
                     // class, e.g. "attribute2".
-                    _htmlAttributer.AppendFormat("<div>\n<span>{0}{1}</span class=\"attributeLabel{3}\">\n<span class=\"attribute{3}\">{2}</span>\n</div>\n", (string)_drAttribute["Attribute" + i.ToString()], this.GetLocalResourceObject("Colon.Text").ToString(), (string)_dr["Attribute" + i.ToString()], i.ToString());
+                    _htmlAttributer.AppendFormat("<div>\n<span class=\"attributeLabel{3}\">{0}{1}</span>\n<span class=\"attribute{3}\">{2}</span>\n</div>\n", (string)_drAttribute["Attribute" + i.ToString()], this.GetLocalResourceObject("Colon.Text").ToString(), (string)_dr["Attribute" + i.ToString()], i.ToString());
                 }
                 Attribute1Literal.Text = _htmlAttributer.ToString();
 
