@@ -81,11 +81,6 @@ public partial class Order {
     protected global::System.Web.UI.WebControls.TextBox ConsigneeRemark;
     
     /// <summary>
-    /// SubmitButton 控件。
-    /// </summary>
-    protected global::System.Web.UI.WebControls.Button SubmitButton;
-    
-    /// <summary>
     /// LoginPanel 控件。
     /// </summary>
     protected global::System.Web.UI.WebControls.Panel LoginPanel;
