@@ -42,7 +42,7 @@ namespace PelsaVio.Tests
             string quantity = Regex.Match(browser.Html, "value=\"1\" name=\"([^\"]+GoodsNum)\"").Groups[1].Value;
             browser.Click(quantity.Replace("GoodsNum", "UpdateBt"), quantity, "3");
             Assert.Contains("合计：￥18.50", browser.Html);
-            Assert.Contains("[\"4\",\"￥", browser.Json("WS_GoodCountBox.asmx/GetCartInfo", "{}"));
+            Assert.Contains("[\"4\",\"￥18.50\"]", browser.Json("WS_GoodCountBox.asmx/GetCartInfo", "{}"));
             browser.Get("Cart.aspx?id=0&Language=1");
             browser.Click(quantity.Replace("GoodsNum", "DelBt"));
             Assert.DoesNotContain("cart1B", browser.Html);
@@ -79,11 +79,18 @@ namespace PelsaVio.Tests
             Assert.Contains("订单已提交", browser.Html);
             Assert.Equal("22.50|2", _site.Sql("SELECT TotalPrices || '|' || (SELECT count(*) FROM goods g WHERE g.OrderNum=o.OrderNum) FROM orderTable o WHERE MemberId=(SELECT MemberId FROM member WHERE MemberName='buyer1');"));
             Assert.Contains("[\"0\",", browser.Json("WS_GoodCountBox.asmx/GetCartInfo", "{}"));
+            string num = _site.Sql("SELECT OrderNum FROM orderTable WHERE MemberId=(SELECT MemberId FROM member WHERE MemberName='buyer1');");
+            Browser admin = new Browser(_site);
+            admin.SignIn("admin", "admin");
+            admin.Get("manage/OrderList.aspx");
+            Assert.Contains("<td>22.50</td>", admin.Click("SearchBt", "OrderNumKey", num));
 
             Assert.Contains("未确认[未付款]", browser.Get("MemberOrder.aspx?Language=1"));
             string id = Regex.Match(browser.Html, "MemberOrderDetail.aspx\\?id=(\\d+)").Groups[1].Value;
             browser.Get("MemberOrderDetail.aspx?id=" + id + "&Language=1");
             Assert.Contains("cart3A", browser.Html);
+            Assert.Contains("￥22.50", browser.Html);
+            Assert.Contains("￥10.00</span>", browser.Html);
             browser.Click("ControlButton1");
             Assert.Contains("已确认付款", browser.Html);
             _site.Sql("UPDATE orderTable SET BargainorState=2 WHERE OrderId=" + id + ";");

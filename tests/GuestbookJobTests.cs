@@ -79,7 +79,9 @@ namespace PelsaVio.Tests
             string approved = Guestbook("g13approved", ",Secrecy", ",1");
             Message(approved, "g13hidden", 0);
             Message(approved, "g13shown", 1);
-            html = browser.Get("MessageList.aspx?FileName=g13approved&Language=1");
+            _site.Sql($"WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i+1 FROM n WHERE i<10) INSERT INTO Message (MenuId,Title,MessageContent,IsAuditing) SELECT {approved},'g13more','g13more内容',1 FROM n;");
+            Assert.DoesNotContain("g13shown", browser.Get("MessageList.aspx?FileName=g13approved&Language=1"));
+            html = browser.Get("MessageList.aspx?FileName=g13approved&Language=1&page=2");
             Assert.Contains("g13shown内容", html);
             Assert.DoesNotContain("g13hidden", html);
             string none = Guestbook("g13none", ",Secrecy", ",2");
@@ -112,10 +114,15 @@ namespace PelsaVio.Tests
             string menu = Jobs("j13list");
             Job(menu, "j13open", "2099-12-31 00:00:00");
             Job(menu, "j13expired", "2020-01-01 00:00:00");
-            string html = new Browser(_site).Get("Job.aspx?FileName=j13list&Language=1");
+            _site.Sql($"WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i+1 FROM n WHERE i<10) INSERT INTO Job (MenuId,Title,StartTime,EndTime,SiteLanguage) SELECT {menu},'j13no'||i,'2024-01-01 00:00:00',datetime('2098-01-01','-'||i||' days'),1 FROM n;");
+            Browser browser = new Browser(_site);
+            string html = browser.Get("Job.aspx?FileName=j13list&Language=1");
             Assert.Contains("j13open</a>", html);
             Assert.Contains("2024-01-01 至 2099-12-31", html);
             Assert.DoesNotContain("j13expired", html);
+            Assert.DoesNotContain("j13no10<", html);
+            Assert.Contains("j13no10</a>", browser.Get("Job.aspx?FileName=j13list&Language=1&page=2"));
+            Assert.DoesNotContain("j13open", browser.Html);
         }
 
         [Fact]

@@ -41,7 +41,7 @@ namespace PelsaVio.Tests
             Assert.Contains("该用户名已被注册", Register(new Browser(_site), "member2", "secret2", "secret2"));
             Assert.Contains("验证码错误", Register(new Browser(_site), "member3", "secret3", "secret3", "abcd"));
             Assert.Contains("两次输入的密码不一致", Register(new Browser(_site), "member4", "secret4", "other44"));
-            Assert.Equal("1", _site.Sql("SELECT count(*) FROM member WHERE MemberName LIKE 'member_' AND MemberName<>'member1';"));
+            Assert.Equal("1", _site.Sql("SELECT count(*) FROM member WHERE MemberName IN ('member2','member3','member4');"));
         }
 
         [Fact]
@@ -55,6 +55,8 @@ namespace PelsaVio.Tests
             Assert.Contains("资料已保存", browser.Html);
             Assert.Equal("李四", _site.Sql("SELECT FullName FROM member WHERE MemberName='member5';"));
             Assert.Contains("true", new Browser(_site).Json("WS_Member.asmx/Login", "{\"memberName\":\"member5\",\"password\":\"newpass5\"}"));
+            browser.PostBack("EditLinkButton", "");
+            Assert.Contains("\"null\"", browser.Json("WS_Member.asmx/Validate", "{}"));
         }
 
         [Fact]
@@ -63,7 +65,8 @@ namespace PelsaVio.Tests
             Browser browser = new Browser(_site);
             browser.Get("MemberEdit.aspx?Language=1");
             Assert.EndsWith("/Index.aspx", browser.Address.AbsolutePath);
-            Assert.Contains("false", browser.Json("WS_Member.asmx/Login", "{\"memberName\":\"a' OR '1'='1\",\"password\":\"x\"}"));
+            _site.Sql("INSERT INTO Member (MemberName,Password,RoleId,SiteLanguage) VALUES ('member_6','6FA59390F8AB99F68A106F057BAB1BA0',2,1);");
+            Assert.Contains("false", browser.Json("WS_Member.asmx/Login", "{\"memberName\":\"member_6\",\"password\":\"member10\"}"));
         }
     }
 }

@@ -181,6 +181,7 @@ namespace PelsaVio.Tests
             Assert.Contains($"<a href='ArticleDetail.aspx?FileName=s10news&Language=1&Id={article}'>s10word</a>", html);
             Assert.Contains($"<a href='picDetail.aspx?FileName=s10pics&Language=1&Id={pic}'>s10word图</a>", html);
             Assert.Contains($"<a href='productDetail.aspx?FileName=s10goods&Language=1&Id={product}'>s10word机</a>", html);
+            Assert.Contains("s10word", new Browser(_site).Get("page.aspx?FileName=s10page&Language=1"));
         }
 
         [Fact]
