@@ -32,7 +32,7 @@
             </p>
             <asp:GridView ID="ProductList" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="20"
                 DataKeyNames="ProductId,ProductClassId" OnPageIndexChanging="ProductList_PageIndexChanging"
-                OnRowDeleting="ProductList_RowDeleting" OnRowDataBound="ProductList_RowDataBound" OnRowCommand="ProductList_RowCommand">
+                OnRowCancelingEdit="ProductList_RowCancelingEdit" OnRowDeleting="ProductList_RowDeleting" OnRowEditing="ProductList_RowEditing" OnRowUpdating="ProductList_RowUpdating" OnRowDataBound="ProductList_RowDataBound" OnRowCommand="ProductList_RowCommand">
                 <Columns>
                     <asp:BoundField DataField="ClassName" HeaderText="分类" />
                     <asp:BoundField DataField="ProductName" HeaderText="产品名称" />

@@ -76,11 +76,6 @@ public partial class manage_ResumeList {
     protected global::System.Web.UI.WebControls.TextBox Remark;
     
     /// <summary>
-    /// Edit 控件。
-    /// </summary>
-    protected global::System.Web.UI.WebControls.Button Edit;
-    
-    /// <summary>
     /// ResumeEditPanel 控件。
     /// </summary>
     protected global::System.Web.UI.WebControls.Panel ResumeEditPanel;
