@@ -87,8 +87,25 @@ namespace PelsaVio.Tests
             b.Click(RowButton(b, "first", "EditBt"));
             b.Click("Save", "ArticleTitle", "second");
             Assert.Equal("second", _site.Sql("SELECT Title FROM Article WHERE MenuId=" + menu));
+            Assert.DoesNotContain(">second<", b.Click("SearchBt", "SearchKey", "nothing"));
+            Assert.Contains(">second<", b.Click("SearchBt", "SearchKey", "BODY"));
             b.Click(RowButton(b, "second", "DelBt"));
             Assert.Equal("0", Count("Article", "MenuId=" + menu));
+        }
+
+        [Theory]
+        [InlineData(1, "Article")]
+        [InlineData(2, "Pic")]
+        public void ListShowsTenRowsAPage(int type, string items)
+        {
+            string menu = Menu(type);
+            Browser b = Open(items + ".aspx", menu);
+            _site.Sql(string.Format("WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i+1 FROM n WHERE i<11) INSERT INTO {0} ({0}ClassId,Title,MenuId,AddTime)"
+                + " SELECT {0}ClassId,'no'||i||'x',{1},datetime('2020-01-01','+'||i||' days') FROM {0}Class, n WHERE MenuId={1};", items, menu));
+            Assert.DoesNotContain(">no1x<", b.Get("manage/" + items + ".aspx"));
+            Assert.Contains(">no2x<", b.Html);
+            Assert.Contains(">no1x<", b.PostBack(items + "List", "Page$2"));
+            Assert.DoesNotContain(">no2x<", b.Html);
         }
 
         [Fact]

@@ -45,9 +45,29 @@ namespace PelsaVio.Tests
         }
 
         [Fact]
-        public void RewrittenHomeLinkOpensTheHomePageInItsLanguage()
+        public void RewrittenLinksOpenTheirPagesWhenRewritingIsOn()
         {
             Assert.Equal("Company Website", Title(new Browser(_site).Get("index_2.html")));
+            string menu = _site.Sql("INSERT INTO menu (MenuName,FileName,Attributer,Show,SiteLanguage) VALUES ('r9news','r9news',1,1,1); SELECT last_insert_rowid();");
+            _site.Sql("INSERT INTO ArticleClass (ClassName,FileName,MenuId,ParentId,SiteLanguage) VALUES ('r9news','r9news'," + menu + ",0,1);"
+                + "WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i+1 FROM n WHERE i<21) INSERT INTO Article (ArticleClassId,Title,MenuId,AddTime,SiteLanguage)"
+                + " SELECT (SELECT ArticleClassId FROM ArticleClass WHERE MenuId=" + menu + "),'r9no'||i||'x'," + menu + ",datetime('2020-01-01','+'||i||' days'),1 FROM n;");
+            string config = Path.Combine(_site.Root, "web.config"), text = File.ReadAllText(config);
+            File.WriteAllText(config, text.Replace("\"IsURLRewriter\" value=\"false\"", "\"IsURLRewriter\" value=\"true\""));
+            try
+            {
+                Browser b = new Browser(_site);
+                for (int i = 0; i < 20 && !b.Get("r9news-1_1.html").Contains("./r9news-1_1_2.html"); i++) System.Threading.Thread.Sleep(500);
+                Assert.Contains("href=\"./r9news-1_1_2.html\"", b.Html);
+                Assert.Contains("href=\"index_1.html\"", b.Html);
+                Assert.Contains("r9no1x<", b.Get("r9news-1_1_2.html"));
+                Assert.DoesNotContain("r9no2x<", b.Html);
+            }
+            finally
+            {
+                File.WriteAllText(config, text);
+                for (int i = 0; i < 20 && new Browser(_site).Get("r9news-1_1.html").Contains("./r9news-1_1_2.html"); i++) System.Threading.Thread.Sleep(500);
+            }
         }
 
         [Fact]

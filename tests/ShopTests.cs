@@ -152,6 +152,22 @@ namespace PelsaVio.Tests
         }
 
         [Fact]
+        public void ProductsAndOrdersPageByTwenty()
+        {
+            string menu = Menu(true);
+            _site.Sql(string.Format("WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i+1 FROM n WHERE i<21) INSERT INTO Product (ProductClassId,ProductName,MenuId,AddTime)"
+                + " SELECT {1},'{0}p'||i||'x',{2},datetime('2020-01-01','+'||i||' days') FROM n;"
+                + "WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i+1 FROM n WHERE i<21) INSERT INTO orderTable (OrderNum,SiteLanguage) SELECT '{0}o'||i||'x',1 FROM n;", _n, Root(menu), menu));
+            Browser b = Manager();
+            Assert.DoesNotContain(_n + "p1x<", b.Get("manage/ProductList.aspx?MenuId=" + menu));
+            Assert.Contains(_n + "p1x<", b.PostBack("ProductList", "Page$2"));
+            b.Get("manage/OrderList.aspx");
+            Assert.DoesNotContain(_n + "o1x<", b.Click("SearchBt", "OrderNumKey", _n + "o"));
+            Assert.Contains(_n + "o1x<", b.PostBack("OrderList", "Page$2"));
+            Assert.DoesNotContain(_n + "o2x<", b.Html);
+        }
+
+        [Fact]
         public void AnArchivedOrderKeepsItsButtonsToItself()
         {
             string num = "8" + DateTime.Now.Ticks;
