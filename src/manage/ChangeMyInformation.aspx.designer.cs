@@ -16,11 +16,6 @@ public partial class manage_ChangeMyInformation {
     protected global::System.Web.UI.WebControls.TextBox OldPassword;
     
     /// <summary>
-    /// CustomValidator1 控件。
-    /// </summary>
-    protected global::System.Web.UI.WebControls.CustomValidator CustomValidator1;
-    
-    /// <summary>
     /// Password 控件。
     /// </summary>
     protected global::System.Web.UI.WebControls.TextBox Password;

@@ -21,16 +21,6 @@ public partial class manage_Login {
     protected global::System.Web.UI.WebControls.TextBox Code;
     
     /// <summary>
-    /// CustomValidator1 控件。
-    /// </summary>
-    protected global::System.Web.UI.WebControls.CustomValidator CustomValidator1;
-    
-    /// <summary>
-    /// LoginBt 控件。
-    /// </summary>
-    protected global::System.Web.UI.WebControls.Button LoginBt;
-    
-    /// <summary>
     /// Aeseeecch 控件。
     /// </summary>
     protected global::System.Web.UI.WebControls.Literal Aeseeecch;

@@ -26,11 +26,6 @@ public partial class manage_Manager {
     protected global::System.Web.UI.WebControls.TextBox ManagerName;
     
     /// <summary>
-    /// ManagerNameValidator 控件。
-    /// </summary>
-    protected global::System.Web.UI.WebControls.CustomValidator ManagerNameValidator;
-    
-    /// <summary>
     /// Password 控件。
     /// </summary>
     protected global::System.Web.UI.WebControls.TextBox Password;

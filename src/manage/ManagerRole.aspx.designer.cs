@@ -66,11 +66,6 @@ public partial class manage_ManagerRole {
     protected global::System.Web.UI.WebControls.TreeView ManagerTreeView;
     
     /// <summary>
-    /// Save 控件。
-    /// </summary>
-    protected global::System.Web.UI.WebControls.Button Save;
-    
-    /// <summary>
     /// ManagerRoleEditPanel 控件。
     /// </summary>
     protected global::System.Web.UI.WebControls.Panel ManagerRoleEditPanel;

@@ -111,11 +111,6 @@ public partial class manage_Member {
     protected global::System.Web.UI.WebControls.Label RegIp;
     
     /// <summary>
-    /// Save 控件。
-    /// </summary>
-    protected global::System.Web.UI.WebControls.Button Save;
-    
-    /// <summary>
     /// MemberEditPanel 控件。
     /// </summary>
     protected global::System.Web.UI.WebControls.Panel MemberEditPanel;

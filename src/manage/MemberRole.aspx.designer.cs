@@ -56,11 +56,6 @@ public partial class manage_MemberRole {
     protected global::System.Web.UI.WebControls.TreeView MemberTreeView;
     
     /// <summary>
-    /// Save 控件。
-    /// </summary>
-    protected global::System.Web.UI.WebControls.Button Save;
-    
-    /// <summary>
     /// MemberRoleEditPanel 控件。
     /// </summary>
     protected global::System.Web.UI.WebControls.Panel MemberRoleEditPanel;
