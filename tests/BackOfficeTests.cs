@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 namespace PelsaVio.Tests
@@ -21,7 +22,9 @@ namespace PelsaVio.Tests
             Assert.Contains("admin&nbsp;您好！", desktop);
             Assert.Contains("免费版授权", desktop);
             Assert.Contains("FREE-0000-0000", desktop);
-            Assert.Contains("127.0.0.1", desktop);
+            Assert.Contains("DomainNameLabel\">127.0.0.1<", desktop);
+            Assert.Contains("LoginIP\">127.0.0.1<", desktop);
+            Assert.Matches("LoginTime\">[0-9]", desktop);
             Assert.Matches("LoginCount\">[1-9]", desktop);
         }
 
@@ -41,6 +44,12 @@ namespace PelsaVio.Tests
         public void PageAskedForWithoutSignInLeadsToLoginAndBack()
         {
             Browser browser = new Browser(_site);
+            foreach (string page in Directory.GetFiles(Path.Combine(_site.Root, "manage"), "*.aspx"))
+            {
+                if (page.EndsWith("Login.aspx") || page.EndsWith("Code.aspx")) continue;
+                browser.Get("manage/" + Path.GetFileName(page));
+                Assert.EndsWith("/manage/Login.aspx", browser.Address.AbsolutePath);
+            }
             browser.Get("manage/Default.aspx?x=1");
             Assert.EndsWith("/manage/Login.aspx", browser.Address.AbsolutePath);
             browser.SignIn("admin", "admin");
