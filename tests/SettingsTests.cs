@@ -16,7 +16,7 @@ namespace PelsaVio.Tests
             _site = site;
         }
 
-        // Admin, editing language 2 (English), which has no settings in the shipped XML files.
+        // Admin, editing language 2 (English), which has no settings in the shipped MenuConfig.xml and RegisterAgreement.xml.
         private Browser AdminInEnglish()
         {
             Browser b = new Browser(_site);
@@ -46,11 +46,17 @@ namespace PelsaVio.Tests
         [Fact]
         public void WebsiteInfoIsKeptForANewLanguage()
         {
+            XmlDocument shipped = new XmlDocument();
+            shipped.LoadXml(_site.DataFile("Website.xml"));
+            XmlNode english = shipped.SelectSingleNode("/Doc/Info[Language=2]");
+            english.ParentNode.RemoveChild(english);
+            shipped.Save(Path.Combine(_site.Root, "App_Data", "Website.xml"));
             Browser b = AdminInEnglish();
-            b.Get("manage/Website.aspx");
+            Assert.DoesNotContain("value=\"Company Website\"", b.Get("manage/Website.aspx"));
             string page = b.Click("Save", "WebsiteName", "Example Ltd", "WebsiteTitle", "Company Website", "KeyWords", "k", "Description", "d", "CopyRight", "(c)");
             Assert.Contains("站点信息配置更新成功！", page);
             Assert.Equal("Example Ltd", Xml("Website.xml", "/Doc/Info[Language=2]/WebsiteName"));
+            Assert.Equal(2, Regex.Matches(_site.DataFile("Website.xml"), "<Info>").Count);
             Assert.Equal("企业网站", Xml("Website.xml", "/Doc/Info[Language=1]/WebsiteName"));
             Assert.Contains("value=\"Example Ltd\"", b.Get("manage/Website.aspx"));
         }
@@ -65,6 +71,7 @@ namespace PelsaVio.Tests
             Assert.Equal("20", Xml("MenuConfig.xml", "/Doc/MenuConfig[Language='2']/ArticlePageSize"));
             Assert.Equal("￥", Xml("MenuConfig.xml", "/Doc/MenuConfig[Language='1']/MoneyUnit"));
             Assert.Contains("value=\"5\"", b.Get("manage/MenuConfig.aspx"));
+            Assert.Contains("合计：$", new Browser(_site).Get("Cart.aspx?id=0&Language=2"));
         }
 
         [Fact]
@@ -95,7 +102,7 @@ namespace PelsaVio.Tests
         [Fact]
         public void ManagerChangesPasswordOnlyWithTheRightOldOne()
         {
-            Browser b = Manager("pen3", "");
+            Browser b = Manager("pen3", "C_ChangeMyInformation.aspx,");
             b.Get("manage/ChangeMyInformation.aspx");
             string refused = b.Click("Chanage", "PenName", "Other", "OldPassword", "wrong", "Password", "secret", "AffirmPassword", "secret");
             Assert.Contains("原密码错误", refused);
@@ -116,12 +123,16 @@ namespace PelsaVio.Tests
         [Fact]
         public void LogListShowsSignInsAndDeletesOldEntries()
         {
-            _site.Sql("INSERT INTO log (ManagerName,Url,Info,AddTime,AddIp) VALUES ('admin','/x','old entry 3',datetime('now','localtime','-10 days'),'127.0.0.1');");
+            _site.Sql("INSERT INTO log (ManagerName,Url,Info,AddTime,AddIp) VALUES ('admin','/x','old entry 3',datetime('now','localtime','-10 days'),'127.0.0.1');" +
+                "WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i+1 FROM n WHERE i<10) INSERT INTO log (ManagerName,Url,Info,AddTime,AddIp) SELECT 'admin','/x','page entry 3',datetime('now','localtime','-1 days'),'127.0.0.1' FROM n;");
             Browser b = new Browser(_site);
             b.SignIn("admin", "admin");
             Assert.Contains("登录后台", b.Get("manage/LogList.aspx"));
-            MatchCollection pages = Regex.Matches(b.Html, "Page\\$(\\d+)");
-            string last = pages.Count == 0 ? b.Html : b.PostBack("LogList", pages[pages.Count - 1].Value);
+            Assert.Contains("Page$2", b.Html);
+            Assert.DoesNotContain("old entry 3", b.Html);
+            string last = b.Html;
+            for (int page = 2; !last.Contains("old entry 3") && Regex.IsMatch(last, "Page\\$" + page + "\\b"); page++)
+                last = b.PostBack("LogList", "Page$" + page);
             Assert.Contains("日志删除成功！", b.Click(DeleteButton(last, "old entry 3")));
             Assert.Equal("0", _site.Sql("SELECT count(*) FROM log WHERE Info='old entry 3'"));
         }
