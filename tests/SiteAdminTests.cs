@@ -57,6 +57,23 @@ namespace PelsaVio.Tests
         }
 
         [Fact]
+        public void EachModuleTypeGetsItsOwnRowsAndDeleteRemovesThem()
+        {
+            Browser b = Admin("Menu.aspx");
+            foreach (string module in new[] { "0 SinglePage", "2 PicClass", "3 ProductClass ProductConfig", "4 MessageConfig", "5 JobConfig" })
+            {
+                string[] type = module.Split(' ');
+                string file = "i4type" + type[0], count = "SELECT 0";
+                b.Click("Add", "MenuName", file, "FileName", file, "AttributerList", type[0], "OrderId", "-9");
+                string id = _site.Sql("SELECT MenuId FROM menu WHERE FileName='" + file + "';");
+                for (int i = 1; i < type.Length; i++) count += "+(SELECT count(*) FROM " + type[i] + " WHERE MenuId=" + id + ")";
+                Assert.Equal((type.Length - 1).ToString(), _site.Sql(count + ";"));
+                b.Click(InRow(b, file, "DelBt"));
+                Assert.Equal("0", _site.Sql(count + "+(SELECT count(*) FROM menu WHERE MenuId=" + id + ");"));
+            }
+        }
+
+        [Fact]
         public void MenuFileNameMustBeWellFormedAndUnique()
         {
             _site.Sql("INSERT INTO menu(MenuName,FileName,Attributer,OrderId,SiteLanguage) VALUES('甲','i4taken',0,-8,1),('乙','i4other',0,-8,1);");
