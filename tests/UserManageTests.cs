@@ -125,14 +125,20 @@ namespace PelsaVio.Tests
             _site.Sql(string.Format("INSERT INTO managerRole (Title,SiteLanguage) VALUES ('{0}',1);", title));
             string roleId = _site.Sql(string.Format("SELECT RoleId FROM managerRole WHERE Title='{0}';", title));
             string name = Manager(roleId, "");
-            Browser admin = Admin("ManagerRole.aspx");
-            admin.Click(RowButton(admin, title, "DelBt"));
-            Assert.Contains("组删除出错：还有管理员属于此组", admin.Html);
+            DeleteGroupInUse("ManagerRole.aspx", "managerRole", title, "组删除出错：还有管理员属于此组",
+                string.Format("UPDATE manager SET RoleId=',1,' WHERE ManagerName='{0}';", name));
+        }
 
-            _site.Sql(string.Format("UPDATE manager SET RoleId=',1,' WHERE ManagerName='{0}';", name));
+        // Deleting the group is refused while it is in use, and done once the release SQL has run.
+        private void DeleteGroupInUse(string page, string table, string title, string refused, string release)
+        {
+            Browser admin = Admin(page);
+            admin.Click(RowButton(admin, title, "DelBt"));
+            Assert.Contains(refused, admin.Html);
+            _site.Sql(release);
             admin.Click(RowButton(admin, title, "DelBt"));
             Assert.Contains("组删除成功！", admin.Html);
-            Assert.Equal("0", _site.Sql(string.Format("SELECT count(*) FROM managerRole WHERE Title='{0}';", title)));
+            Assert.Equal("0", _site.Sql(string.Format("SELECT count(*) FROM {0} WHERE Title='{1}';", table, title)));
         }
 
         [Fact]
@@ -147,6 +153,16 @@ namespace PelsaVio.Tests
             Assert.Contains("会员组权限定义成功！", admin.Html);
             Assert.Contains("value=\"1_" + classId + "_b\" checked=\"checked\"", admin.Html);
             Assert.Equal("1_" + classId + "_b,", _site.Sql(string.Format("SELECT RoleList FROM memberRole WHERE Title='{0}';", title)));
+        }
+
+        [Fact]
+        public void AMemberGroupWithMembersIsNotDeleted()
+        {
+            string title = Unique("r"), name = Unique("u");
+            _site.Sql(string.Format("INSERT INTO memberRole (Title,SiteLanguage) VALUES ('{0}',1);" +
+                "INSERT INTO Member (MemberName,Password,SiteLanguage,RoleId) VALUES ('{1}','{2}',1,last_insert_rowid());", title, name, AdminMD5));
+            DeleteGroupInUse("MemberRole.aspx", "memberRole", title, "组删除出错：还有会员属于此组",
+                string.Format("DELETE FROM Member WHERE MemberName='{0}';", name));
         }
 
         [Fact]
@@ -175,6 +191,8 @@ namespace PelsaVio.Tests
             admin.Click("Save", "FullName", "张三", "PassWord", "");
             Assert.Contains("会员资料更新成功！", admin.Html);
             Assert.Equal("张三|" + AdminMD5 + "|2", _site.Sql(string.Format("SELECT FullName,Password,RoleId FROM Member WHERE MemberName='{0}';", name)));
+            admin.Click("Save", "PassWord", "pw2", "RoleList", "1");
+            Assert.Equal(PelsaVio.Web.Function.MD5("pw2") + "|1", _site.Sql(string.Format("SELECT Password,RoleId FROM Member WHERE MemberName='{0}';", name)));
 
             admin.Click(RowButton(admin, name, "DelBt"));
             Assert.Contains("会员删除成功！", admin.Html);
