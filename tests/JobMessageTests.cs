@@ -28,28 +28,11 @@ namespace PelsaVio.Tests
             return _site.Sql(string.Format("INSERT INTO Message(MenuId,Title,MessageContent,AddIp,IsAnswer,MemberId,Field0) VALUES({0},'{1}','{1} body','127.0.0.1',{2},{3},'13800001111'); SELECT last_insert_rowid();", menu, title, answered, member));
         }
 
-        // Signs in as a new manager whose only group holds the given rights.
-        private Browser Manager(string name, string rights)
-        {
-            _site.Sql(string.Format("INSERT INTO managerRole(Title,RoleList,IsAdmin,SiteLanguage) VALUES('{0}','{1}',0,1);" +
-                "INSERT INTO manager(ManagerName,Password,PenName,RoleId,LoginUrl) SELECT '{0}',Password,'{0}',','||last_insert_rowid()||',','Default.aspx' FROM manager WHERE ManagerName='admin';", name, rights));
-            Browser b = new Browser(_site);
-            b.SignIn(name, "admin");
-            return b;
-        }
-
-        private Browser Admin()
-        {
-            Browser b = new Browser(_site);
-            b.SignIn("admin", "admin");
-            return b;
-        }
-
         [Fact]
         public void ManagerReadsAnswersAndDeletesAMessage()
         {
             string menu = Menu(4, "msg_read"), id = Message(menu, "msg_read_title", 0, 7);
-            Browser b = Admin();
+            Browser b = _site.Admin();
             Assert.Contains("msg_read_title", b.Get("manage/MessageList.aspx?MenuId=" + menu));
             string page = b.Click("EditBt");
             Assert.Contains("电话", page);
@@ -68,7 +51,7 @@ namespace PelsaVio.Tests
             string menu = Menu(4, "msg_search");
             Message(menu, "msg_search_answered", 1);
             Message(menu, "msg_search_open", 0);
-            Browser b = Admin();
+            Browser b = _site.Admin();
             b.Get("manage/MessageList.aspx?MenuId=" + menu);
             string page = b.Click("SearchBt", "IsAnswerList", "1");
             Assert.Contains("msg_search_answered", page);
@@ -82,7 +65,7 @@ namespace PelsaVio.Tests
         public void AuditorMayApproveButNotAnswerOrDeleteMessages()
         {
             string menu = Menu(4, "msg_rights"), id = Message(menu, "msg_rights_title", 0);
-            Browser b = Manager("msg_auditor", "4_" + menu + "_c");
+            Browser b = _site.Manager("msg_auditor", "4_" + menu + "_c");
             string list = b.Get("manage/MessageList.aspx?MenuId=" + menu);
             Assert.Matches("name=\"[^\"]*DelBt\"[^>]*disabled", list);
             Assert.DoesNotMatch("name=\"[^\"]*EditBt\"[^>]*disabled", list);
@@ -95,7 +78,7 @@ namespace PelsaVio.Tests
         public void ManagerAddsEditsSearchesAndDeletesJobs()
         {
             string menu = Menu(5, "job_list", "job_list_template");
-            Browser b = Admin();
+            Browser b = _site.Admin();
             Assert.Contains("job_list_template", b.Get("manage/JobList.aspx?MenuId=" + menu));
             Assert.Contains("职位添加成功", b.Click("Save", "JobTitle", "job_list_a", "EndTime", "2030-1-2"));
             Assert.Equal("job_list_a|job_list_template|2030-01-02 00:00:00", _site.Sql("SELECT Title,JobContent,EndTime FROM Job WHERE MenuId=" + menu));
@@ -112,7 +95,7 @@ namespace PelsaVio.Tests
         public void JobWithABadDateIsNotSaved()
         {
             string menu = Menu(5, "job_date");
-            Browser b = Admin();
+            Browser b = _site.Admin();
             b.Get("manage/JobList.aspx?MenuId=" + menu);
             Assert.Contains("日期格式不正确", b.Click("Save", "JobTitle", "job_date_a", "EndTime", "not a date"));
             Assert.Equal("0", _site.Sql("SELECT COUNT(*) FROM Job WHERE MenuId=" + menu));
@@ -122,7 +105,7 @@ namespace PelsaVio.Tests
         public void EmptyJobTemplatesAreFilledFromTheEditorTemplatesAndSaved()
         {
             string menu = Menu(5, "job_config");
-            Browser b = Admin();
+            Browser b = _site.Admin();
             Assert.Contains("毕业院校", b.Get("manage/Job.aspx?MenuId=" + menu));
             Assert.Equal("1|1", _site.Sql("SELECT JobContentTemplate LIKE '%职位名称%', ResumeContentTemplate LIKE '%毕业院校%' FROM JobConfig WHERE MenuId=" + menu));
             Assert.Contains("栏目配置更新成功", b.Click("Save", "JobContentTemplate", "<p>job_config_mine</p>"));
@@ -134,7 +117,7 @@ namespace PelsaVio.Tests
         {
             string menu = Menu(5, "job_rights", "x");
             _site.Sql(string.Format("INSERT INTO Job(MenuId,Title) VALUES({0},'job_rights_a'); INSERT INTO Resume(MenuId,JobTitle,FullName) VALUES({0},'job_rights_a','someone');", menu));
-            Browser b = Manager("job_editor", string.Format("5_{0}_b,5_{0}_e", menu));
+            Browser b = _site.Manager("job_editor", string.Format("5_{0}_b,5_{0}_e", menu));
             string page = b.Get("manage/Job.aspx?MenuId=" + menu);
             Assert.Matches("name=\"[^\"]*\\$Save\"[^>]*disabled", page);
             page = b.Get("manage/JobList.aspx");
@@ -152,7 +135,7 @@ namespace PelsaVio.Tests
         {
             string menu = Menu(5, "resume_list");
             string id = _site.Sql(string.Format("INSERT INTO Resume(MenuId,JobTitle,FullName,ResumeContent,Remark) VALUES({0},'resume_job','resume_person','<p>resume_body</p>','call back'); SELECT last_insert_rowid();", menu));
-            Browser b = Admin();
+            Browser b = _site.Admin();
             b.Get("manage/ResumeList.aspx?MenuId=" + menu);
             Assert.DoesNotContain("resume_person", b.Click("SearchBt", "ResumeTitleKey", "nothing_like_it"));
             Assert.Contains("resume_person", b.Click("SearchBt", "ResumeTitleKey", "RESUME_BODY"));

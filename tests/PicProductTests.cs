@@ -16,16 +16,10 @@ namespace PelsaVio.Tests
             _site = site;
         }
 
-        // Runs the insert and gives the new row's id.
-        private string Insert(string sql)
-        {
-            return _site.Sql(sql + "; SELECT last_insert_rowid();");
-        }
-
         // A menu of the type (2 pictures, 3 products) with its root class, as D_Menu adds it; gives the menu id.
         private string Menu(string file, int attributer, int encrypt = 0)
         {
-            string menu = Insert($"INSERT INTO menu (MenuName,FileName,Attributer,Encrypt,Show,SiteLanguage) VALUES ('{file}','{file}',{attributer},{encrypt},1,1)");
+            string menu = _site.Insert($"INSERT INTO menu (MenuName,FileName,Attributer,Encrypt,Show,SiteLanguage) VALUES ('{file}','{file}',{attributer},{encrypt},1,1)");
             if (attributer == 3)
                 _site.Sql($"INSERT INTO ProductConfig (MenuId,AttributeNum,Attribute0,Attribute1,Attribute2) VALUES ({menu},2,'颜色','重量','产地');");
             return menu;
@@ -33,17 +27,17 @@ namespace PelsaVio.Tests
 
         private string Class(string table, string file, string menuId, string parentId)
         {
-            return Insert($"INSERT INTO {table}Class (ClassName,FileName,MenuId,ParentId,SiteLanguage) VALUES ('{file}类','{file}',{menuId},{parentId},1)");
+            return _site.Insert($"INSERT INTO {table}Class (ClassName,FileName,MenuId,ParentId,SiteLanguage) VALUES ('{file}类','{file}',{menuId},{parentId},1)");
         }
 
         private string Pic(string classId, string menuId, string title, string addTime)
         {
-            return Insert($"INSERT INTO Pic (PicClassId,Title,PicShortContent,PicContent,PicPathSmall,PicPathBig,MenuId,AddTime,SiteLanguage) VALUES ({classId},'{title}','{title}简介','<p>{title}正文</p>','/UpLoad/s.jpg','/UpLoad/b.jpg',{menuId},'{addTime}',1)");
+            return _site.Insert($"INSERT INTO Pic (PicClassId,Title,PicShortContent,PicContent,PicPathSmall,PicPathBig,MenuId,AddTime,SiteLanguage) VALUES ({classId},'{title}','{title}简介','<p>{title}正文</p>','/UpLoad/s.jpg','/UpLoad/b.jpg',{menuId},'{addTime}',1)");
         }
 
         private string Product(string classId, string menuId, string name, string price)
         {
-            return Insert($"INSERT INTO Product (ProductClassId,ProductName,ProductNumber,Price,ProductContent,Attribute0,Attribute1,Attribute2,MenuId,AddTime,SiteLanguage) VALUES ({classId},'{name}','NO-{name}',{price},'<p>{name}详细</p>','黑色','5kg','上海',{menuId},'2023-01-01 00:00:00',1)");
+            return _site.Insert($"INSERT INTO Product (ProductClassId,ProductName,ProductNumber,Price,ProductContent,Attribute0,Attribute1,Attribute2,MenuId,AddTime,SiteLanguage) VALUES ({classId},'{name}','NO-{name}',{price},'<p>{name}详细</p>','黑色','5kg','上海',{menuId},'2023-01-01 00:00:00',1)");
         }
 
         private static int Count(string html, string text)
@@ -118,7 +112,7 @@ namespace PelsaVio.Tests
             string menu = Menu("i11secret", 3, 1);
             string cls = Class("Product", "i11secret", menu, "0");
             string id = Product(cls, menu, "i11hidden", "1");
-            string role = Insert($"INSERT INTO memberRole (Title,RoleList,SiteLanguage) VALUES ('i11','3_{cls}_a',1)");
+            string role = _site.Insert($"INSERT INTO memberRole (Title,RoleList,SiteLanguage) VALUES ('i11','3_{cls}_a',1)");
             _site.Sql($"INSERT INTO Member (MemberName,Password,RoleId,SiteLanguage) VALUES ('i11member','6FA59390F8AB99F68A106F057BAB1BA0',{role},1);");
             Browser browser = new Browser(_site);
             Assert.DoesNotContain("i11hidden", browser.Get("Product.aspx?FileName=i11secret&Language=1"));

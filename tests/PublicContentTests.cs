@@ -16,30 +16,24 @@ namespace PelsaVio.Tests
             _site = site;
         }
 
-        // Runs the insert and gives the new row's id.
-        private string Insert(string sql)
-        {
-            return _site.Sql(sql + "; SELECT last_insert_rowid();");
-        }
-
         private string Menu(string file, int attributer, int language, int encrypt = 0)
         {
-            return Insert($"INSERT INTO menu (MenuName,FileName,Attributer,Encrypt,Show,SiteLanguage) VALUES ('{file}','{file}',{attributer},{encrypt},1,{language})");
+            return _site.Insert($"INSERT INTO menu (MenuName,FileName,Attributer,Encrypt,Show,SiteLanguage) VALUES ('{file}','{file}',{attributer},{encrypt},1,{language})");
         }
 
         private string SinglePage(string file, string menuId, string parentId, string content, int language = 1)
         {
-            return Insert($"INSERT INTO SinglePage (Title,FileName,MenuId,ParentId,PageContent,SiteLanguage) VALUES ('{file}标题','{file}',{menuId},{parentId},'{content}',{language})");
+            return _site.Insert($"INSERT INTO SinglePage (Title,FileName,MenuId,ParentId,PageContent,SiteLanguage) VALUES ('{file}标题','{file}',{menuId},{parentId},'{content}',{language})");
         }
 
         private string ArticleClass(string file, string menuId, string parentId, int language = 1)
         {
-            return Insert($"INSERT INTO ArticleClass (ClassName,FileName,MenuId,ParentId,SiteLanguage) VALUES ('{file}类','{file}',{menuId},{parentId},{language})");
+            return _site.Insert($"INSERT INTO ArticleClass (ClassName,FileName,MenuId,ParentId,SiteLanguage) VALUES ('{file}类','{file}',{menuId},{parentId},{language})");
         }
 
         private string Article(string classId, string menuId, string title, string addTime, int language = 1)
         {
-            return Insert($"INSERT INTO Article (ArticleClassId,Title,Author,ArticleContent,MenuId,AddTime,SiteLanguage) VALUES ({classId},'{title}','李四','{title}的正文',{menuId},'{addTime}',{language})");
+            return _site.Insert($"INSERT INTO Article (ArticleClassId,Title,Author,ArticleContent,MenuId,AddTime,SiteLanguage) VALUES ({classId},'{title}','李四','{title}的正文',{menuId},'{addTime}',{language})");
         }
 
         private static int Hits(string html)
@@ -76,7 +70,7 @@ namespace PelsaVio.Tests
         public void MembersOnlyPageShowsOnlyToAMemberWithTheRight()
         {
             string page = SinglePage("p10secret", Menu("p10secret", 0, 1, 1), "0", "会员内容");
-            string role = Insert($"INSERT INTO memberRole (Title,RoleList,SiteLanguage) VALUES ('p10','0_{page},',1)");
+            string role = _site.Insert($"INSERT INTO memberRole (Title,RoleList,SiteLanguage) VALUES ('p10','0_{page},',1)");
             _site.Sql($"INSERT INTO Member (MemberName,Password,RoleId,SiteLanguage) VALUES ('p10member','6FA59390F8AB99F68A106F057BAB1BA0',{role},1);");
             Browser browser = new Browser(_site);
             string html = browser.Get("Page.aspx?FileName=p10secret&Language=1");
@@ -160,7 +154,7 @@ namespace PelsaVio.Tests
         [Fact]
         public void NoticeShows()
         {
-            string id = Insert("INSERT INTO Notice (Title,NoticeContent,AddTime,SiteLanguage) VALUES ('n10放假通知','<p>n10国庆放假</p>','2024-10-01 08:00:00',1)");
+            string id = _site.Insert("INSERT INTO Notice (Title,NoticeContent,AddTime,SiteLanguage) VALUES ('n10放假通知','<p>n10国庆放假</p>','2024-10-01 08:00:00',1)");
             string html = new Browser(_site).Get($"NoticeDatail.aspx?Id={id}&Language=1");
             Assert.Contains("n10放假通知", html);
             Assert.Contains("<p>n10国庆放假</p>", html);
@@ -173,8 +167,8 @@ namespace PelsaVio.Tests
             SinglePage("s10page", Menu("s10page", 0, 1), "0", "s10word");
             string menu = Menu("s10news", 1, 1);
             string article = Article(ArticleClass("s10news", menu, "0"), menu, "s10word", "2023-01-01 00:00:00");
-            string pic = Insert("INSERT INTO PicClass (ClassName,FileName,SiteLanguage) VALUES ('s10pics','s10pics',1); INSERT INTO Pic (PicClassId,Title,SiteLanguage) VALUES (last_insert_rowid(),'s10word图',1)");
-            string product = Insert("INSERT INTO ProductClass (ClassName,FileName,SiteLanguage) VALUES ('s10goods','s10goods',1); INSERT INTO Product (ProductClassId,ProductName,SiteLanguage) VALUES (last_insert_rowid(),'s10word机',1)");
+            string pic = _site.Insert("INSERT INTO PicClass (ClassName,FileName,SiteLanguage) VALUES ('s10pics','s10pics',1); INSERT INTO Pic (PicClassId,Title,SiteLanguage) VALUES (last_insert_rowid(),'s10word图',1)");
+            string product = _site.Insert("INSERT INTO ProductClass (ClassName,FileName,SiteLanguage) VALUES ('s10goods','s10goods',1); INSERT INTO Product (ProductClassId,ProductName,SiteLanguage) VALUES (last_insert_rowid(),'s10word机',1)");
             string html = new Browser(_site).Get("PelsaVioSearch.aspx?key=s10word&Language=1");
             Assert.Equal(4, Hits(html));
             Assert.Contains("<a href='page.aspx?FileName=s10page&Language=1'>s10page标题</a>", html);

@@ -25,16 +25,6 @@ namespace PelsaVio.Tests
             return b;
         }
 
-        // A signed-in manager in a group of its own (not admin) with the given rights; password "admin".
-        private Browser Manager(string name, string rights)
-        {
-            _site.Sql(string.Format("INSERT INTO managerRole (Title,RoleList,IsAdmin) VALUES ('{0}','{1}',0);" +
-                "INSERT INTO manager (ManagerName,Password,PenName,RoleId) VALUES ('{0}','21232F297A57A5A743894A0E4A801FC3','{0}',','||last_insert_rowid()||',');", name, rights));
-            Browser b = new Browser(_site);
-            b.SignIn(name, "admin");
-            return b;
-        }
-
         private string Xml(string file, string xpath)
         {
             XmlDocument doc = new XmlDocument();
@@ -91,7 +81,7 @@ namespace PelsaVio.Tests
         [Fact]
         public void OnlyTheManagersRightsEnableSaving()
         {
-            Browser b = Manager("rights3", "C_Website.aspx,");
+            Browser b = _site.Manager("rights3", "C_Website.aspx,");
             Assert.DoesNotMatch("name=\"[^\"]*Save\"[^>]*disabled", b.Get("manage/Website.aspx"));
             Assert.Matches("name=\"[^\"]*Save\"[^>]*disabled", b.Get("manage/MenuConfig.aspx"));
             Assert.Matches("GuestRoleIdList\"[^>]*>\\s*</select>", b.Get("manage/MemberAgreement.aspx"));
@@ -102,7 +92,7 @@ namespace PelsaVio.Tests
         [Fact]
         public void ManagerChangesPasswordOnlyWithTheRightOldOne()
         {
-            Browser b = Manager("pen3", "C_ChangeMyInformation.aspx,");
+            Browser b = _site.Manager("pen3", "C_ChangeMyInformation.aspx,");
             b.Get("manage/ChangeMyInformation.aspx");
             string refused = b.Click("Chanage", "PenName", "Other", "OldPassword", "wrong", "Password", "secret", "AffirmPassword", "secret");
             Assert.Contains("原密码错误", refused);

@@ -28,16 +28,7 @@ namespace PelsaVio.Tests
         // A browser signed in as admin, or as a new manager whose group holds only the given rights.
         private Browser Manager(string rights = null)
         {
-            Browser b = new Browser(_site);
-            if (rights == null)
-                b.SignIn("admin", "admin");
-            else
-            {
-                _site.Sql(string.Format("INSERT INTO managerRole (Title,RoleList,IsAdmin,SiteLanguage) VALUES ('{0}','{1}',0,1);" +
-                    "INSERT INTO manager (ManagerName,Password,PenName,RoleId) VALUES ('{0}','21232F297A57A5A743894A0E4A801FC3','{0}',','||last_insert_rowid()||',');", _n, rights));
-                b.SignIn(_n, "admin");
-            }
-            return b;
+            return rights == null ? _site.Admin() : _site.Manager(_n, rights);
         }
 
         private string Root(string menu)

@@ -17,14 +17,6 @@ namespace PelsaVio.Tests
             _site = site;
         }
 
-        private Browser Admin(string page)
-        {
-            Browser b = new Browser(_site);
-            b.SignIn("admin", "admin");
-            b.Get("manage/" + page);
-            return b;
-        }
-
         /// <summary>The posted name of control id in the first grid row holding text.</summary>
         private static string InRow(Browser b, string text, string id)
         {
@@ -39,7 +31,7 @@ namespace PelsaVio.Tests
         [Fact]
         public void MenuIsAddedWithItsModuleEditedAndDeleted()
         {
-            Browser b = Admin("Menu.aspx");
+            Browser b = _site.Admin("Menu.aspx");
             b.Click("Add", "MenuName", "文章四", "FileName", "i4news", "AttributerList", "1", "OrderId", "-9");
             Assert.Contains("栏目添加成功！", b.Html);
             string id = _site.Sql("SELECT MenuId FROM menu WHERE FileName='i4news' AND Attributer=1 AND SiteLanguage=1;");
@@ -59,7 +51,7 @@ namespace PelsaVio.Tests
         [Fact]
         public void EachModuleTypeGetsItsOwnRowsAndDeleteRemovesThem()
         {
-            Browser b = Admin("Menu.aspx");
+            Browser b = _site.Admin("Menu.aspx");
             foreach (string module in new[] { "0 SinglePage", "2 PicClass", "3 ProductClass ProductConfig", "4 MessageConfig", "5 JobConfig" })
             {
                 string[] type = module.Split(' ');
@@ -77,7 +69,7 @@ namespace PelsaVio.Tests
         public void MenuFileNameMustBeWellFormedAndUnique()
         {
             _site.Sql("INSERT INTO menu(MenuName,FileName,Attributer,OrderId,SiteLanguage) VALUES('甲','i4taken',0,-8,1),('乙','i4other',0,-8,1);");
-            Browser b = Admin("Menu.aspx");
+            Browser b = _site.Admin("Menu.aspx");
             b.Click("Add", "MenuName", "重名", "FileName", "i4taken", "AttributerList", "0");
             Assert.DoesNotContain("栏目添加成功！", b.Html);
             b.Click("Add", "MenuName", "坏名", "FileName", "i4-bad", "AttributerList", "0");
@@ -92,7 +84,7 @@ namespace PelsaVio.Tests
         public void NoticeIsAddedSearchedPagedEditedAndDeleted()
         {
             _site.Sql("WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i+1 FROM n WHERE i<10) INSERT INTO Notice(Title,AddTime,SiteLanguage) SELECT 'i4page'||i,'2001-01-01',1 FROM n;");
-            Browser b = Admin("Notice.aspx");
+            Browser b = _site.Admin("Notice.aspx");
             b.Click("Save", "NoticeTitle", "i4page公告", "NoticeContent", "<p>内容</p>");
             Assert.Contains("公告添加成功！", b.Html);
             Assert.Equal("<p>内容</p>", _site.Sql("SELECT NoticeContent FROM Notice WHERE Title='i4page公告';"));
@@ -113,7 +105,7 @@ namespace PelsaVio.Tests
         [Fact]
         public void CustomTagIsAddedEditedSearchedAndDeleted()
         {
-            Browser b = Admin("CustomTag.aspx");
+            Browser b = _site.Admin("CustomTag.aspx");
             b.Click("Save", "CustomTagName", "i4tag", "CustomTagContent", "<b>x</b>", "CustomTagRemark", "备注");
             Assert.Contains("自定义标签添加成功！", b.Html);
             b.Click(InRow(b, "i4tag", "EditBt"));
@@ -128,7 +120,7 @@ namespace PelsaVio.Tests
         [Fact]
         public void FriendLinksOfTextAndLogoAreAddedEditedAndDeleted()
         {
-            Browser b = Admin("FriendLink.aspx");
+            Browser b = _site.Admin("FriendLink.aspx");
             b.Click("Save", "TypeList", "false", "FriendLinkTitle", "", "Url", "http://i4.none/");
             Assert.DoesNotContain("友情链接添加成功！", b.Html);
             b.Click("Save", "TypeList", "false", "FriendLinkTitle", "i4文字", "Url", "http://i4.text/");
@@ -145,7 +137,7 @@ namespace PelsaVio.Tests
         [Fact]
         public void VoteIsAddedEditedAndDeleted()
         {
-            Browser b = Admin("Vote.aspx");
+            Browser b = _site.Admin("Vote.aspx");
             b.Click("Save", "VoteTitle", "i4投票", "TypeList", "false", "LockedList", "false", "LabelStr", "好\r\n中\r\n差\r\n", "ValueStr", "1\r\n2\r\n3");
             Assert.Contains("投票添加成功！", b.Html);
             b.Click(InRow(b, "i4投票", "EditBt"));

@@ -65,6 +65,31 @@ namespace PelsaVio.Tests
             }
         }
 
+        /// <summary>Runs an insert of the test's own rows and gives the new row's id.</summary>
+        public string Insert(string sql)
+        {
+            return Sql(sql + "; SELECT last_insert_rowid();");
+        }
+
+        /// <summary>A browser signed in as the first manager, on the back-office page.</summary>
+        public Browser Admin(string page = "Default.aspx")
+        {
+            Browser b = new Browser(this);
+            b.SignIn("admin", "admin");
+            b.Get("manage/" + page);
+            return b;
+        }
+
+        /// <summary>A browser signed in as a new manager (password "admin") of a new group that holds only the rights.</summary>
+        public Browser Manager(string name, string rights)
+        {
+            Sql(string.Format("INSERT INTO managerRole (Title,RoleList,IsAdmin,SiteLanguage) VALUES ('{0}','{1}',0,1);" +
+                "INSERT INTO manager (ManagerName,Password,PenName,RoleId,LoginUrl) VALUES ('{0}','21232F297A57A5A743894A0E4A801FC3','{0}',','||last_insert_rowid()||',','Default.aspx');", name, rights));
+            Browser b = new Browser(this);
+            b.SignIn(name, "admin");
+            return b;
+        }
+
         public void Dispose()
         {
             Process.Start("kill", "-TERM " + _host.Id).WaitForExit();

@@ -16,14 +16,6 @@ namespace PelsaVio.Tests
             _site = site;
         }
 
-        private Browser Admin(string page)
-        {
-            Browser b = new Browser(_site);
-            b.SignIn("admin", "admin");
-            b.Get("manage/" + page);
-            return b;
-        }
-
         private static string Unique(string prefix)
         {
             return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -57,7 +49,7 @@ namespace PelsaVio.Tests
         public void AddedManagerSignsInToHisStartPage()
         {
             string name = Unique("n");
-            Browser admin = Admin("Manager.aspx");
+            Browser admin = _site.Admin("Manager.aspx");
             admin.Click("Save", "ManagerName", name, "Password", "pw1", "PenName", "笔名", "LoginUrl", "Member.aspx", "ManagerRoleCheckBoxList$0", "on");
             Assert.Contains("管理员添加成功！", admin.Html);
 
@@ -70,7 +62,7 @@ namespace PelsaVio.Tests
         [Fact]
         public void ADuplicateManagerNameIsRefused()
         {
-            Browser admin = Admin("Manager.aspx");
+            Browser admin = _site.Admin("Manager.aspx");
             admin.Click("Save", "ManagerName", "ADMIN", "Password", "pw", "PenName", "x");
             Assert.Contains("此登录名已存在", admin.Html);
             Assert.Equal("1", _site.Sql("SELECT count(*) FROM manager WHERE ManagerName LIKE 'admin';"));
@@ -80,7 +72,7 @@ namespace PelsaVio.Tests
         public void EditingWithoutAPasswordKeepsItAndDeleteRemovesTheManager()
         {
             string name = Manager("1", "");
-            Browser admin = Admin("Manager.aspx");
+            Browser admin = _site.Admin("Manager.aspx");
             admin.Click(RowButton(admin, name, "EditBt"));
             string penName = Regex.Match(admin.Html, "<input[^>]*value=\"" + name + "\"[^>]*name=\"([^\"]+)\"").Groups[1].Value;
             admin.Click("UpdateBt", penName, "新笔名", "ChangPassword", "");
@@ -96,7 +88,7 @@ namespace PelsaVio.Tests
         public void AGroupsTickedRightsAreWhatItsManagerIsAllowed()
         {
             string classId = ArticleClass("0"), title = Unique("g");
-            Browser admin = Admin("ManagerRole.aspx");
+            Browser admin = _site.Admin("ManagerRole.aspx");
             admin.Click("AddClass", "AddRoleTitle", title);
             Assert.Contains("管理员组添加成功！", admin.Html);
             admin.Click(RowButton(admin, title, "EditBt"));
@@ -132,7 +124,7 @@ namespace PelsaVio.Tests
         // Deleting the group is refused while it is in use, and done once the release SQL has run.
         private void DeleteGroupInUse(string page, string table, string title, string refused, string release)
         {
-            Browser admin = Admin(page);
+            Browser admin = _site.Admin(page);
             admin.Click(RowButton(admin, title, "DelBt"));
             Assert.Contains(refused, admin.Html);
             _site.Sql(release);
@@ -145,7 +137,7 @@ namespace PelsaVio.Tests
         public void AMemberGroupsRightsAreSavedFromItsTree()
         {
             string classId = ArticleClass("1"), title = Unique("r");
-            Browser admin = Admin("MemberRole.aspx");
+            Browser admin = _site.Admin("MemberRole.aspx");
             admin.Click("AddClass", "AddRoleTitle", title);
             Assert.Contains("会员组添加成功！", admin.Html);
             admin.Click(RowButton(admin, title, "EditBt"));
@@ -168,7 +160,7 @@ namespace PelsaVio.Tests
         [Fact]
         public void TheVisitorsGroupIsNotDeleted()
         {
-            Browser admin = Admin("MemberRole.aspx");
+            Browser admin = _site.Admin("MemberRole.aspx");
             admin.Click(RowButton(admin, "游客", "DelBt"));
             Assert.Contains("此组被设置为“未登录会员组”或“会员注册默认组”", admin.Html);
             Assert.Equal("1", _site.Sql("SELECT count(*) FROM memberRole WHERE RoleId=1;"));
@@ -180,7 +172,7 @@ namespace PelsaVio.Tests
             string prefix = Unique("u");
             for (int i = 0; i < 11; i++)
                 _site.Sql(string.Format("INSERT INTO Member (MemberName,Password,FullName,SiteLanguage,RoleId) VALUES ('{0}{1}','{2}','',1,2);", prefix, i, AdminMD5));
-            Browser admin = Admin("Member.aspx");
+            Browser admin = _site.Admin("Member.aspx");
             admin.Click("SearchBt", "MemberNameKey", prefix);
             Assert.Equal(10, Regex.Matches(admin.Html, ">" + prefix).Count);
             admin.PostBack("ctl00$MidContent$MemberList", "Page$2");
