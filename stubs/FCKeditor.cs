@@ -18,8 +18,6 @@ namespace FredCK.FCKeditorV2
             get { return (string)ViewState["Value"] ?? ""; }
             set { ViewState["Value"] = value; }
         }
-        public string BasePath { get; set; }
-        public string ToolbarSet { get; set; }
 
         /// <summary>Fills Value with the named template of ~/fckeditor/fcktemplates.xml.</summary>
         public void LoadTemplate(string name)

@@ -34,7 +34,7 @@
             <p>标签名：<asp:TextBox ID="CustomTagName" runat="server" MaxLength="50" />
                 <asp:RequiredFieldValidator ID="CustomTagNameRequired" runat="server" ControlToValidate="CustomTagName" ValidationGroup="CustomTagSave" ErrorMessage="请填写标签名" Display="Dynamic" /></p>
             <p>内容：</p>
-            <FCKeditorV2:FCKeditor ID="CustomTagContent" runat="server" BasePath="~/fckeditor/" Width="100%" Height="300" />
+            <FCKeditorV2:FCKeditor ID="CustomTagContent" runat="server" Width="100%" Height="300" />
             <p>备注：<asp:TextBox ID="CustomTagRemark" runat="server" MaxLength="255" Width="400" /></p>
             <p><asp:Button ID="Save" runat="server" Text="添加标签" ValidationGroup="CustomTagSave" OnClick="Save_Click" /></p>
         </ContentTemplate>

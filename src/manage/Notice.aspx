@@ -35,7 +35,7 @@
             <p>标题：<asp:TextBox ID="NoticeTitle" runat="server" MaxLength="200" Width="400" />
                 <asp:RequiredFieldValidator ID="NoticeTitleRequired" runat="server" ControlToValidate="NoticeTitle" ValidationGroup="NoticeSave" ErrorMessage="请填写标题" Display="Dynamic" /></p>
             <p>内容：</p>
-            <FCKeditorV2:FCKeditor ID="NoticeContent" runat="server" BasePath="~/fckeditor/" Width="100%" Height="300" />
+            <FCKeditorV2:FCKeditor ID="NoticeContent" runat="server" Width="100%" Height="300" />
             <p>时间：<asp:TextBox ID="AddTime" runat="server" />
                 <asp:CustomValidator ID="CustomValidator1" runat="server" ControlToValidate="AddTime" ValidateEmptyText="true" ValidationGroup="NoticeSave" OnServerValidate="CustomValidator1_ServerValidate1" ErrorMessage="时间格式错误" Display="Dynamic" /></p>
             <p><asp:Button ID="Save" runat="server" Text="添加公告" ValidationGroup="NoticeSave" OnClick="Save_Click" /></p>
