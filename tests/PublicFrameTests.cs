@@ -89,6 +89,7 @@ namespace PelsaVio.Tests
         [Fact]
         public void EnabledTemplateBecomesTheMastersOfThePublicPages()
         {
+            _site.Sql("INSERT INTO CustomTag (CustomTagName,CustomTagContent,SiteLanguage) VALUES ('HomeTag','<b>c17tag</b>',1),('HomeTag','<b>c17english</b>',2);");
             Browser b = new Browser(_site);
             b.SignIn("admin", "admin");
             b.Get("manage/Template.aspx");
@@ -99,6 +100,13 @@ namespace PelsaVio.Tests
             Assert.Contains("Master/zh-CN/css/style.css", home);
             Assert.Contains("LoginButton", home);
             Assert.Equal("企业网站", Title(home));
+            Assert.Contains("<h1>企业网站</h1>", home);
+            Assert.Contains("<b>c17tag</b>", home);
+            Assert.DoesNotContain("c17english", home);
+            foreach (string part in new[] { "<div class=\"picModule\">", "<div class=\"productModule\">", "<div class=\"noticeModule\">", "<ul class=\"friendLinkModule\">", "SearchModuleButton", "<meta name=\"keywords\" content=\"企业网站\" />", "<p>版权所有</p>" })
+                Assert.Contains(part, home);
+            Assert.Equal(3, Regex.Matches(home, "<ul class=\"menuModule\">").Count);
+            Assert.Contains("SearchModuleButton", new Browser(_site).Get("PelsaVioSearch.aspx?Language=1"));
         }
 
         [Fact]

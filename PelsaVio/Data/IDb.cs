@@ -24,6 +24,9 @@ namespace PelsaVio.Data
         /// <summary>All rows with their own types; fields may start with "TOP n ".</summary>
         DataTable DataTable(string fields, string table, string where, string order);
 
+        /// <summary>DataTable with the where fragment's @p0, @p1, … bound to the values.</summary>
+        DataTable DataTable(string fields, string table, string where, string order, params object[] values);
+
         /// <summary>One page (1-based) of the rows.</summary>
         DataTable DataTablePageSplit(string fields, string table, string where, string order, string pageIndex, string pageSize, string keyField);
 

@@ -56,7 +56,12 @@ namespace PelsaVio.Data
 
         public System.Data.DataTable DataTable(string fields, string table, string where, string order)
         {
-            return Query(fields, Select(fields, table, where, order, null), false);
+            return DataTable(fields, table, where, order, new object[0]);
+        }
+
+        public System.Data.DataTable DataTable(string fields, string table, string where, string order, params object[] values)
+        {
+            return Query(fields, Select(fields, table, where, order, null), false, values);
         }
 
         public System.Data.DataTable DataTablePageSplit(string fields, string table, string where, string order, string pageIndex, string pageSize, string keyField)

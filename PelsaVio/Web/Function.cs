@@ -214,7 +214,7 @@ namespace PelsaVio.Web
             return false;
         }
 
-        /// <summary>The link of a class or single page: {FileName}-{type}_{lang}.{ext} when rewriting, else the page with its query.</summary>
+        /// <summary>The link of a class, single page or module (type 0–5): {FileName}-{type}_{lang}.{ext} when rewriting, else the page with its query.</summary>
         internal static string ClassUrl(string fileName, string typeCode)
         {
             string language = Website.GetLanguage();
@@ -226,6 +226,8 @@ namespace PelsaVio.Web
                 case "0": page = "Page.aspx"; break;
                 case "1": page = "Article.aspx"; break;
                 case "2": page = "Pic.aspx"; break;
+                case "4": page = "Message.aspx"; break;
+                case "5": page = "Job.aspx"; break;
                 default: page = "Product.aspx"; break;
             }
             return string.Format("{0}?FileName={1}&amp;Language={2}", page, HttpUtility.UrlEncode(fileName), language);
