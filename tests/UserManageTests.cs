@@ -85,6 +85,19 @@ namespace PelsaVio.Tests
         }
 
         [Fact]
+        public void GroupsChangedInAManagersRowAreStored()
+        {
+            string roleId = _site.Insert(string.Format("INSERT INTO managerRole (Title,SiteLanguage) VALUES ('{0}',1)", Unique("g")));
+            string name = Manager("1", "");
+            Browser admin = _site.Admin("Manager.aspx");
+            admin.Click(RowButton(admin, name, "EditBt"));
+            string list = admin.Name("ChangPassword").Replace("ChangPassword", "ManagerRoleIdList$");
+            admin.Html = admin.Html.Replace(list + "0\" checked=\"checked\"", list + "0\""); // untick group 1
+            admin.Click("UpdateBt", list + _site.Sql("SELECT count(*) FROM managerRole WHERE SiteLanguage=1 AND RoleId<" + roleId), roleId, "ChangPassword", "");
+            Assert.Equal("," + roleId + ",", _site.Sql(string.Format("SELECT RoleId FROM manager WHERE ManagerName='{0}';", name)));
+        }
+
+        [Fact]
         public void AGroupsTickedRightsAreWhatItsManagerIsAllowed()
         {
             string classId = ArticleClass("0"), title = Unique("g");

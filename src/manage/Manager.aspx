@@ -24,7 +24,7 @@
                             <asp:HiddenField ID="RoleIdHiddenField" runat="server" Value='<%# Eval("RoleId") %>' />
                         </ItemTemplate>
                         <EditItemTemplate>
-                            <asp:CheckBoxList ID="ManagerRoleIdList" runat="server" RepeatLayout="Flow" />
+                            <asp:CheckBoxList ID="ManagerRoleIdList" runat="server" ClientIDMode="AutoID" RepeatLayout="Flow" />
                             <asp:HiddenField ID="RoleIdHiddenField" runat="server" Value='<%# Eval("RoleId") %>' />
                         </EditItemTemplate>
                     </asp:TemplateField>
