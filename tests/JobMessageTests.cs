@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace PelsaVio.Tests
@@ -43,6 +44,18 @@ namespace PelsaVio.Tests
             Assert.Equal("1|1|msg_read_answer", _site.Sql("SELECT IsAnswer,IsAuditing,Answer FROM Message WHERE MessageId=" + id));
             Assert.Contains("反馈删除成功", b.Click("DelBt"));
             Assert.Equal("0", _site.Sql("SELECT COUNT(*) FROM Message WHERE MenuId=" + menu));
+        }
+
+        [Fact]
+        public void TheSenderLinksToTheMemberPageForAMembersMessageOnly()
+        {
+            string menu = Menu(4, "msg_sender");
+            Message(menu, "msg_sender_member", 0, 7);
+            Message(menu, "msg_sender_guest", 1);
+            Browser b = _site.Admin();
+            b.Get("manage/MessageList.aspx?MenuId=" + menu);
+            Assert.Matches("href=\"Member.aspx\"[^>]*>会员 \\[ID:7\\]</a>", b.Click("EditBt"));
+            Assert.Matches("<a id=\"[^\"]*MemberHyperLink\">游客</a>", b.Click(Regex.Matches(b.Html, "name=\"([^\"]*EditBt)\"")[1].Groups[1].Value));
         }
 
         [Fact]

@@ -199,11 +199,12 @@ public partial class manage_MessageList : System.Web.UI.Page, IRequiresSessionSt
                 if (fromMemberId == "0")
                 {
                     MemberHyperLink.Text = "游客";
+                    MemberHyperLink.NavigateUrl = "";
                 }
                 else
                 {
                     MemberHyperLink.Text = string.Format("会员 [ID:{0}]", fromMemberId);
-                    MemberHyperLink.NavigateUrl = string.Format("MemberEdit.aspx?MemberId={0}", fromMemberId);
+                    MemberHyperLink.NavigateUrl = "Member.aspx";
                 }
                 //字段名称
                 int fieldNum = Convert.ToInt32((string)configData["FieldNum"]);
