@@ -88,11 +88,14 @@ public partial class Order : System.Web.UI.Page, System.Web.SessionState.IRequir
 
         if (MemberLogin.Validate())
         {
-            DataRow memberRow = db.TopRow("*", "member", string.Format("memberId={0}", (string)Session["memberId"]), "");
-            ConsigneeName.Text = (string)memberRow["FullName"];
-            ConsigneeEmail.Text = (string)memberRow["Email"];
-            ConsigneeTel.Text = (string)memberRow["Tel"];
-            ConsigneeAddress.Text = (string)memberRow["Address"];
+            if (!IsPostBack)
+            {
+                DataRow memberRow = db.TopRow("*", "member", string.Format("memberId={0}", (string)Session["memberId"]), "");
+                ConsigneeName.Text = (string)memberRow["FullName"];
+                ConsigneeEmail.Text = (string)memberRow["Email"];
+                ConsigneeTel.Text = (string)memberRow["Tel"];
+                ConsigneeAddress.Text = (string)memberRow["Address"];
+            }
         }
         else
         {

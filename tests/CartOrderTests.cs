@@ -100,6 +100,23 @@ namespace PelsaVio.Tests
         }
 
         [Fact]
+        public void TheTypedConsigneeIsStoredAndAnEmptiedNameRefused()
+        {
+            string[] ids = Products("cart4");
+            _site.Sql("INSERT INTO Delivery (DeliveryName, DeliveryMoney, SiteLanguage, IsDel) VALUES ('平邮', 5, 1, 0); INSERT INTO Payment (PaymentName, SiteLanguage, IsDel) VALUES ('汇款', 1, 0);");
+            string delivery = _site.Sql("SELECT max(DeliveryId) || '|5' FROM Delivery;"), payment = _site.Sql("SELECT max(PaymentId) FROM Payment;");
+            Browser browser = Member("buyer4");
+            browser.Get("Cart.aspx?id=" + ids[0] + "&Language=1");
+            browser.Get("Order.aspx?Language=1");
+            browser.PostBack("DeliverySubmitButton", "", "Delivery", delivery);
+            browser.Click("SubmitButton", "Delivery", delivery, "Payment", payment, "ConsigneeName", "");
+            Assert.DoesNotContain("订单已提交", browser.Html);
+            browser.Click("SubmitButton", "Delivery", delivery, "Payment", payment, "ConsigneeName", "赵六", "ConsigneeEmail", "z@x.cn", "ConsigneeTel", "666", "ConsigneeAddress", "北京");
+            Assert.Contains("订单已提交", browser.Html);
+            Assert.Equal("赵六|z@x.cn|666|北京", _site.Sql("SELECT ConsigneeName, ConsigneeEmail, ConsigneeTel, ConsigneeAddress FROM orderTable WHERE MemberId=(SELECT MemberId FROM member WHERE MemberName='buyer4');"));
+        }
+
+        [Fact]
         public void MemberDeletesAnOrderAndVisitorIsAskedToSignIn()
         {
             Browser browser = Member("buyer2");
