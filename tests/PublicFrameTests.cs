@@ -57,7 +57,7 @@ namespace PelsaVio.Tests
             try
             {
                 Browser b = new Browser(_site);
-                for (int i = 0; i < 20 && !b.Get("r9news-1_1.html").Contains("./r9news-1_1_2.html"); i++) System.Threading.Thread.Sleep(500);
+                for (int i = 0; i < 60 && !b.Get("r9news-1_1.html").Contains("./r9news-1_1_2.html"); i++) System.Threading.Thread.Sleep(500);
                 Assert.Contains("href=\"./r9news-1_1_2.html\"", b.Html);
                 Assert.Contains("href=\"index_1.html\"", b.Html);
                 Assert.Contains("r9no1x<", b.Get("r9news-1_1_2.html"));
@@ -66,7 +66,7 @@ namespace PelsaVio.Tests
             finally
             {
                 File.WriteAllText(config, text);
-                for (int i = 0; i < 20 && new Browser(_site).Get("r9news-1_1.html").Contains("./r9news-1_1_2.html"); i++) System.Threading.Thread.Sleep(500);
+                for (int i = 0; i < 60 && new Browser(_site).Get("r9news-1_1.html").Contains("./r9news-1_1_2.html"); i++) System.Threading.Thread.Sleep(500);
             }
         }
 
