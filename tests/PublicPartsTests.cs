@@ -21,10 +21,12 @@ namespace PelsaVio.Tests
             string news = _site.Insert("INSERT INTO menu (MenuName,FileName,Attributer,Location,Target,Show,OrderId,SiteLanguage) VALUES ('m17news','m17news',1,0,'_self',1,902,1)");
             _site.Sql("INSERT INTO ArticleClass (ClassName,FileName,MenuId,ParentId,SiteLanguage) VALUES ('m17news','m17news'," + news + ",0,1);"
                 + "INSERT INTO menu (MenuName,FileName,Attributer,Location,Href,Target,Show,OrderId,SiteLanguage) VALUES ('m17about','m17about',0,0,'','_self',1,901,1),"
-                + "('m17hidden','m17hidden',2,0,'','_self',0,900,1),('m17out','',901,2,'http://example.invalid/x','_blank',1,0,1),('m17english','m17english',3,1,'','_self',1,0,2);");
+                + "('m17hidden','m17hidden',2,0,'','_self',0,900,1),('m17out','',901,2,'http://example.invalid/x','_blank',1,0,1),('m17msg','m17msg',4,1,'','_self',1,0,1),('m17job','m17job',5,1,'','_self',1,0,1),('m17english','m17english',3,1,'','_self',1,0,2);");
             string home = new Browser(_site).Get("Index.aspx");
             Assert.Contains("<li><a href=\"Page.aspx?FileName=m17about&amp;Language=1\" target=\"_self\">m17about</a></li><li><a href=\"Article.aspx?FileName=m17news&amp;Language=1\" target=\"_self\">m17news</a>", home);
             Assert.Contains("<a href=\"http://example.invalid/x\" target=\"_blank\">m17out</a>", home);
+            Assert.Contains("<a href=\"Message.aspx?FileName=m17msg&amp;Language=1\" target=\"_self\">m17msg</a>", home);
+            Assert.Contains("<a href=\"Job.aspx?FileName=m17job&amp;Language=1\" target=\"_self\">m17job</a>", home);
             Assert.DoesNotContain("m17hidden", home);
             Assert.DoesNotContain("m17english", home);
             Browser list = new Browser(_site);
