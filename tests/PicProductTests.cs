@@ -116,7 +116,8 @@ namespace PelsaVio.Tests
             _site.Sql($"INSERT INTO Member (MemberName,Password,RoleId,SiteLanguage) VALUES ('i11member','6FA59390F8AB99F68A106F057BAB1BA0',{role},1);");
             Browser browser = new Browser(_site);
             Assert.DoesNotContain("i11hidden", browser.Get("Product.aspx?FileName=i11secret&Language=1"));
-            Assert.Contains(">i11hidden</a>", browser.Click("LoginButton", "MemberName", "i11member", "Password", "member10"));
+            browser.Json("WS_Member.asmx/Login", "{\"memberName\":\"i11member\",\"password\":\"member10\"}");
+            Assert.Contains(">i11hidden</a>", browser.Get("Product.aspx?FileName=i11secret&Language=1"));
             string detail = browser.Get($"ProductDetail.aspx?FileName=i11secret&Id={id}&Language=1");
             Assert.Contains("此栏目只对会员开放，请先登录。", detail);
             Assert.DoesNotContain("i11hidden详细", detail);
@@ -143,6 +144,27 @@ namespace PelsaVio.Tests
             Assert.Contains("￥7.50", html);
             Pic(top, menu, "i11newest", "2023-01-01 00:00:00");
             Assert.DoesNotContain("i11newest", browser.Get("i11modules.aspx"));
+        }
+
+        [Fact]
+        public void ModulesShowOnlyTheVisitorsLanguageAfterAnotherLanguagesVisit()
+        {
+            string menu = Menu("i18lang", 2);
+            string pics = Class("Pic", "i18lang", menu, "0");
+            Pic(pics, menu, "i18zhpic", "2022-01-01 00:00:00");
+            _site.Sql("UPDATE Pic SET SiteLanguage=2 WHERE PicId=" + Pic(pics, menu, "i18enpic", "2022-01-01 00:00:00") + ";");
+            string goods = Menu("i18langgoods", 3);
+            string goodsClass = Class("Product", "i18langgoods", goods, "0");
+            Product(goodsClass, goods, "i18zhgoods", "1");
+            _site.Sql("UPDATE Product SET SiteLanguage=2 WHERE ProductId=" + Product(goodsClass, goods, "i18engoods", "1") + ";");
+            File.WriteAllText(Path.Combine(_site.Root, "i18modules.aspx"), "<%@ Page Language=\"C#\" %><form runat=\"server\">"
+                + $"<pelsaVio:PicModule ID=\"I18Pics\" runat=\"server\" ClassId=\"{pics}\" /><pelsaVio:ProductModule ID=\"I18Goods\" runat=\"server\" ClassId=\"{goodsClass}\" /></form>");
+            Browser browser = new Browser(_site);
+            Assert.Contains("i18zhgoods", browser.Get("i18modules.aspx?Language=1"));
+            string english = browser.Get("i18modules.aspx?Language=2");
+            Assert.Contains("i18enpic", english);
+            Assert.Contains("i18engoods", english);
+            Assert.DoesNotContain("i18zh", english);
         }
 
         [Fact]

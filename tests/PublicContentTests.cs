@@ -76,7 +76,8 @@ namespace PelsaVio.Tests
             string html = browser.Get("Page.aspx?FileName=p10secret&Language=1");
             Assert.Contains("此栏目只对会员开放，请先登录。", html);
             Assert.DoesNotContain("会员内容", html);
-            Assert.Contains("会员内容", browser.Click("LoginButton", "MemberName", "p10member", "Password", "member10"));
+            browser.Json("WS_Member.asmx/Login", "{\"memberName\":\"p10member\",\"password\":\"member10\"}");
+            Assert.Contains("会员内容", browser.Get("Page.aspx?FileName=p10secret&Language=1"));
         }
 
         [Fact]

@@ -76,13 +76,15 @@ namespace PelsaVio.Tests
             // the password "pw9" as Function.MD5 stores it
             _site.Sql("INSERT INTO member (MemberName,Password,RoleId) VALUES ('box9','159DF4FECFDAF332C4293DFCAC7063B7',2);");
             Browser b = new Browser(_site);
-            b.Get("Index.aspx");
-            b.Click("LoginButton", "MemberName", "box9", "Password", "wrong");
-            Assert.Contains("用户名或密码错误", b.Html);
-            b.Click("LoginButton", "MemberName", "box9", "Password", "pw9");
-            Assert.Contains("欢迎您，box9", b.Html);
-            b.PostBack(Regex.Match(b.Html, "__doPostBack\\(&#39;([^&]*OutButton)").Groups[1].Value, "");
-            Assert.DoesNotContain("欢迎您", b.Html);
+            string home = b.Get("Index.aspx");
+            Assert.Contains("WS_Member.asmx/js", home);
+            Assert.Contains("onclick=\"MemberLogin_Login(&#39;ctl00_MasterMemberLogin_MemberName&#39;, &#39;ctl00_MasterMemberLogin_Password&#39;", home);
+            Assert.Contains("<a href=\"Register.aspx?Language=1\">注册会员</a>", home);
+            Assert.Contains("true", b.Json("WS_Member.asmx/Login", "{\"memberName\":\"box9\",\"password\":\"pw9\"}"));
+            Assert.Contains("欢迎您，box9", b.Get("Index.aspx"));
+            Assert.Contains("onclick=\"MemberLogin_Out(); return false;\">退出</a>", b.Html);
+            b.Json("WS_Member.asmx/Out", "{}");
+            Assert.DoesNotContain("欢迎您", b.Get("Index.aspx"));
             Assert.Contains("LoginButton", b.Html);
         }
 
@@ -98,6 +100,7 @@ namespace PelsaVio.Tests
             string home = new Browser(_site).Get("Index.aspx");
             Assert.Contains("Master/zh-CN/css/style.css", home);
             Assert.Contains("LoginButton", home);
+            Assert.Contains("WS_Member.asmx/js", home);
             Assert.Equal("企业网站", Title(home));
         }
 

@@ -34,7 +34,7 @@ public partial class Controls_PicModule : System.Web.UI.UserControl
     protected void Bind()
     {
         //缓存
-        string cacheKey = "PicModule"+_classId+this.ID;
+        string cacheKey = "PicModule"+_classId+this.ID+Website.GetLanguage();
         System.Data.DataTable dt;
         if (System.Web.HttpContext.Current.Cache[cacheKey] == null)
         {

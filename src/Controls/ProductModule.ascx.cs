@@ -43,7 +43,7 @@ public partial class Controls_ProductModule : System.Web.UI.UserControl
     protected void Bind()
     {
         //缓存
-        string cacheKey = "ProductModule" + _classId + this.ID;
+        string cacheKey = "ProductModule" + _classId + this.ID + Website.GetLanguage();
         System.Data.DataTable dt;
         if (System.Web.HttpContext.Current.Cache[cacheKey] == null)
         {
