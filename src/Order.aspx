@@ -7,6 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
+    <asp:ScriptManager ID="OrderScriptManager" runat="server"><Services><asp:ServiceReference Path="~/WS_Member.asmx" /></Services></asp:ScriptManager>
     <asp:Panel ID="NoLoginPanel" runat="server" Visible="false">
         <p><asp:Label ID="PlealseLogin" runat="server" /></p>
         <pelsaVio:MemberLogin ID="MemberLogin1" runat="server" />

@@ -24,10 +24,10 @@ namespace PelsaVio.Tests
             return ids.Split(',');
         }
 
-        private Browser Member(string name)
+        private Browser Member(string name, Browser browser = null)
         {
             _site.Sql(string.Format("INSERT INTO member (MemberName, Password, FullName, Email, Tel, Address, RoleId, SiteLanguage) VALUES ('{0}', '21232F297A57A5A743894A0E4A801FC3', '王五', 'w@x.cn', '555', '上海', 2, 1);", name));
-            Browser browser = new Browser(_site);
+            browser = browser ?? new Browser(_site);
             Assert.Contains("true", browser.Json("WS_Member.asmx/Login", "{\"memberName\":\"" + name + "\",\"password\":\"admin\"}"));
             return browser;
         }
@@ -114,6 +114,23 @@ namespace PelsaVio.Tests
             browser.Click("SubmitButton", "Delivery", delivery, "Payment", payment, "ConsigneeName", "赵六", "ConsigneeEmail", "z@x.cn", "ConsigneeTel", "666", "ConsigneeAddress", "北京");
             Assert.Contains("订单已提交", browser.Html);
             Assert.Equal("赵六|z@x.cn|666|北京", _site.Sql("SELECT ConsigneeName, ConsigneeEmail, ConsigneeTel, ConsigneeAddress FROM orderTable WHERE MemberId=(SELECT MemberId FROM member WHERE MemberName='buyer4');"));
+        }
+
+        [Fact]
+        public void VisitorSignsInThroughTheOrderPagesBox()
+        {
+            string[] ids = Products("cart9");
+            Browser browser = new Browser(_site);
+            browser.Get("Cart.aspx?id=" + ids[0] + "&Language=1");
+            string page = browser.Get("Order.aspx?Language=1");
+            Assert.Contains("onclick=\"MemberLogin_Login(&#39;MemberLogin1_MemberName&#39;", page);
+            Assert.Contains("WS_Member.Login(", page);
+            string proxy = Regex.Match(page, "src=\"(WS_Member\\.asmx/js\\w*)\"").Groups[1].Value;
+            Assert.Contains("WS_Member.registerClass", browser.Get(proxy));
+            Assert.Contains("false", browser.Json("WS_Member.asmx/Login", "{\"memberName\":\"nobody9\",\"password\":\"x\"}"));
+            Member("buyer9", browser);
+            Assert.Contains("cart9A", browser.Get("Order.aspx?Language=1"));
+            Assert.Contains("王五", browser.Html);
         }
 
         [Fact]
