@@ -148,6 +148,30 @@ namespace PelsaVio.Tests
             Assert.Equal("0", _site.Sql("SELECT count(*) FROM Vote WHERE Title='i4投票';"));
         }
 
+        [Fact]
+        public void AVoteWithFewerCountsThanOptionsIsRefusedOnAddAndEdit()
+        {
+            string title = "i28" + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+            System.Action<Browser> refused = b =>
+            {
+                Assert.Equal(HttpStatusCode.OK, b.Status);
+                string validator = Regex.Match(b.Html, "<span[^>]*ValueStrValidator\"[^>]*>票数的行数须与选项相同").Value;
+                Assert.NotEqual("", validator);
+                Assert.DoesNotContain("none", validator);
+            };
+            Browser admin = _site.Admin("Vote.aspx");
+            admin.Click("Save", "VoteTitle", title, "TypeList", "false", "LockedList", "false", "LabelStr", "好\r\n中\r\n差", "ValueStr", "1\r\n2");
+            refused(admin);
+            Assert.Equal("0", _site.Sql("SELECT count(*) FROM Vote WHERE Title='" + title + "';"));
+
+            _site.Sql("INSERT INTO Vote (Title,VoteNum,Type,Locked,LabelStr,ValueStr,SiteLanguage) VALUES ('" + title + "',1,0,0,'好','4',1);");
+            admin.Get("manage/Vote.aspx");
+            admin.Click(InRow(admin, title, "EditBt"));
+            admin.Click("Save", "LabelStr", "好\r\n差", "ValueStr", "5");
+            refused(admin);
+            Assert.Equal("好|4", _site.Sql("SELECT LabelStr,ValueStr FROM Vote WHERE Title='" + title + "';"));
+        }
+
         private string Vote(HttpClient c, string method, string json)
         {
             return c.PostAsync(_site.Url("WS_Vote.asmx/" + method), new StringContent(json, Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result;

@@ -51,7 +51,7 @@
                 <tr><td>选项：<br />（每行一项）</td><td><asp:TextBox ID="LabelStr" runat="server" TextMode="MultiLine" Rows="6" Columns="30" />
                     <asp:RequiredFieldValidator ID="LabelStrRequired" runat="server" ControlToValidate="LabelStr" ValidationGroup="VoteSave" ErrorMessage="请填写选项" Display="Dynamic" /></td></tr>
                 <tr><td>票数：<br />（每行一项，与选项对应）</td><td><asp:TextBox ID="ValueStr" runat="server" TextMode="MultiLine" Rows="6" Columns="10" />
-                    <asp:CustomValidator ID="ValueStrValidator" runat="server" ValidationGroup="VoteSave" ClientValidationFunction="VoteNumValidate" ErrorMessage="票数的行数须与选项相同" Display="Dynamic" /></td></tr>
+                    <asp:CustomValidator ID="ValueStrValidator" runat="server" ValidationGroup="VoteSave" ClientValidationFunction="VoteNumValidate" OnServerValidate="ValueStrValidator_ServerValidate" ErrorMessage="票数的行数须与选项相同" Display="Dynamic" /></td></tr>
                 <tr><td></td><td><asp:Button ID="Save" runat="server" Text="添加投票" ValidationGroup="VoteSave" OnClick="Save_Click" /></td></tr>
             </table>
         </ContentTemplate>

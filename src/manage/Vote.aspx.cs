@@ -95,6 +95,13 @@ public partial class manage_Vote : System.Web.UI.Page
         }
     }
 
+    //票数的行数不少于选项的行数（与 VoteNumValidate 相同，按 Save_Click 的分行计算）
+    protected void ValueStrValidator_ServerValidate(object source, ServerValidateEventArgs args)
+    {
+        char[] newLines = new char[2] { '\n', '\r' };
+        args.IsValid = this.ValueStr.Text.Trim(newLines).Replace("\r\n", "|").Split('|').Length >= this.LabelStr.Text.Trim(newLines).Replace("\r\n", "|").Split('|').Length;
+    }
+
     protected void Save_Click(object sender, EventArgs e)
     {
         if (this.IsValid)
