@@ -89,6 +89,7 @@ public partial class manage_ChangeMyInformation : System.Web.UI.Page
             }
             string strWhere2 = string.Format("ManagerName='{0}'", Session["ManagerName"]);
             Db.Update("manager", strWhere, strWhere2);
+            Db.Close();
             System.Web.HttpContext.Current.Session["penName"] = PenName.Text.ToString();
             ShowInfo();
             Msg.Text = "资料修改成功！";

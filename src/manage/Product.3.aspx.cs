@@ -55,57 +55,64 @@ public partial class manage_Product : System.Web.UI.Page
         DbFactory dbFactory = new DbFactory();
         IDb dbTable = dbFactory.DriverDb();
         dbTable.Open();
-        DataRow productConfigRow = dbTable.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", menuIdValue), "");
-
-
-
-        //检查产品分类是否存在
-        count = dbTable.Scalar("count(ProductClassId)", "ProductClass", string.Format("MenuId={0}", menuIdValue));
-        if (count < 1)
+        try
         {
-            //添加分类
-            string[,] classValues = {
-                                       {"ClassName", (string) productConfigRow["MenuName"], "NVarChar", "0"}
-                                       ,{"FileName", (string) productConfigRow["FileName"], "NVarChar", "32"}
-                                       ,{"MenuId", menuId, "int", "0" }
-                                       ,{"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
-                                   };
-            dbTable.Insert("ProductClass", classValues);
+            DataRow productConfigRow = dbTable.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", menuIdValue), "");
+
+
+
+            //检查产品分类是否存在
+            count = dbTable.Scalar("count(ProductClassId)", "ProductClass", string.Format("MenuId={0}", menuIdValue));
+            if (count < 1)
+            {
+                //添加分类
+                string[,] classValues = {
+                                           {"ClassName", (string) productConfigRow["MenuName"], "NVarChar", "0"}
+                                           ,{"FileName", (string) productConfigRow["FileName"], "NVarChar", "32"}
+                                           ,{"MenuId", menuId, "int", "0" }
+                                           ,{"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
+                                       };
+                dbTable.Insert("ProductClass", classValues);
+            }
+
+            //检查产品配置是否存在
+            count = dbTable.Scalar("count(ProductConfigId)", "ProductConfig", string.Format("MenuId={0}", menuIdValue));
+            if (count < 1)
+            {
+                //添加产品配置
+                string[,] valuesInitial ={
+                                      {"MenuId",  menuId, "int", "0" }
+                                  };
+                //插入配置表
+                dbTable.Insert("ProductConfig", valuesInitial);
+            }
+            //取得要查看的配置
+            DataRow row = dbTable.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", string.Format("MenuId={0}", menuIdValue), "");
+            this.ProductConfigId.Value = ((string)row["ProductConfigId"]).ToString();
+            int k = System.Convert.ToInt32((string)row["AttributeNum"]);
+            AttributeNum.SelectedValue = k.ToString();
+            for (int j = 0; j < k; j++)
+            {
+                string attribute = (string)row["Attribute" + j.ToString()];
+                string attributeId = "Attribute" + j.ToString();
+                TextBox tb = (TextBox)Attribute0.Parent.FindControl(attributeId);
+                tb.Text = attribute;
+            }
+
+            MenuName.Text = (string)productConfigRow["MenuName"];
+
+            //选择添加属性个数时，显示对应的属性控件
+            AttributeNum.Attributes.Add("onchange", "attributeTrShow(this)");
+
+            //编辑权限
+            if (!ManagerLogin.ValidateRole(string.Format("m{0}_h", (string)productConfigRow["MenuId"])))
+            {
+                this.Save.Enabled = false;
+            }
         }
-
-        //检查产品配置是否存在
-        count = dbTable.Scalar("count(ProductConfigId)", "ProductConfig", string.Format("MenuId={0}", menuIdValue));
-        if (count < 1)
+        finally
         {
-            //添加产品配置
-            string[,] valuesInitial ={
-                                  {"MenuId",  menuId, "int", "0" }
-                              };
-            //插入配置表
-            dbTable.Insert("ProductConfig", valuesInitial);
-        }
-        //取得要查看的配置
-        DataRow row = dbTable.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", string.Format("MenuId={0}", menuIdValue), "");
-        this.ProductConfigId.Value = ((string)row["ProductConfigId"]).ToString();
-        int k = System.Convert.ToInt32((string)row["AttributeNum"]);
-        AttributeNum.SelectedValue = k.ToString();
-        for (int j = 0; j < k; j++)
-        {
-            string attribute = (string)row["Attribute" + j.ToString()];
-            string attributeId = "Attribute" + j.ToString();
-            TextBox tb = (TextBox)Attribute0.Parent.FindControl(attributeId);
-            tb.Text = attribute;
-        }
-
-        MenuName.Text = (string)productConfigRow["MenuName"];
-
-        //选择添加属性个数时，显示对应的属性控件
-        AttributeNum.Attributes.Add("onchange", "attributeTrShow(this)");
-
-        //编辑权限
-        if (!ManagerLogin.ValidateRole(string.Format("m{0}_h", (string)productConfigRow["MenuId"])))
-        {
-            this.Save.Enabled = false;
+            dbTable.Close();
         }
     }
 }
