@@ -31,7 +31,9 @@ public partial class manage_Code : System.Web.UI.Page
         int codeW = (int)Math.Floor(VNum.Length * 9.5);
         Bitmap img = new Bitmap(codeW, 18);
         Graphics g = Graphics.FromImage(img);
-        g.DrawString(VNum, new Font("宋体", 12), new SolidBrush(Color.Red), 0, 0);
+        using (Font font = new Font("宋体", 12))
+        using (SolidBrush brush = new SolidBrush(Color.Red))
+            g.DrawString(VNum, font, brush, 0, 0);
         MemoryStream ms = new MemoryStream();
         //保存为PNG到内存流
         img.Save(ms, System.Drawing.Imaging.ImageFormat.Png);

@@ -40,21 +40,26 @@ public partial class manage_LogList : System.Web.UI.Page
         DbFactory df = new DbFactory();
         IDb sql = df.DriverDb();
         sql.Open();
-        DateTime today = System.DateTime.Now;
-        DateTime newDt = today.AddDays(-7);
-        int num = sql.Scalar("count(LogId)", "log", string.Format("LogId={0} AND AddTime<'{1}'", LogId, newDt.ToString()));
-        if (num > 0)
+        try
         {
-            sql.Delete("log", string.Format("LogId={0}", LogId));
-            Msg.Text = "日志删除成功！";
+            DateTime today = System.DateTime.Now;
+            DateTime newDt = today.AddDays(-7);
+            int num = sql.Scalar("count(LogId)", "log", string.Format("LogId={0} AND AddTime<'{1}'", LogId, newDt.ToString()));
+            if (num > 0)
+            {
+                sql.Delete("log", string.Format("LogId={0}", LogId));
+                Msg.Text = "日志删除成功！";
+            }
+            else
+            {
+                Msg.CssClass = "errorMsg";
+                Msg.Text = "日志删除出错：只能删除 7 天前的日志！";
+            }
         }
-        else
+        finally
         {
-            Msg.CssClass = "errorMsg";
-            Msg.Text = "日志删除出错：只能删除 7 天前的日志！";
+            sql.Close();
         }
-        
-        sql.Close();
         Bind();
         Msg.Visible = true;
         MsgUpdatePanel.Update();

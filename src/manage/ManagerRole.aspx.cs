@@ -241,6 +241,7 @@ public partial class manage_ManagerRole : System.Web.UI.Page
         int a = db.Scalar("count(roleId)", "manager", "roleId LIKE '%," + gId + ",%'");
         if (a > 0)
         {
+            db.Close();
             Msg.CssClass = "errorMsg";
             Msg.Text = "组删除出错：还有管理员属于此组";
             Msg.Visible = true;

@@ -117,74 +117,79 @@ public partial class manage_Menu : System.Web.UI.Page
         DbFactory df = new DbFactory();
         IDb sql = df.DriverDb();
         sql.Open();
-        string[,] record = {{"MenuName",MenuName,"NVarChar","0"},
-                              {"FileName",FileName,"NVarChar","32"},
-                              {"OrderId",OrderId,"Int","0"},
-                              {"Href",Href,"NvarChar","0"},        
-                              {"Encrypt",Encrypt,"Bit","0"},
-                              {"Show",Show,"Bit","0"},
-                              {"Target",Target,"Nvarchar","32"},
-                              {"Location",Location,"Nvarchar","32"},
-                              {"UpTime",System.DateTime.Now.ToString(),"DateTime","0"}
-        };
-        string kid = MenuList.DataKeys[rowindex].Values[0].ToString();
-        string where = string.Format("MenuId={0}", kid);
-        sql.Update("menu", record, where);
-        string Attributer = ((HiddenField)MenuList.Rows[rowindex].FindControl("AttributerHiddenField")).Value;
-        switch (Attributer)
+        try
         {
-            case "0":
-                string[,] singlePageRecord = {
-                                           {"Title",MenuName,"NVarChar","0"},
-                                           {"FileName",FileName,"NVarChar","32"}
-                                       };
-                where = string.Format("MenuId={0} AND ParentId=0", kid);
-                sql.Update("singlePage", singlePageRecord, where);
-                break;
-            case "1":
-                string[,] articleClassRecord = {
-                                           {"ClassName",MenuName,"NVarChar","0"},
-                                           {"FileName",FileName,"NVarChar","32"}
-                                       };
-                where = string.Format("MenuId={0} AND ParentId=0", kid);
-                sql.Update("articleClass", articleClassRecord, where);
+            string[,] record = {{"MenuName",MenuName,"NVarChar","0"},
+                                  {"FileName",FileName,"NVarChar","32"},
+                                  {"OrderId",OrderId,"Int","0"},
+                                  {"Href",Href,"NvarChar","0"},        
+                                  {"Encrypt",Encrypt,"Bit","0"},
+                                  {"Show",Show,"Bit","0"},
+                                  {"Target",Target,"Nvarchar","32"},
+                                  {"Location",Location,"Nvarchar","32"},
+                                  {"UpTime",System.DateTime.Now.ToString(),"DateTime","0"}
+            };
+            string kid = MenuList.DataKeys[rowindex].Values[0].ToString();
+            string where = string.Format("MenuId={0}", kid);
+            sql.Update("menu", record, where);
+            string Attributer = ((HiddenField)MenuList.Rows[rowindex].FindControl("AttributerHiddenField")).Value;
+            switch (Attributer)
+            {
+                case "0":
+                    string[,] singlePageRecord = {
+                                               {"Title",MenuName,"NVarChar","0"},
+                                               {"FileName",FileName,"NVarChar","32"}
+                                           };
+                    where = string.Format("MenuId={0} AND ParentId=0", kid);
+                    sql.Update("singlePage", singlePageRecord, where);
+                    break;
+                case "1":
+                    string[,] articleClassRecord = {
+                                               {"ClassName",MenuName,"NVarChar","0"},
+                                               {"FileName",FileName,"NVarChar","32"}
+                                           };
+                    where = string.Format("MenuId={0} AND ParentId=0", kid);
+                    sql.Update("articleClass", articleClassRecord, where);
 
-                break;
-            case "2":
-                string[,] picClassRecord = {
-                                           {"ClassName",MenuName,"NVarChar","0"},
-                                           {"FileName",FileName,"NVarChar","32"}
-                                       };
-                where = string.Format("MenuId={0} AND ParentId=0", kid);
-                sql.Update("picClass", picClassRecord, where);
-                break;
-            case "3":
-                string[,] productClassRecord = {
-                                           {"ClassName",MenuName,"NVarChar","0"},
-                                           {"FileName",FileName,"NVarChar","32"}
-                                       };
-                where = string.Format("MenuId={0} AND ParentId=0", kid);
-                sql.Update("productClass", productClassRecord, where);
-                break;
-            case "4":
-                string[,] messageRecord = {
-                                           {"MenuName",MenuName,"NVarChar","0"},
-                                           {"FileName",FileName,"NVarChar","32"}
-                                       };
-                where = string.Format("MenuId={0}", kid);
-                sql.Update("messageConfig", messageRecord, where);
-                break;
-            case "5":
-                string[,] jobRecord = {
-                                           {"MenuName",MenuName,"NVarChar","0"},
-                                           {"FileName",FileName,"NVarChar","32"}
-                                       };
-                where = string.Format("MenuId={0}", kid);
-                sql.Update("JobConfig", jobRecord, where);
-                break;
+                    break;
+                case "2":
+                    string[,] picClassRecord = {
+                                               {"ClassName",MenuName,"NVarChar","0"},
+                                               {"FileName",FileName,"NVarChar","32"}
+                                           };
+                    where = string.Format("MenuId={0} AND ParentId=0", kid);
+                    sql.Update("picClass", picClassRecord, where);
+                    break;
+                case "3":
+                    string[,] productClassRecord = {
+                                               {"ClassName",MenuName,"NVarChar","0"},
+                                               {"FileName",FileName,"NVarChar","32"}
+                                           };
+                    where = string.Format("MenuId={0} AND ParentId=0", kid);
+                    sql.Update("productClass", productClassRecord, where);
+                    break;
+                case "4":
+                    string[,] messageRecord = {
+                                               {"MenuName",MenuName,"NVarChar","0"},
+                                               {"FileName",FileName,"NVarChar","32"}
+                                           };
+                    where = string.Format("MenuId={0}", kid);
+                    sql.Update("messageConfig", messageRecord, where);
+                    break;
+                case "5":
+                    string[,] jobRecord = {
+                                               {"MenuName",MenuName,"NVarChar","0"},
+                                               {"FileName",FileName,"NVarChar","32"}
+                                           };
+                    where = string.Format("MenuId={0}", kid);
+                    sql.Update("JobConfig", jobRecord, where);
+                    break;
+            }
         }
-
-        sql.Close();
+        finally
+        {
+            sql.Close();
+        }
         Msg.Text = "栏目编辑成功！";
         Msg.Visible = true;
         MenuList.EditIndex = -1;
@@ -271,77 +276,83 @@ public partial class manage_Menu : System.Web.UI.Page
             DbFactory df = new DbFactory();
             IDb sql = df.DriverDb();
             sql.Open();
-            string[,] record = {{"MenuName",menuName,"NVarChar","0"},
-                              {"FileName",fileName,"NVarChar","32"},
-                              {"Location",Location,"int","0"},
-                              {"Attributer",Attributer,"int","0"},
-                              {"Href",href,"NvarChar","0"},
-                              {"Encrypt",encrypt,"int","0"},
-                              {"Show",show,"int","0"},
-                              {"Target",Target,"Nvarchar","32"},
-                              {"OrderId",OrderId.Text,"int","0"},
-                              {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"},
-        };
-            sql.Insert("menu", record);
-            DataRow dr = sql.TopRow("menuId", "menu", string.Format("FileName='{0}'", fileName.Replace("'", "''")), "");
-            string MenuId = dr[0].ToString();
-            switch (Attributer)
+            try
             {
-                case "0":
-                    string[,] singlePageRecord = {{"Title",menuName,"NVarChar","0"},
-                                           {"FileName",fileName,"NVarChar","0"},
-                                           {"MenuId",MenuId,"int","0"},
-                                           {"PageContent","","NVarChar","0"},
-                                           {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
-                                       };
-                    sql.Insert("SinglePage", singlePageRecord);
-                    break;
-                case "1":
-                    string[,] articleClassRecord = {{"ClassName",menuName,"NVarChar","0"},
-                                           {"FileName",fileName,"NVarChar","0"},
-                                           {"MenuId",MenuId,"int","0"},
-                                           {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
-                                       };
-                    sql.Insert("ArticleClass", articleClassRecord);
-                    break;
-                case "2":
-                    string[,] picClassRecord= {{"ClassName",menuName,"NVarChar","0"},
-                                           {"FileName",fileName,"NVarChar","32"},
-                                           {"MenuId",MenuId,"int","0"},
-                                           {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
-                                       };
-                    sql.Insert("PicClass", picClassRecord);
-                    break;
-                case "3":
-                    string[,] productClassRecord = {{"ClassName",menuName,"NVarChar","0"},
-                                           {"FileName",fileName,"NVarChar","32"},
-                                           {"MenuId",MenuId,"int","0"},
-                                           {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
-                                       };
-                    sql.Insert("ProductClass", productClassRecord);
-                    string[,] productConfigRecord = {{"MenuId",MenuId,"int","0"}
-                                       };
-                    sql.Insert("ProductConfig", productConfigRecord);
-                    break;
-                case "4":
-                    string[,] messageRecord = {{"MenuName",menuName,"NVarChar","0"},
-                                           {"FileName",fileName,"NVarChar","32"},
-                                           {"MenuId",MenuId,"int","0"},
-                                           {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
-                                       };
-                    sql.Insert("MessageConfig", messageRecord);
-                    break;
-                case "5":
-                    string[,] jobRecord = {{"MenuName",menuName,"NVarChar","0"},
-                                           {"FileName",fileName,"NVarChar","32"},
-                                           {"MenuId",MenuId,"int","0"},
-                                           {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
-                                       };
-                    sql.Insert("jobConfig", jobRecord);
-                    break;
+                string[,] record = {{"MenuName",menuName,"NVarChar","0"},
+                                  {"FileName",fileName,"NVarChar","32"},
+                                  {"Location",Location,"int","0"},
+                                  {"Attributer",Attributer,"int","0"},
+                                  {"Href",href,"NvarChar","0"},
+                                  {"Encrypt",encrypt,"int","0"},
+                                  {"Show",show,"int","0"},
+                                  {"Target",Target,"Nvarchar","32"},
+                                  {"OrderId",OrderId.Text,"int","0"},
+                                  {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"},
+            };
+                sql.Insert("menu", record);
+                DataRow dr = sql.TopRow("menuId", "menu", string.Format("FileName='{0}'", fileName.Replace("'", "''")), "");
+                string MenuId = dr[0].ToString();
+                switch (Attributer)
+                {
+                    case "0":
+                        string[,] singlePageRecord = {{"Title",menuName,"NVarChar","0"},
+                                               {"FileName",fileName,"NVarChar","0"},
+                                               {"MenuId",MenuId,"int","0"},
+                                               {"PageContent","","NVarChar","0"},
+                                               {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
+                                           };
+                        sql.Insert("SinglePage", singlePageRecord);
+                        break;
+                    case "1":
+                        string[,] articleClassRecord = {{"ClassName",menuName,"NVarChar","0"},
+                                               {"FileName",fileName,"NVarChar","0"},
+                                               {"MenuId",MenuId,"int","0"},
+                                               {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
+                                           };
+                        sql.Insert("ArticleClass", articleClassRecord);
+                        break;
+                    case "2":
+                        string[,] picClassRecord= {{"ClassName",menuName,"NVarChar","0"},
+                                               {"FileName",fileName,"NVarChar","32"},
+                                               {"MenuId",MenuId,"int","0"},
+                                               {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
+                                           };
+                        sql.Insert("PicClass", picClassRecord);
+                        break;
+                    case "3":
+                        string[,] productClassRecord = {{"ClassName",menuName,"NVarChar","0"},
+                                               {"FileName",fileName,"NVarChar","32"},
+                                               {"MenuId",MenuId,"int","0"},
+                                               {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
+                                           };
+                        sql.Insert("ProductClass", productClassRecord);
+                        string[,] productConfigRecord = {{"MenuId",MenuId,"int","0"}
+                                           };
+                        sql.Insert("ProductConfig", productConfigRecord);
+                        break;
+                    case "4":
+                        string[,] messageRecord = {{"MenuName",menuName,"NVarChar","0"},
+                                               {"FileName",fileName,"NVarChar","32"},
+                                               {"MenuId",MenuId,"int","0"},
+                                               {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
+                                           };
+                        sql.Insert("MessageConfig", messageRecord);
+                        break;
+                    case "5":
+                        string[,] jobRecord = {{"MenuName",menuName,"NVarChar","0"},
+                                               {"FileName",fileName,"NVarChar","32"},
+                                               {"MenuId",MenuId,"int","0"},
+                                               {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
+                                           };
+                        sql.Insert("jobConfig", jobRecord);
+                        break;
 
+                }
             }
-            sql.Close();
+            finally
+            {
+                sql.Close();
+            }
             Msg.Text = "栏目添加成功！";
             Msg.Visible = true;
             AttributerList.SelectedIndex = -1;
