@@ -29,9 +29,9 @@ public partial class ArticleDetail : System.Web.UI.Page, System.Web.SessionState
     /// <param name="e"></param>
     private void Page_PreInit(object sender, EventArgs e)
     {
-        string _fileName = Request.QueryString["FileName"].Trim();
+        string _fileName = (Request.QueryString["FileName"] ?? "").Trim();
         string _siteLanguage = Website.GetLanguage();
-        string _articleId = Request.QueryString["Id"].Trim();
+        string _articleId = (Request.QueryString["Id"] ?? "").Trim();
         string _masterBasePath = string.Format("~/Master/{0}", Website.GetUICulture());
 
         string _key = "{0}/{1}-D1_{2}_{3}.master";
@@ -94,62 +94,68 @@ public partial class ArticleDetail : System.Web.UI.Page, System.Web.SessionState
     /// </summary>
     protected void Bind()
     {
-        string fileName = Request.QueryString["FileName"].Trim();
-        string articleId = Request.QueryString["Id"].Trim();
-        bool paramValid = PelsaVio.Web.Strings.RegexValid(fileName, "^[a-z0-9_]{0,30}$") && PelsaVio.Web.Strings.RegexValid(articleId, "^[0-9]{0,10}$");
+        string fileName = (Request.QueryString["FileName"] ?? "").Trim();
+        string articleId = (Request.QueryString["Id"] ?? "").Trim();
+        bool paramValid = PelsaVio.Web.Strings.RegexValid(fileName, "^[a-z0-9_]{0,30}$") && PelsaVio.Web.Strings.RegexValid(articleId, "^[0-9]{1,10}$");
 
         if (paramValid)
         {
             DbFactory dbFactory = new DbFactory();
             IDb db = dbFactory.DriverDb();
             db.Open();
-            DataRow objRow2 = db.TopRow("MenuId,ClassName,ArticleClassId,Title,ArticleContent,Author,AddTime", "articleList", string.Format("FileName='{0}' AND ArticleId={1}  AND SiteLanguage={2}", fileName, articleId, Website.GetLanguage()), "");
-
-            if (objRow2 != null)
+            try
             {
-                string dateTimeFormat = Website.GetMenuConfigHtmlValue("ArticleDateTimeFormat");
+                DataRow objRow2 = db.TopRow("MenuId,ClassName,ArticleClassId,Title,ArticleContent,Author,AddTime", "articleList", string.Format("FileName='{0}' AND ArticleId={1}  AND SiteLanguage={2}", fileName, articleId, Website.GetLanguage()), "");
 
-                Page.Title = string.Format("{2} - {0} - {1}", (string)objRow2["ClassName"], Website.GetHtmlValue("WebsiteTitle"), (string)objRow2["Title"]);
-
-                ArticleTitle.Text = (string)objRow2["Title"];
-                Author.Text = GetGlobalResourceObject("WebResourcesGlobal", "ArticleAuthorText").ToString() + (string)objRow2["Author"];
-                AddTime.Text = GetGlobalResourceObject("WebResourcesGlobal", "ArticleAddTimeText").ToString() + Convert.ToDateTime((string)objRow2["AddTime"]).ToString(dateTimeFormat);
-                ArticleContent.Text = (string)objRow2["ArticleContent"];
-
-                DataTable objTable2201 = db.DataTable("ClassName,FileName,ParentId,ArticleClassId", "articleClass", string.Format("MenuId={0}", (string)objRow2["MenuId"]), "OrderId ASC");
-                PageSideMenu.MenuAttributer = "article";
-                PageSideMenu.DataSource = objTable2201;
-                PageSideMenu.DataBind();
-
-                string indexUrl = "";
-                if (Website.IsURLRewriter())
+                if (objRow2 != null)
                 {
-                    indexUrl = string.Format("index_{0}.{1}", Website.GetLanguage(), Website.HTMLExtension());
+                    string dateTimeFormat = Website.GetMenuConfigHtmlValue("ArticleDateTimeFormat");
+
+                    Page.Title = string.Format("{2} - {0} - {1}", (string)objRow2["ClassName"], Website.GetHtmlValue("WebsiteTitle"), (string)objRow2["Title"]);
+
+                    ArticleTitle.Text = (string)objRow2["Title"];
+                    Author.Text = GetGlobalResourceObject("WebResourcesGlobal", "ArticleAuthorText").ToString() + (string)objRow2["Author"];
+                    AddTime.Text = GetGlobalResourceObject("WebResourcesGlobal", "ArticleAddTimeText").ToString() + Convert.ToDateTime((string)objRow2["AddTime"]).ToString(dateTimeFormat);
+                    ArticleContent.Text = (string)objRow2["ArticleContent"];
+
+                    DataTable objTable2201 = db.DataTable("ClassName,FileName,ParentId,ArticleClassId", "articleClass", string.Format("MenuId={0}", (string)objRow2["MenuId"]), "OrderId ASC");
+                    PageSideMenu.MenuAttributer = "article";
+                    PageSideMenu.DataSource = objTable2201;
+                    PageSideMenu.DataBind();
+
+                    string indexUrl = "";
+                    if (Website.IsURLRewriter())
+                    {
+                        indexUrl = string.Format("index_{0}.{1}", Website.GetLanguage(), Website.HTMLExtension());
+                    }
+                    else
+                    {
+                        indexUrl = string.Format("Index.aspx?Language={0}", Website.GetLanguage());
+                    }
+                    SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>{2}&gt;{3}", indexUrl, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), Function.PopulateSiteMapPath(objTable2201, "ClassName", "ArticleClassId", "ParentId", (string)objRow2["ArticleClassId"], "FileName", "1"), GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString());
+
+                    PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+
+                    DataRow objRow5 = db.TopRow("Encrypt", "menu", string.Format("MenuId={0}", (string)objRow2["MenuId"]), "");
+
+                    string code = string.Format("1_{0}_b", (string)objRow2["ArticleClassId"]);
+
+                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)objRow5["Encrypt"], code))
+                    {
+                        NoLoginPanel.Visible = true;
+                        LoginPanel.Visible = false;
+                    }
+
                 }
                 else
                 {
-                    indexUrl = string.Format("Index.aspx?Language={0}", Website.GetLanguage());
+                    db.Close();
+                    Website.Response404();
                 }
-                SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>{2}&gt;{3}", indexUrl, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), Function.PopulateSiteMapPath(objTable2201, "ClassName", "ArticleClassId", "ParentId", (string)objRow2["ArticleClassId"], "FileName", "1"), GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString());
-
-                PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
-
-                DataRow objRow5 = db.TopRow("Encrypt", "menu", string.Format("MenuId={0}", (string)objRow2["MenuId"]), "");
-
-                string code = string.Format("1_{0}_b", (string)objRow2["ArticleClassId"]);
-
-                if (PelsaVio.Web.MemberLogin.RoleValidate((string)objRow5["Encrypt"], code))
-                {
-                    NoLoginPanel.Visible = true;
-                    LoginPanel.Visible = false;
-                }
-
-                db.Close();
             }
-            else
+            finally
             {
                 db.Close();
-                Website.Response404();
             }
         }
         else

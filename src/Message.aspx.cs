@@ -45,7 +45,7 @@ public partial class Message : System.Web.UI.Page
     private void Page_PreInit(object sender, EventArgs e)
     {
         //取得FileName
-        string FileName = Request.QueryString["FileName"].Trim();
+        string FileName = (Request.QueryString["FileName"] ?? "").Trim();
         string language = Website.GetLanguage();
         Boolean validFN = Strings.RegexValid(FileName, "^[a-z0-9_]{0,30}$");
         //不用FormView样式的模板
@@ -84,7 +84,7 @@ public partial class Message : System.Web.UI.Page
 
     protected void Bind()
     {
-        string FileName = Request.QueryString["FileName"].Trim();
+        string FileName = (Request.QueryString["FileName"] ?? "").Trim();
 
         Boolean validFN = Strings.RegexValid(FileName, "^[a-z0-9_]{0,30}$");
         if (validFN)
@@ -103,105 +103,111 @@ public partial class Message : System.Web.UI.Page
             DbFactory db = new DbFactory();
             IDb idb = db.DriverDb();
             idb.Open();
-            DataRow newsConfig = idb.TopRow("*", "messageConfig", String.Format("FileName='{0}' AND SiteLanguage={1} ", FileName, Website.GetLanguage()), "");
-            if (newsConfig != null)
+            try
             {
-                string MenuName = (string)newsConfig["MenuName"];
-                Page.Title = String.Format("{0} - {1}", MenuName, Website.GetHtmlValue("WebsiteTitle"));
-                SideMenuTitle.Text = MenuName;
-                PageMainContentTitle.Text = MenuName;
-                //要展示的栏目数
-                int fieldNum = Convert.ToInt32((string)newsConfig["FieldNum"]);
-                FieldNum.Value = fieldNum.ToString();
-                MenuId.Value = (string)newsConfig["MenuId"];
-
-                if ((string)newsConfig["Secrecy"] == "2")
+                DataRow newsConfig = idb.TopRow("*", "messageConfig", String.Format("FileName='{0}' AND SiteLanguage={1} ", FileName, Website.GetLanguage()), "");
+                if (newsConfig != null)
                 {
-                    MessageListLi.Visible = false;
-                }
-                for (Int32 i = 0; i < fieldNum; i++)
-                {
-                    //新增行
-                    TableRow tr = new TableRow();
-                    //新增框标题单元格
-                    TableCell labelCell = new TableCell();
-                    //新增框单元格
-                    TableCell textCell = new TableCell();
+                    string MenuName = (string)newsConfig["MenuName"];
+                    Page.Title = String.Format("{0} - {1}", MenuName, Website.GetHtmlValue("WebsiteTitle"));
+                    SideMenuTitle.Text = MenuName;
+                    PageMainContentTitle.Text = MenuName;
+                    //要展示的栏目数
+                    int fieldNum = Convert.ToInt32((string)newsConfig["FieldNum"]);
+                    FieldNum.Value = fieldNum.ToString();
+                    MenuId.Value = (string)newsConfig["MenuId"];
 
-                    //动态控件的ID
-                    String FieldId = "Field" + i.ToString();
-                    String RequiredId = "Required" + i.ToString();
-                    String rxId = "RegularExpression" + i.ToString();
-                    String rxMsgId = "RegularExpressionMsg" + i.ToString();
-
-                    //新增文本框
-                    TextBox tb = new TextBox();
-                    tb.ID = FieldId;
-                    textCell.Controls.Add(tb);
-                    String labelText = (string)newsConfig[FieldId] + GetLocalResourceObject("Colon.Text");
-                    //若要求必需
-                    if (System.Convert.ToBoolean((string)newsConfig[RequiredId]))
+                    if ((string)newsConfig["Secrecy"] == "2")
                     {
-                        //新增必需验证控件
-                        RequiredFieldValidator rfv = new RequiredFieldValidator();
-                        rfv.ID = RequiredId;
-                        rfv.Display = ValidatorDisplay.Dynamic;
-                        rfv.ControlToValidate = FieldId;
-                        rfv.ErrorMessage = GetLocalResourceObject("RequiredFieldValidator.ErrorMessage").ToString();
-                        textCell.Controls.Add(rfv);
-                        labelText = String.Format("<span class=\"requiredLabel\">{0}</span>{1}",
-                            GetLocalResourceObject("RequiredLabel.Text"), labelText);
+                        MessageListLi.Visible = false;
                     }
-                    String rxValue = (string)newsConfig[rxId];
-                    //若有正则验证
-                    if (rxValue != null && rxValue != "")
+                    for (Int32 i = 0; i < fieldNum; i++)
                     {
-                        //新增正则验证控件
-                        RegularExpressionValidator rxv = new RegularExpressionValidator();
-                        rxv.ID = rxId;
-                        rxv.ControlToValidate = FieldId;
-                        rxv.ErrorMessage = (string)newsConfig[rxMsgId];
-                        rxv.Display = ValidatorDisplay.Dynamic;
-                        rxv.ValidationExpression = rxValue;
-                        textCell.Controls.Add(rxv);
+                        //新增行
+                        TableRow tr = new TableRow();
+                        //新增框标题单元格
+                        TableCell labelCell = new TableCell();
+                        //新增框单元格
+                        TableCell textCell = new TableCell();
+
+                        //动态控件的ID
+                        String FieldId = "Field" + i.ToString();
+                        String RequiredId = "Required" + i.ToString();
+                        String rxId = "RegularExpression" + i.ToString();
+                        String rxMsgId = "RegularExpressionMsg" + i.ToString();
+
+                        //新增文本框
+                        TextBox tb = new TextBox();
+                        tb.ID = FieldId;
+                        textCell.Controls.Add(tb);
+                        String labelText = (string)newsConfig[FieldId] + GetLocalResourceObject("Colon.Text");
+                        //若要求必需
+                        if (System.Convert.ToBoolean((string)newsConfig[RequiredId]))
+                        {
+                            //新增必需验证控件
+                            RequiredFieldValidator rfv = new RequiredFieldValidator();
+                            rfv.ID = RequiredId;
+                            rfv.Display = ValidatorDisplay.Dynamic;
+                            rfv.ControlToValidate = FieldId;
+                            rfv.ErrorMessage = GetLocalResourceObject("RequiredFieldValidator.ErrorMessage").ToString();
+                            textCell.Controls.Add(rfv);
+                            labelText = String.Format("<span class=\"requiredLabel\">{0}</span>{1}",
+                                GetLocalResourceObject("RequiredLabel.Text"), labelText);
+                        }
+                        String rxValue = (string)newsConfig[rxId];
+                        //若有正则验证
+                        if (rxValue != null && rxValue != "")
+                        {
+                            //新增正则验证控件
+                            RegularExpressionValidator rxv = new RegularExpressionValidator();
+                            rxv.ID = rxId;
+                            rxv.ControlToValidate = FieldId;
+                            rxv.ErrorMessage = (string)newsConfig[rxMsgId];
+                            rxv.Display = ValidatorDisplay.Dynamic;
+                            rxv.ValidationExpression = rxValue;
+                            textCell.Controls.Add(rxv);
+                        }
+                        labelCell.Text = labelText;
+                        tr.Cells.Add(labelCell);
+                        tr.Cells.Add(textCell);
+                        MessageTable.Rows.AddAt(i + 1, tr);
                     }
-                    labelCell.Text = labelText;
-                    tr.Cells.Add(labelCell);
-                    tr.Cells.Add(textCell);
-                    MessageTable.Rows.AddAt(i + 1, tr);
-                }
-                String link;
-                if (Website.IsURLRewriter())
-                {
-                    link = String.Format("index_{0}.{1}", Website.GetLanguage(), Website.HTMLExtension());
+                    String link;
+                    if (Website.IsURLRewriter())
+                    {
+                        link = String.Format("index_{0}.{1}", Website.GetLanguage(), Website.HTMLExtension());
+                    }
+                    else
+                    {
+                        link = String.Format("Index.aspx?Language={0}", Website.GetLanguage());
+                    }
+                    //导航
+                    SiteMapPath.Text = String.Format("<a href=\"{0}\" >{1}</a>&gt;{2}", link, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), MenuName);
+
+
+                    //请先登录
+                    PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+                    //查加密字段
+                    DataRow dataRowMenu = idb.TopRow("Encrypt", "menu", String.Format("MenuId={0}", (String)newsConfig["MenuId"]), "");
+                    String requestChar = String.Format("4_{0}_b", (string)newsConfig["MessageConfigId"]);
+                    //分辨权限
+                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)dataRowMenu["Encrypt"], requestChar))
+                    {
+                        NoLoginPanel.Visible = true;
+                        LoginPanel.Visible = false;
+                    }
                 }
                 else
                 {
-                    link = String.Format("Index.aspx?Language={0}", Website.GetLanguage());
-                }
-                //导航
-                SiteMapPath.Text = String.Format("<a href=\"{0}\" >{1}</a>&gt;{2}", link, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), MenuName);
-
-
-                //请先登录
-                PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
-                //查加密字段
-                DataRow dataRowMenu = idb.TopRow("Encrypt", "menu", String.Format("MenuId={0}", (String)newsConfig["MenuId"]), "");
-                String requestChar = String.Format("4_{0}_b", (string)newsConfig["MessageConfigId"]);
-                //分辨权限
-                if (PelsaVio.Web.MemberLogin.RoleValidate((string)dataRowMenu["Encrypt"], requestChar))
-                {
-                    NoLoginPanel.Visible = true;
+                    NoLoginPanel.Visible = false;
                     LoginPanel.Visible = false;
+                    idb.Close();
+                    Website.Response404();
                 }
-                idb.Close();
             }
-            else
+            finally
             {
-                NoLoginPanel.Visible = false;
-                LoginPanel.Visible = false;
                 idb.Close();
-                Website.Response404();
             }
         }
         else
@@ -245,33 +251,39 @@ public partial class Message : System.Web.UI.Page
             DbFactory db = new DbFactory();
             IDb idb = db.DriverDb();
             idb.Open();
-            String[,] add = new String[22, 4] 
-            { 
-                {"MenuId",MenuId.Value,"NVarChar","0"},
-                {"Title",MessageTitle.Text,"NVarChar","0"},
-                {"MessageContent",MessageContent.Text.Trim(new char[]{'\n','\r'}).Replace("\r\n","<br />"),"NVarChar","0"},
-                {"AddTime",DateTime.Now.ToString(),"DateTime","0"},
-                {"AddIp",Function.GetIP(),"NVarChar","0"},
-                {"Answer","","NVarChar","0"},
-                {"MemberId",memberId,"int","0"}, 
-                {"Field0",strFields[0],"NVarChar","0"}, 
-                {"Field1",strFields[1],"NVarChar","0"},
-                {"Field2",strFields[2],"NVarChar","0"}, 
-                {"Field3",strFields[3],"NVarChar","0"}, 
-                {"Field4",strFields[4],"NVarChar","0"}, 
-                {"Field5",strFields[5],"NVarChar","0"}, 
-                {"Field6",strFields[6],"NVarChar","0"},
-                {"Field7",strFields[7],"NVarChar","0"}, 
-                {"Field8",strFields[8],"NVarChar","0"}, 
-                {"Field9",strFields[9],"NVarChar","0"}, 
-                {"Field10",strFields[10],"NVarChar","0"}, 
-                {"Field11",strFields[11],"NVarChar","0"}, 
-                {"Field12",strFields[12],"NVarChar","0"}, 
-                {"Field13",strFields[13],"NVarChar","0"}, 
-                {"Field14",strFields[14],"NVarChar","0"}         
-            };
-            idb.Insert("message", add);
-            idb.Close();
+            try
+            {
+                String[,] add = new String[22, 4] 
+                { 
+                    {"MenuId",MenuId.Value,"NVarChar","0"},
+                    {"Title",MessageTitle.Text,"NVarChar","0"},
+                    {"MessageContent",MessageContent.Text.Trim(new char[]{'\n','\r'}).Replace("\r\n","<br />"),"NVarChar","0"},
+                    {"AddTime",DateTime.Now.ToString(),"DateTime","0"},
+                    {"AddIp",Function.GetIP(),"NVarChar","0"},
+                    {"Answer","","NVarChar","0"},
+                    {"MemberId",memberId,"int","0"}, 
+                    {"Field0",strFields[0],"NVarChar","0"}, 
+                    {"Field1",strFields[1],"NVarChar","0"},
+                    {"Field2",strFields[2],"NVarChar","0"}, 
+                    {"Field3",strFields[3],"NVarChar","0"}, 
+                    {"Field4",strFields[4],"NVarChar","0"}, 
+                    {"Field5",strFields[5],"NVarChar","0"}, 
+                    {"Field6",strFields[6],"NVarChar","0"},
+                    {"Field7",strFields[7],"NVarChar","0"}, 
+                    {"Field8",strFields[8],"NVarChar","0"}, 
+                    {"Field9",strFields[9],"NVarChar","0"}, 
+                    {"Field10",strFields[10],"NVarChar","0"}, 
+                    {"Field11",strFields[11],"NVarChar","0"}, 
+                    {"Field12",strFields[12],"NVarChar","0"}, 
+                    {"Field13",strFields[13],"NVarChar","0"}, 
+                    {"Field14",strFields[14],"NVarChar","0"}         
+                };
+                idb.Insert("message", add);
+            }
+            finally
+            {
+                idb.Close();
+            }
             MessageSendPanel.Visible = true;
             NoLoginPanel.Visible = false;
             LoginPanel.Visible = false;

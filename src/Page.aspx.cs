@@ -18,7 +18,7 @@ public partial class Page : System.Web.UI.Page
     }
     private void Page_PreInit(object sender, EventArgs e) //在使用 Master 页的页上动态设置 Master 页属性。
     {
-        string FileName = Request.QueryString["FileName"].Trim(); //获取FileName
+        string FileName = (Request.QueryString["FileName"] ?? "").Trim(); //获取FileName
         string Language = Website.GetLanguage();
 
         string uiCulture = Website.GetUICulture();
@@ -52,53 +52,59 @@ public partial class Page : System.Web.UI.Page
     #region 绑定动态数据
     protected void Bind()
     {
-        string FileName = Request.QueryString["FileName"].Trim(); //获取FileName
+        string FileName = (Request.QueryString["FileName"] ?? "").Trim(); //获取FileName
         bool FileNameRegex = Strings.RegexValid(FileName, "^[a-z0-9_]{0,30}$");
         if (FileNameRegex)
         {
             DbFactory factory = new DbFactory();
             IDb driverDb = factory.DriverDb();
             driverDb.Open();
-            DataRow myRow = driverDb.TopRow("MenuId,Title,PageContent,SinglePageId", "singlePage", string.Format("FileName='{0}' AND SiteLanguage={1}", FileName, Website.GetLanguage()), "");
-            if (myRow != null)
+            try
             {
-                //设置页主内容
-                PageMainContent.Text = (string)myRow["PageContent"];
-                PageMainContentTitle.Text = (string)myRow["Title"];
-                //设置页面标题
-                this.Title = string.Format("{0} - {1}", (string)myRow["Title"], Website.GetHtmlValue("WebsiteTitle"));
-                //配置侧边菜单
-                DataTable PageSideMenuTable = driverDb.DataTable("Title,FileName,ParentId,SinglePageId", "SinglePage", string.Format("MenuId={0}", (string)myRow["MenuId"]), "OrderId ASC");
-
-                PageSideMenu.MenuAttributer = "page"; //栏目CSS标识设置
-                PageSideMenu.DataSource = PageSideMenuTable;
-                PageSideMenu.DataBind();
-                //配置导航地图
-                string Link;
-                if (Website.IsURLRewriter()) //判断是否开启URL重写
+                DataRow myRow = driverDb.TopRow("MenuId,Title,PageContent,SinglePageId", "singlePage", string.Format("FileName='{0}' AND SiteLanguage={1}", FileName, Website.GetLanguage()), "");
+                if (myRow != null)
                 {
-                    Link = string.Format("index_{0}.{1}", Website.GetLanguage(), Website.HTMLExtension());
+                    //设置页主内容
+                    PageMainContent.Text = (string)myRow["PageContent"];
+                    PageMainContentTitle.Text = (string)myRow["Title"];
+                    //设置页面标题
+                    this.Title = string.Format("{0} - {1}", (string)myRow["Title"], Website.GetHtmlValue("WebsiteTitle"));
+                    //配置侧边菜单
+                    DataTable PageSideMenuTable = driverDb.DataTable("Title,FileName,ParentId,SinglePageId", "SinglePage", string.Format("MenuId={0}", (string)myRow["MenuId"]), "OrderId ASC");
+
+                    PageSideMenu.MenuAttributer = "page"; //栏目CSS标识设置
+                    PageSideMenu.DataSource = PageSideMenuTable;
+                    PageSideMenu.DataBind();
+                    //配置导航地图
+                    string Link;
+                    if (Website.IsURLRewriter()) //判断是否开启URL重写
+                    {
+                        Link = string.Format("index_{0}.{1}", Website.GetLanguage(), Website.HTMLExtension());
+                    }
+                    else
+                    {
+                        Link = string.Format("Index.aspx?Language={0}", Website.GetLanguage());
+                    }
+                    SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>{2}", Link, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), Function.PopulateSiteMapPath(PageSideMenuTable, "Title", "SinglePageId", "ParentId", (string)myRow["SinglePageId"], "FileName", "0"));
+
+                    PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+                    DataRow prow = driverDb.TopRow("Encrypt", "menu", string.Format("MenuId={0}", ((string)myRow["MenuId"])), "");
+                    string RoleString = string.Format("0_{0},", (string)myRow["SinglePageId"]);
+                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)prow["Encrypt"], RoleString))
+                    {
+                        NoLoginPanel.Visible = true;
+                        LoginPanel.Visible = false;
+                    }
                 }
                 else
                 {
-                    Link = string.Format("Index.aspx?Language={0}", Website.GetLanguage());
+                    driverDb.Close();
+                    Website.Response404();
                 }
-                SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>{2}", Link, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), Function.PopulateSiteMapPath(PageSideMenuTable, "Title", "SinglePageId", "ParentId", (string)myRow["SinglePageId"], "FileName", "0"));
-
-                PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
-                DataRow prow = driverDb.TopRow("Encrypt", "menu", string.Format("MenuId={0}", ((string)myRow["MenuId"])), "");
-                string RoleString = string.Format("0_{0},", (string)myRow["SinglePageId"]);
-                if (PelsaVio.Web.MemberLogin.RoleValidate((string)prow["Encrypt"], RoleString))
-                {
-                    NoLoginPanel.Visible = true;
-                    LoginPanel.Visible = false;
-                }
-                driverDb.Close();
             }
-            else
+            finally
             {
                 driverDb.Close();
-                Website.Response404();
             }
         }
         else

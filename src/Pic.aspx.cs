@@ -34,7 +34,7 @@ public partial class Pic : System.Web.UI.Page, System.Web.SessionState.IRequires
     /// <param name="e"></param>
     private void Page_PreInit(object sender, EventArgs e)
     {
-        string _fileName = Request.QueryString["FileName"].Trim();
+        string _fileName = (Request.QueryString["FileName"] ?? "").Trim();
         string _siteLanguage = Website.GetLanguage();
         string _masterBasePath = string.Format("~/Master/{0}", Website.GetUICulture());
 
@@ -109,7 +109,7 @@ public partial class Pic : System.Web.UI.Page, System.Web.SessionState.IRequires
     /// </summary>
     protected void Bind()
     {
-        string fileName = Request.QueryString["FileName"].Trim();
+        string fileName = (Request.QueryString["FileName"] ?? "").Trim();
         bool paramValid = PelsaVio.Web.Strings.RegexValid(fileName, "^[a-z0-9_]{0,30}$");
 
         if (paramValid)
@@ -117,62 +117,68 @@ public partial class Pic : System.Web.UI.Page, System.Web.SessionState.IRequires
             DbFactory dbFactory = new DbFactory();
             IDb db = dbFactory.DriverDb();
             db.Open();
-            DataRow objRow2 = db.TopRow("MenuId,ClassName,PicClassId", "picClass", string.Format("FileName='{0}' AND SiteLanguage={1} ", fileName, Website.GetLanguage()), "");
-            if (objRow2 != null)
+            try
             {
-                Page.Title = string.Format("{0} - {1}", (string)objRow2["ClassName"], Website.GetHtmlValue("WebsiteTitle"));
-                picListTitle = (string)objRow2["ClassName"];
-
-                PageMainContentTitle.Text = picListTitle;
-
-                DataTable objTable2201 = db.DataTable("ClassName,FileName,ParentId,PicClassId", "picClass", string.Format("MenuId={0}", (string)objRow2["MenuId"]), "OrderId ASC");
-                PageSideMenu.MenuAttributer = "pic";
-                PageSideMenu.DataSource = objTable2201;
-                PageSideMenu.DataBind();
-
-                string indexUrl = "";
-                if (Website.IsURLRewriter())
+                DataRow objRow2 = db.TopRow("MenuId,ClassName,PicClassId", "picClass", string.Format("FileName='{0}' AND SiteLanguage={1} ", fileName, Website.GetLanguage()), "");
+                if (objRow2 != null)
                 {
-                    indexUrl = string.Format("index_{0}.{1}", Website.GetLanguage(), Website.HTMLExtension());
+                    Page.Title = string.Format("{0} - {1}", (string)objRow2["ClassName"], Website.GetHtmlValue("WebsiteTitle"));
+                    picListTitle = (string)objRow2["ClassName"];
+
+                    PageMainContentTitle.Text = picListTitle;
+
+                    DataTable objTable2201 = db.DataTable("ClassName,FileName,ParentId,PicClassId", "picClass", string.Format("MenuId={0}", (string)objRow2["MenuId"]), "OrderId ASC");
+                    PageSideMenu.MenuAttributer = "pic";
+                    PageSideMenu.DataSource = objTable2201;
+                    PageSideMenu.DataBind();
+
+                    string indexUrl = "";
+                    if (Website.IsURLRewriter())
+                    {
+                        indexUrl = string.Format("index_{0}.{1}", Website.GetLanguage(), Website.HTMLExtension());
+                    }
+                    else
+                    {
+                        indexUrl = string.Format("Index.aspx?Language={0}", Website.GetLanguage());
+                    }
+                    SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>{2}", indexUrl, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), Function.PopulateSiteMapPath(objTable2201, "ClassName", "PicClassId", "ParentId", (string)objRow2["PicClassId"], "FileName", "2"));
+
+
+                    string _picClassId = (string)objRow2["PicClassId"];
+                    string _childIdList = Function.ChildIdList(objTable2201, "PicClassId", "ParentId", _picClassId,true);
+
+                    string picListWhere = string.Format("MenuId={0} AND PicClassId IN({1})", (string)objRow2["MenuId"],_childIdList);
+
+                    PicListPager.RecordCount = db.Scalar("count(PicId)", "PicList", picListWhere);
+
+                    DataTable pageTable = db.DataTablePageSplit("ClassName,PicId,Title,PicPathSmall,PicShortContent,FileName", "PicList", picListWhere, "AddTime DESC,PicClassId ASC,OrderId ASC", PicListPager.CurrentPageIndex.ToString(), PicListPager.PageSize.ToString(), "PicId");
+                    PicList.DataSource = pageTable;
+                    PicList.DataBind();
+
+                    PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+
+                    DataRow objRow5 = db.TopRow("Encrypt", "menu", string.Format("MenuId={0}", (string)objRow2["MenuId"]), "");
+
+                    string code = string.Format("2_{0}_a", (string)objRow2["PicClassId"]);
+
+                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)objRow5["Encrypt"], code))
+                    {
+                        NoLoginPanel.Visible = true;
+                        LoginPanel.Visible = false;
+                    }
+
+
+
                 }
                 else
                 {
-                    indexUrl = string.Format("Index.aspx?Language={0}", Website.GetLanguage());
+                    db.Close();
+                    Website.Response404();
                 }
-                SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>{2}", indexUrl, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), Function.PopulateSiteMapPath(objTable2201, "ClassName", "PicClassId", "ParentId", (string)objRow2["PicClassId"], "FileName", "2"));
-
-
-                string _picClassId = (string)objRow2["PicClassId"];
-                string _childIdList = Function.ChildIdList(objTable2201, "PicClassId", "ParentId", _picClassId,true);
-
-                string picListWhere = string.Format("MenuId={0} AND PicClassId IN({1})", (string)objRow2["MenuId"],_childIdList);
-
-                PicListPager.RecordCount = db.Scalar("count(PicId)", "PicList", picListWhere);
-
-                DataTable pageTable = db.DataTablePageSplit("ClassName,PicId,Title,PicPathSmall,PicShortContent,FileName", "PicList", picListWhere, "AddTime DESC,PicClassId ASC,OrderId ASC", PicListPager.CurrentPageIndex.ToString(), PicListPager.PageSize.ToString(), "PicId");
-                PicList.DataSource = pageTable;
-                PicList.DataBind();
-
-                PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
-
-                DataRow objRow5 = db.TopRow("Encrypt", "menu", string.Format("MenuId={0}", (string)objRow2["MenuId"]), "");
-
-                string code = string.Format("2_{0}_a", (string)objRow2["PicClassId"]);
-
-                if (PelsaVio.Web.MemberLogin.RoleValidate((string)objRow5["Encrypt"], code))
-                {
-                    NoLoginPanel.Visible = true;
-                    LoginPanel.Visible = false;
-                }
-
-
-
-                db.Close();
             }
-            else
+            finally
             {
                 db.Close();
-                Website.Response404();
             }
         }
         else

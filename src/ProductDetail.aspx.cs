@@ -25,9 +25,9 @@ public partial class ProductDetail : System.Web.UI.Page
 
     private void Page_PreInit(object sender, EventArgs e)
     {
-        string _FileName = Request.QueryString["FileName"].Trim();
+        string _FileName = (Request.QueryString["FileName"] ?? "").Trim();
         string _SiteLanguage = Website.GetLanguage();
-        string _Id = Request.QueryString["Id"].Trim();
+        string _Id = (Request.QueryString["Id"] ?? "").Trim();
 
         //主题风格目录
         string _urlUICulture = "~/Master/" + Website.GetUICulture();
@@ -103,12 +103,12 @@ public partial class ProductDetail : System.Web.UI.Page
     protected void Bind()
     {
         //获取Url参数
-        string _FileName = Request.QueryString["FileName"].Trim();
-        string _ProductId = Request.QueryString["Id"].Trim();
+        string _FileName = (Request.QueryString["FileName"] ?? "").Trim();
+        string _ProductId = (Request.QueryString["Id"] ?? "").Trim();
 
         //url参数格式验证
         bool _validFileName = Strings.RegexValid(_FileName, "^[a-z0-9_]{0,30}$");
-        bool _validId = Strings.RegexValid(_ProductId, "^[0-9]{0,10}$");
+        bool _validId = Strings.RegexValid(_ProductId, "^[0-9]{1,10}$");
         if (_validFileName && _validId)
         {
             DbFactory _dbFactory = new DbFactory();

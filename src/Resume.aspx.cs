@@ -21,9 +21,9 @@ public partial class Resume : System.Web.UI.Page
     /// </summary>
     private void Page_PreInit(object sender, EventArgs e)
     {
-        string _FileName = Request.QueryString["FileName"].Trim();
+        string _FileName = (Request.QueryString["FileName"] ?? "").Trim();
         string _SiteLanguage = Website.GetLanguage();
-        string _Id = Request.QueryString["Id"].Trim();
+        string _Id = (Request.QueryString["Id"] ?? "").Trim();
 
         //主题风格目录
         string _urlUICulture = "~/Master/" + Website.GetUICulture();
@@ -99,66 +99,72 @@ public partial class Resume : System.Web.UI.Page
     protected void Bind()
     {
         //获取Url参数
-        string _FileName = Request.QueryString["FileName"].Trim();
-        string _Id = Request.QueryString["Id"].Trim();
+        string _FileName = (Request.QueryString["FileName"] ?? "").Trim();
+        string _Id = (Request.QueryString["Id"] ?? "").Trim();
 
         //url参数格式验证
         bool _validFileName = Strings.RegexValid(_FileName, "^[a-z0-9_]{0,30}$");
-        bool _validId = Strings.RegexValid(_Id, "^[0-9]{0,10}$");
+        bool _validId = Strings.RegexValid(_Id, "^[0-9]{1,10}$");
         if (_validFileName && _validId)
         {
             DbFactory _dbFactory = new DbFactory();
             IDb _db = _dbFactory.DriverDb();
             _db.Open();
-            // The job is matched on file name, JobId and current site language together.
-            DataRow _dr = _db.TopRow("MenuId,MenuName,Title,ResumeContentTemplate", "jobList", "FileName='" + _FileName + "' AND JobId=" + _Id + "  AND SiteLanguage=" + Website.GetLanguage(), "");
-            if (_dr != null)
+            try
             {
-                string _MenuName = (string)_dr["MenuName"];
-                string _Title = (string)_dr["Title"];
-                string _MenuId = (string)_dr["MenuId"];
-                string _dateTimeFormat = Website.GetMenuConfigHtmlValue("JobDateTimeFormat");
-
-                Page.Title = _Title + " - " + _MenuName + " - " + Website.GetHtmlValue("WebsiteTitle");
-                JobTitle.Text = _Title;
-                ResumeClew.Text = string.Format(this.GetLocalResourceObject("ResumeClew.Text").ToString(), _Title);
-                // The template pre-fills the resume box on first view. On postback Page_Load
-                // replaces it with the submitted text.
-                ResumeContent.Value = (string)_dr["ResumeContentTemplate"];
-
-                //侧边菜单
-                SideMenuTitle.Text = _MenuName;
-
-                //url导航
-                string _urlIndex;
-                string urlJob;
-                if (Website.IsURLRewriter())
+                // The job is matched on file name, JobId and current site language together.
+                DataRow _dr = _db.TopRow("MenuId,MenuName,Title,ResumeContentTemplate", "jobList", "FileName='" + _FileName + "' AND JobId=" + _Id + "  AND SiteLanguage=" + Website.GetLanguage(), "");
+                if (_dr != null)
                 {
-                    _urlIndex = "index_" + Website.GetLanguage() + "." + Website.HTMLExtension();
-                    urlJob = _FileName + "-5_" + Website.GetLanguage() + "." + Website.HTMLExtension();
-                }
-                else
-                {
-                    _urlIndex = "Index.aspx?Language=" + Website.GetLanguage();
-                    urlJob = "Job.aspx?FileName=" + _FileName + "&Language=" + Website.GetLanguage();
-                }
-                SiteMapPath.Text = "<a href=\"" + _urlIndex + "\" >" + this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName") + "</a>&gt;<a href=\"" + urlJob + "\" >" + _MenuName + "</a>" + "&gt;" + this.GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString();//网站地图
+                    string _MenuName = (string)_dr["MenuName"];
+                    string _Title = (string)_dr["Title"];
+                    string _MenuId = (string)_dr["MenuId"];
+                    string _dateTimeFormat = Website.GetMenuConfigHtmlValue("JobDateTimeFormat");
 
-                PlealseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+                    Page.Title = _Title + " - " + _MenuName + " - " + Website.GetHtmlValue("WebsiteTitle");
+                    JobTitle.Text = _Title;
+                    ResumeClew.Text = string.Format(this.GetLocalResourceObject("ResumeClew.Text").ToString(), _Title);
+                    // The template pre-fills the resume box on first view. On postback Page_Load
+                    // replaces it with the submitted text.
+                    ResumeContent.Value = (string)_dr["ResumeContentTemplate"];
 
-                //登录权限验证
-                DataRow _drRold = _db.TopRow("Encrypt", "menu", "MenuId=" + _MenuId, "");
-                // Job rights are keyed by menu rather than by class: "5_<MenuId>_b".
-                string _encrypt = "5_" + _MenuId + "_b";
-                if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
-                {
-                    NoLoginPanel.Visible = true;
-                    LoginPanel.Visible = false;
+                    //侧边菜单
+                    SideMenuTitle.Text = _MenuName;
+
+                    //url导航
+                    string _urlIndex;
+                    string urlJob;
+                    if (Website.IsURLRewriter())
+                    {
+                        _urlIndex = "index_" + Website.GetLanguage() + "." + Website.HTMLExtension();
+                        urlJob = _FileName + "-5_" + Website.GetLanguage() + "." + Website.HTMLExtension();
+                    }
+                    else
+                    {
+                        _urlIndex = "Index.aspx?Language=" + Website.GetLanguage();
+                        urlJob = "Job.aspx?FileName=" + _FileName + "&Language=" + Website.GetLanguage();
+                    }
+                    SiteMapPath.Text = "<a href=\"" + _urlIndex + "\" >" + this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName") + "</a>&gt;<a href=\"" + urlJob + "\" >" + _MenuName + "</a>" + "&gt;" + this.GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString();//网站地图
+
+                    PlealseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+
+                    //登录权限验证
+                    DataRow _drRold = _db.TopRow("Encrypt", "menu", "MenuId=" + _MenuId, "");
+                    // Job rights are keyed by menu rather than by class: "5_<MenuId>_b".
+                    string _encrypt = "5_" + _MenuId + "_b";
+                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
+                    {
+                        NoLoginPanel.Visible = true;
+                        LoginPanel.Visible = false;
+                    }
+
                 }
-
             }
-            // The connection is closed whether or not the job row was found.
-            _db.Close();
+            finally
+            {
+                // The connection is closed whether or not the job row was found.
+                _db.Close();
+            }
         }
     }
 
@@ -171,34 +177,40 @@ public partial class Resume : System.Web.UI.Page
         if (this.IsValid)
         {
             //获取Url参数
-            string _FileName = Request.QueryString["FileName"].Trim();
-            string _Id = Request.QueryString["Id"].Trim();
+            string _FileName = (Request.QueryString["FileName"] ?? "").Trim();
+            string _Id = (Request.QueryString["Id"] ?? "").Trim();
 
             //url参数格式验证
             bool _validFileName = Strings.RegexValid(_FileName, "^[a-z0-9_]{0,30}$");
-            bool _validId = Strings.RegexValid(_Id, "^[0-9]{0,10}$");
+            bool _validId = Strings.RegexValid(_Id, "^[0-9]{1,10}$");
             if (_validFileName && _validId)
             {
                 DbFactory _dbFactory = new DbFactory();
                 IDb _db = _dbFactory.DriverDb();
                 _db.Open();
-                DataRow _dr = _db.TopRow("MenuId,MenuName,Title", "jobList", "FileName='" + _FileName + "' AND JobId=" + _Id + "  AND SiteLanguage=" + Website.GetLanguage(), "");
-                if (_dr != null)
+                try
                 {
-                    // Each row is name, value, SQL type and a fourth flag, passed as "0" for all
-                    // fields. AddTime is sent as text in the server's current culture format.
-                    string[,] _sqlParameters ={ { "MenuId", (string)_dr["MenuId"], "int", "0" },
-                                    { "JobTitle", JobTitle.Text, "NVarChar", "0" },
-                                    { "ResumeContent", ResumeContent.Value.ToString(), "NText", "0" },
-                                    { "FullName", FullName.Text, "NVarChar", "0" },
-                                    { "AddTime", DateTime.Now.ToString (), "DateTime", "0" },
-                                    { "SiteLanguage", Website.GetLanguage(), "int", "0" }
-                        };
+                    DataRow _dr = _db.TopRow("MenuId,MenuName,Title", "jobList", "FileName='" + _FileName + "' AND JobId=" + _Id + "  AND SiteLanguage=" + Website.GetLanguage(), "");
+                    if (_dr != null)
+                    {
+                        // Each row is name, value, SQL type and a fourth flag, passed as "0" for all
+                        // fields. AddTime is sent as text in the server's current culture format.
+                        string[,] _sqlParameters ={ { "MenuId", (string)_dr["MenuId"], "int", "0" },
+                                        { "JobTitle", JobTitle.Text, "NVarChar", "0" },
+                                        { "ResumeContent", ResumeContent.Value.ToString(), "NText", "0" },
+                                        { "FullName", FullName.Text, "NVarChar", "0" },
+                                        { "AddTime", DateTime.Now.ToString (), "DateTime", "0" },
+                                        { "SiteLanguage", Website.GetLanguage(), "int", "0" }
+                            };
 
-                    //插入数据
-                    _db.Insert("Resume", _sqlParameters);
+                        //插入数据
+                        _db.Insert("Resume", _sqlParameters);
+                    }
                 }
-                _db.Close();
+                finally
+                {
+                    _db.Close();
+                }
 
                 // The confirmation panel is shown whenever the parameters are valid, including
                 // when no job row matched and nothing was inserted.
