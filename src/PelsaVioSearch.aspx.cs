@@ -104,153 +104,159 @@ public class PelsaVioSearch : System.Web.UI.Page
             IDb driverdb = db.DriverDb();
             driverdb.Open();
 
-            keyWord = keyWord.Replace("'", "''");
-            DataTable dt = driverdb.DataTable("Title,FileName", "singlePage", string.Format("(title LIKE '%{0}%' OR PageContent LIKE '%{0}%') AND SiteLanguage={1}", keyWord, Website.GetLanguage()), "");
-            dt.Columns.Add("title");
-            dt.Columns.Add("fileName");
-            dt.Columns.Add("ClassName");
-            dt.Columns.Add("id");
-            dt.Columns.Add("url");
-            for (int i = 0; i < dt.Rows.Count; i++)
+            try
             {
-                DataRow dr = dt.Rows[i];
-                dr.BeginEdit();
-                if (isURLRewriter)
+                keyWord = keyWord.Replace("'", "''");
+                DataTable dt = driverdb.DataTable("Title,FileName", "singlePage", string.Format("(title LIKE '%{0}%' OR PageContent LIKE '%{0}%') AND SiteLanguage={1}", keyWord, Website.GetLanguage()), "");
+                dt.Columns.Add("title");
+                dt.Columns.Add("fileName");
+                dt.Columns.Add("ClassName");
+                dt.Columns.Add("id");
+                dt.Columns.Add("url");
+                for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    dr["url"] = string.Format("{0}-0_{1}.{2}", dr["FileName"].ToString(), Website.GetLanguage(), Website.HTMLExtension());
+                    DataRow dr = dt.Rows[i];
+                    dr.BeginEdit();
+                    if (isURLRewriter)
+                    {
+                        dr["url"] = string.Format("{0}-0_{1}.{2}", dr["FileName"].ToString(), Website.GetLanguage(), Website.HTMLExtension());
+                    }
+                    else
+                    {
+                        dr["url"] = string.Format("page.aspx?FileName={0}&Language={1}", dr["FileName"].ToString(), Website.GetLanguage());
+                    }
+                    dr.EndEdit();
                 }
-                else
-                {
-                    dr["url"] = string.Format("page.aspx?FileName={0}&Language={1}", dr["FileName"].ToString(), Website.GetLanguage());
-                }
-                dr.EndEdit();
-            }
 
 
 
-            DataTable dt2 = driverdb.DataTable("ClassName,FileName", "articleClass", string.Format("(ClassName LIKE '%{0}%' ) AND SiteLanguage={1}", keyWord, Website.GetLanguage()), "");
-            dt2.Columns.Add("url");
-            dt2.Columns["ClassName"].ColumnName = "title";
-            for (int i = 0; i < dt2.Rows.Count; i++)
-            {
-                DataRow dr = dt2.Rows[i];
-                dr.BeginEdit();
-                if (isURLRewriter)
+                DataTable dt2 = driverdb.DataTable("ClassName,FileName", "articleClass", string.Format("(ClassName LIKE '%{0}%' ) AND SiteLanguage={1}", keyWord, Website.GetLanguage()), "");
+                dt2.Columns.Add("url");
+                dt2.Columns["ClassName"].ColumnName = "title";
+                for (int i = 0; i < dt2.Rows.Count; i++)
                 {
-                    dr["url"] = string.Format("{0}-1_{1}.{2}", dr["FileName"].ToString(), Website.GetLanguage(), Website.HTMLExtension());
+                    DataRow dr = dt2.Rows[i];
+                    dr.BeginEdit();
+                    if (isURLRewriter)
+                    {
+                        dr["url"] = string.Format("{0}-1_{1}.{2}", dr["FileName"].ToString(), Website.GetLanguage(), Website.HTMLExtension());
+                    }
+                    else
+                    {
+                        dr["url"] = string.Format("Article.aspx?FileName={0}&Language={1}", dr["FileName"].ToString(), Website.GetLanguage());
+                    }
+                    dr.EndEdit();
+                    dt.ImportRow(dr);
                 }
-                else
+                DataTable dt3 = driverdb.DataTable("FileName,ArticleId,Title,ClassName", "articleList", string.Format("(Title LIKE '%{0}%' OR ArticleContent LIKE '%{0}%') AND SiteLanguage={1}", keyWord, Website.GetLanguage()), "");
+                dt3.Columns.Add("url");
+                for (int i = 0; i < dt3.Rows.Count; i++)
                 {
-                    dr["url"] = string.Format("Article.aspx?FileName={0}&Language={1}", dr["FileName"].ToString(), Website.GetLanguage());
+                    DataRow dr = dt3.Rows[i];
+                    dr.BeginEdit();
+                    if (isURLRewriter)
+                    {
+                        dr["url"] = string.Format("{0}-D1_{2}_{1}.{3}", dr["FileName"].ToString(), Website.GetLanguage(),dr["ArticleId"].ToString(),Website.HTMLExtension());
+                    }
+                    else
+                    {
+                        dr["url"] = string.Format("ArticleDetail.aspx?FileName={0}&Language={1}&Id={2}", dr["FileName"].ToString(), Website.GetLanguage(), dr["ArticleId"].ToString());
+                    }
+                    dr.EndEdit();
+                    dt.ImportRow(dr);
                 }
-                dr.EndEdit();
-                dt.ImportRow(dr);
-            }
-            DataTable dt3 = driverdb.DataTable("FileName,ArticleId,Title,ClassName", "articleList", string.Format("(Title LIKE '%{0}%' OR ArticleContent LIKE '%{0}%') AND SiteLanguage={1}", keyWord, Website.GetLanguage()), "");
-            dt3.Columns.Add("url");
-            for (int i = 0; i < dt3.Rows.Count; i++)
-            {
-                DataRow dr = dt3.Rows[i];
-                dr.BeginEdit();
-                if (isURLRewriter)
-                {
-                    dr["url"] = string.Format("{0}-D1_{2}_{1}.{3}", dr["FileName"].ToString(), Website.GetLanguage(),dr["ArticleId"].ToString(),Website.HTMLExtension());
-                }
-                else
-                {
-                    dr["url"] = string.Format("ArticleDetail.aspx?FileName={0}&Language={1}&Id={2}", dr["FileName"].ToString(), Website.GetLanguage(), dr["ArticleId"].ToString());
-                }
-                dr.EndEdit();
-                dt.ImportRow(dr);
-            }
 
 
-            DataTable dt4 = driverdb.DataTable("ClassName,FileName", "picClass", string.Format("(ClassName LIKE '%{0}%' ) AND SiteLanguage={1}", keyWord, Website.GetLanguage()), "");
-            dt4.Columns.Add("url");
-            dt4.Columns["ClassName"].ColumnName = "title";
-            for (int i = 0; i < dt4.Rows.Count; i++)
-            {
-                DataRow dr = dt4.Rows[i];
-                dr.BeginEdit();
-                if (isURLRewriter)
+                DataTable dt4 = driverdb.DataTable("ClassName,FileName", "picClass", string.Format("(ClassName LIKE '%{0}%' ) AND SiteLanguage={1}", keyWord, Website.GetLanguage()), "");
+                dt4.Columns.Add("url");
+                dt4.Columns["ClassName"].ColumnName = "title";
+                for (int i = 0; i < dt4.Rows.Count; i++)
                 {
-                    dr["url"] = string.Format("{0}-2_{1}.{2}", dr["FileName"].ToString(), Website.GetLanguage(), Website.HTMLExtension());
+                    DataRow dr = dt4.Rows[i];
+                    dr.BeginEdit();
+                    if (isURLRewriter)
+                    {
+                        dr["url"] = string.Format("{0}-2_{1}.{2}", dr["FileName"].ToString(), Website.GetLanguage(), Website.HTMLExtension());
+                    }
+                    else
+                    {
+                        dr["url"] = string.Format("pic.aspx?FileName={0}&Language={1}", dr["FileName"].ToString(), Website.GetLanguage());
+                    }
+                    dr.EndEdit();
+                    dt.ImportRow(dr);
                 }
-                else
-                {
-                    dr["url"] = string.Format("pic.aspx?FileName={0}&Language={1}", dr["FileName"].ToString(), Website.GetLanguage());
-                }
-                dr.EndEdit();
-                dt.ImportRow(dr);
-            }
 
-            DataTable dt5 = driverdb.DataTable("FileName,picId,Title,ClassName", "picList", string.Format("(Title LIKE '%{0}%' OR picContent LIKE '%{0}%'OR PicShortContent LIKE '%{0}%') AND SiteLanguage={1}", keyWord, Website.GetLanguage()), "");
-            dt5.Columns.Add("url");
-            for (int i = 0; i < dt5.Rows.Count; i++)
-            {
-                DataRow dr = dt5.Rows[i];
-                dr.BeginEdit();
-                if (isURLRewriter)
+                DataTable dt5 = driverdb.DataTable("FileName,picId,Title,ClassName", "picList", string.Format("(Title LIKE '%{0}%' OR picContent LIKE '%{0}%'OR PicShortContent LIKE '%{0}%') AND SiteLanguage={1}", keyWord, Website.GetLanguage()), "");
+                dt5.Columns.Add("url");
+                for (int i = 0; i < dt5.Rows.Count; i++)
                 {
-                    dr["url"] = string.Format("{0}-D2_{2}_{1}.{3}", dr["FileName"].ToString(), Website.GetLanguage(), dr["picId"].ToString(), Website.HTMLExtension());
+                    DataRow dr = dt5.Rows[i];
+                    dr.BeginEdit();
+                    if (isURLRewriter)
+                    {
+                        dr["url"] = string.Format("{0}-D2_{2}_{1}.{3}", dr["FileName"].ToString(), Website.GetLanguage(), dr["picId"].ToString(), Website.HTMLExtension());
+                    }
+                    else
+                    {
+                        dr["url"] = string.Format("picDetail.aspx?FileName={0}&Language={1}&Id={2}", dr["FileName"].ToString(), Website.GetLanguage(), dr["picId"].ToString());
+                    }
+                    dr.EndEdit();
+                    dt.ImportRow(dr);
                 }
-                else
-                {
-                    dr["url"] = string.Format("picDetail.aspx?FileName={0}&Language={1}&Id={2}", dr["FileName"].ToString(), Website.GetLanguage(), dr["picId"].ToString());
-                }
-                dr.EndEdit();
-                dt.ImportRow(dr);
-            }
 
-            DataTable dt6 = driverdb.DataTable("ClassName,FileName", "productClass", string.Format("(ClassName LIKE '%{0}%' ) AND SiteLanguage={1}", keyWord, Website.GetLanguage()), "");
-            dt6.Columns.Add("url");
-            dt6.Columns["ClassName"].ColumnName = "title";
-            for (int i = 0; i < dt6.Rows.Count; i++)
-            {
-                DataRow dr = dt6.Rows[i];
-                dr.BeginEdit();
-                if (isURLRewriter)
+                DataTable dt6 = driverdb.DataTable("ClassName,FileName", "productClass", string.Format("(ClassName LIKE '%{0}%' ) AND SiteLanguage={1}", keyWord, Website.GetLanguage()), "");
+                dt6.Columns.Add("url");
+                dt6.Columns["ClassName"].ColumnName = "title";
+                for (int i = 0; i < dt6.Rows.Count; i++)
                 {
-                    dr["url"] = string.Format("{0}-3_{1}.{2}", dr["FileName"].ToString(), Website.GetLanguage(), Website.HTMLExtension());
+                    DataRow dr = dt6.Rows[i];
+                    dr.BeginEdit();
+                    if (isURLRewriter)
+                    {
+                        dr["url"] = string.Format("{0}-3_{1}.{2}", dr["FileName"].ToString(), Website.GetLanguage(), Website.HTMLExtension());
+                    }
+                    else
+                    {
+                        dr["url"] = string.Format("product.aspx?FileName={0}&Language={1}", dr["FileName"].ToString(), Website.GetLanguage());
+                    }
+                    dr.EndEdit();
+                    dt.ImportRow(dr);
                 }
-                else
+                DataTable dt7 = driverdb.DataTable("FileName,productId,ProductName,ClassName", "productList", string.Format("(ProductName LIKE '%{0}%' OR productContent LIKE '%{0}%'OR productShortContent LIKE '%{0}%') AND SiteLanguage={1}", keyWord, Website.GetLanguage()), "");
+                dt7.Columns.Add("url");
+                dt7.Columns["ProductName"].ColumnName = "title";
+                for (int i = 0; i < dt7.Rows.Count; i++)
                 {
-                    dr["url"] = string.Format("product.aspx?FileName={0}&Language={1}", dr["FileName"].ToString(), Website.GetLanguage());
+                    DataRow dr = dt7.Rows[i];
+                    dr.BeginEdit();
+                    if (isURLRewriter)
+                    {
+                        dr["url"] = string.Format("{0}-D3_{2}_{1}.{3}", dr["FileName"].ToString(), Website.GetLanguage(), dr["productId"].ToString(), Website.HTMLExtension());
+                    }
+                    else
+                    {
+                        dr["url"] = string.Format("productDetail.aspx?FileName={0}&Language={1}&Id={2}", dr["FileName"].ToString(), Website.GetLanguage(), dr["productId"].ToString());
+                    }
+                    dr.EndEdit();
+                    dt.ImportRow(dr);
                 }
-                dr.EndEdit();
-                dt.ImportRow(dr);
+                SearchListPager.RecordCount = dt.Rows.Count;
+                DataTable dt10 = dt.Clone();
+                int rc = dt.Rows.Count;
+                for (int i = 0; i < rc; i++)
+                {
+                    if (i > SearchListPager.PageSize * (SearchListPager.CurrentPageIndex - 1) - 1 && i < SearchListPager.PageSize * SearchListPager.CurrentPageIndex)
+                    {
+                        dt10.ImportRow(dt.Rows[i]);
+                    }
+                }
+                SearchList.DataSource = dt10;
+                SearchList.DataBind();
             }
-            DataTable dt7 = driverdb.DataTable("FileName,productId,ProductName,ClassName", "productList", string.Format("(ProductName LIKE '%{0}%' OR productContent LIKE '%{0}%'OR productShortContent LIKE '%{0}%') AND SiteLanguage={1}", keyWord, Website.GetLanguage()), "");
-            dt7.Columns.Add("url");
-            dt7.Columns["ProductName"].ColumnName = "title";
-            for (int i = 0; i < dt7.Rows.Count; i++)
+            finally
             {
-                DataRow dr = dt7.Rows[i];
-                dr.BeginEdit();
-                if (isURLRewriter)
-                {
-                    dr["url"] = string.Format("{0}-D3_{2}_{1}.{3}", dr["FileName"].ToString(), Website.GetLanguage(), dr["productId"].ToString(), Website.HTMLExtension());
-                }
-                else
-                {
-                    dr["url"] = string.Format("productDetail.aspx?FileName={0}&Language={1}&Id={2}", dr["FileName"].ToString(), Website.GetLanguage(), dr["productId"].ToString());
-                }
-                dr.EndEdit();
-                dt.ImportRow(dr);
+                driverdb.Close();
             }
-            SearchListPager.RecordCount = dt.Rows.Count;
-            DataTable dt10 = dt.Clone();
-            int rc = dt.Rows.Count;
-            for (int i = 0; i < rc; i++)
-            {
-                if (i > SearchListPager.PageSize * (SearchListPager.CurrentPageIndex - 1) - 1 && i < SearchListPager.PageSize * SearchListPager.CurrentPageIndex)
-                {
-                    dt10.ImportRow(dt.Rows[i]);
-                }
-            }
-            SearchList.DataSource = dt10;
-            SearchList.DataBind();
-            driverdb.Close();
         }
     }
 

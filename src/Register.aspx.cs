@@ -154,79 +154,85 @@ public class Register : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
 			IDb dbObj = dbHelper.DriverDb();
 			dbObj.Open();
 
-			string[,] fieldItem = new string[14, 4];
-			fieldItem[0, 0] = "MemberName";
-			fieldItem[0, 1] = MemberName.Text;
-			fieldItem[0, 2] = "NVarChar";
-			fieldItem[0, 3] = "32";
+			try
+			{
+				string[,] fieldItem = new string[14, 4];
+				fieldItem[0, 0] = "MemberName";
+				fieldItem[0, 1] = MemberName.Text;
+				fieldItem[0, 2] = "NVarChar";
+				fieldItem[0, 3] = "32";
 
-			fieldItem[1, 0] = "Password";
-			fieldItem[1, 1] = Function.MD5(Password.Text);
-			fieldItem[1, 2] = "NVarChar";
-			fieldItem[1, 3] = "32";
+				fieldItem[1, 0] = "Password";
+				fieldItem[1, 1] = Function.MD5(Password.Text);
+				fieldItem[1, 2] = "NVarChar";
+				fieldItem[1, 3] = "32";
 
-			fieldItem[2, 0] = "FullName";
-			fieldItem[2, 1] = FullName.Text;
-			fieldItem[2, 2] = "NVarChar";
-			fieldItem[2, 3] = "32";
+				fieldItem[2, 0] = "FullName";
+				fieldItem[2, 1] = FullName.Text;
+				fieldItem[2, 2] = "NVarChar";
+				fieldItem[2, 3] = "32";
 
-			fieldItem[3, 0] = "Sex";
-			fieldItem[3, 1] = SexList.SelectedValue;
-			fieldItem[3, 2] = "Bit";
-			fieldItem[3, 3] = "0";
+				fieldItem[3, 0] = "Sex";
+				fieldItem[3, 1] = SexList.SelectedValue;
+				fieldItem[3, 2] = "Bit";
+				fieldItem[3, 3] = "0";
 
-			fieldItem[4, 0] = "Email";
-			fieldItem[4, 1] = Email.Text;
-			fieldItem[4, 2] = "NVarChar";
-			fieldItem[4, 3] = "50";
+				fieldItem[4, 0] = "Email";
+				fieldItem[4, 1] = Email.Text;
+				fieldItem[4, 2] = "NVarChar";
+				fieldItem[4, 3] = "50";
 
-			fieldItem[5, 0] = "Tel";
-			fieldItem[5, 1] = Tel.Text;
-			fieldItem[5, 2] = "NVarChar";
-			fieldItem[5, 3] = "32";
+				fieldItem[5, 0] = "Tel";
+				fieldItem[5, 1] = Tel.Text;
+				fieldItem[5, 2] = "NVarChar";
+				fieldItem[5, 3] = "32";
 
-			fieldItem[6, 0] = "Fax";
-			fieldItem[6, 1] = Fax.Text;
-			fieldItem[6, 2] = "NVarChar";
-			fieldItem[6, 3] = "32";
+				fieldItem[6, 0] = "Fax";
+				fieldItem[6, 1] = Fax.Text;
+				fieldItem[6, 2] = "NVarChar";
+				fieldItem[6, 3] = "32";
 
-			fieldItem[7, 0] = "Address";
-			fieldItem[7, 1] = Address.Text;
-			fieldItem[7, 2] = "NVarChar";
-			fieldItem[7, 3] = "100";
+				fieldItem[7, 0] = "Address";
+				fieldItem[7, 1] = Address.Text;
+				fieldItem[7, 2] = "NVarChar";
+				fieldItem[7, 3] = "100";
 
-			fieldItem[8, 0] = "QQ";
-			fieldItem[8, 1] = QQ.Text;
-			fieldItem[8, 2] = "NVarChar";
-			fieldItem[8, 3] = "15";
+				fieldItem[8, 0] = "QQ";
+				fieldItem[8, 1] = QQ.Text;
+				fieldItem[8, 2] = "NVarChar";
+				fieldItem[8, 3] = "15";
 
-			fieldItem[9, 0] = "Msn";
-			fieldItem[9, 1] = Msn.Text;
-			fieldItem[9, 2] = "NVarChar";
-			fieldItem[9, 3] = "50";
+				fieldItem[9, 0] = "Msn";
+				fieldItem[9, 1] = Msn.Text;
+				fieldItem[9, 2] = "NVarChar";
+				fieldItem[9, 3] = "50";
 
-			fieldItem[10, 0] = "RegIp";
-			fieldItem[10, 1] = Function.GetIP();
-			fieldItem[10, 2] = "NVarChar";
-			fieldItem[10, 3] = "32";
+				fieldItem[10, 0] = "RegIp";
+				fieldItem[10, 1] = Function.GetIP();
+				fieldItem[10, 2] = "NVarChar";
+				fieldItem[10, 3] = "32";
 
-			fieldItem[11, 0] = "RegTime";
-			fieldItem[11, 1] = DateTime.Now.ToString();
-			fieldItem[11, 2] = "dateTime";
-			fieldItem[11, 3] = "0";
+				fieldItem[11, 0] = "RegTime";
+				fieldItem[11, 1] = DateTime.Now.ToString();
+				fieldItem[11, 2] = "dateTime";
+				fieldItem[11, 3] = "0";
 
-			fieldItem[12, 0] = "SiteLanguage";
-			fieldItem[12, 1] = Website.GetLanguage();
-			fieldItem[12, 2] = "int";
-			fieldItem[12, 3] = "0";
+				fieldItem[12, 0] = "SiteLanguage";
+				fieldItem[12, 1] = Website.GetLanguage();
+				fieldItem[12, 2] = "int";
+				fieldItem[12, 3] = "0";
 
-			fieldItem[13, 0] = "RoleId";
-			fieldItem[13, 1] = Website.GetMemberAgreementHtmlValue("RegMemberRoleId");
-			fieldItem[13, 2] = "int";
-			fieldItem[13, 3] = "0";
+				fieldItem[13, 0] = "RoleId";
+				fieldItem[13, 1] = Website.GetMemberAgreementHtmlValue("RegMemberRoleId");
+				fieldItem[13, 2] = "int";
+				fieldItem[13, 3] = "0";
 
-			dbObj.Insert("member", fieldItem);
-			dbObj.Close();
+				dbObj.Insert("member", fieldItem);
+			}
+			finally
+			{
+				dbObj.Close();
+			}
 			MemberLogin.Login(MemberName.Text, Password.Text);
 
 			Step1.CssClass = "";

@@ -77,72 +77,78 @@ public class manage_Pic : System.Web.UI.Page
         IDb dbTable = dbFactory.DriverDb();
         dbTable.Open();
 
-        DataRow picListConfigRow = dbTable.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", menuIdValue), "");
-
-        //检查图文分类是否存在
-        int count = dbTable.Scalar("count(PicClassId)", "PicClass", string.Format("MenuId={0}", menuIdValue));
-        if (count < 1)
+        try
         {
-            //添加图文分类
-            string[,] classValues = {
-                                       {"ClassName", (string) picListConfigRow["MenuName"], "NVarChar", "0"}
-                                       ,{"FileName", (string) picListConfigRow["FileName"], "NVarChar", "32"}
-                                       ,{"MenuId", menuId, "int", "0" }
-                                       ,{"SiteLanguage", ManageSiteInfo.SiteLanguage(), "int", "0" }
-                                   };
-            dbTable.Insert("PicClass", classValues);
-        }
-        //绑定类别
-        DataTable classTable = dbTable.DataTable("ClassName,ParentId,PicClassId", "PicClass", string.Format("MenuId={0}", menuIdValue), "OrderId ASC");
-        classTable.Columns.Add("ClassNameText");
-        DataTable classTableTemp = classTable.Clone();
-        PelsaVio.Web.Function.PopulateTable(classTable, classTableTemp, "ClassName", "PicClassId", "ParentId", 0, 0);
+            DataRow picListConfigRow = dbTable.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", menuIdValue), "");
 
-        PicClassList.DataSource = classTableTemp;
-        PicClassList.DataTextField = "ClassNameText";
-        PicClassList.DataValueField = "PicClassId";
-        PicClassList.DataBind();
-
-        AddTime.Text = DateTime.Now.ToString();
-
-        string fileName = (string)picListConfigRow["FileName"];
-        string menuName = (string)picListConfigRow["MenuName"];
-        MenuName.Text = menuName;
-        SearchMenuName.Text = menuName;
-
-        //绑定图文列表
-        string searchSql;
-        if (IsSearch.Value == "1")
-        {
-
-            string searchClassId;
-            string searchClassIdList;
-            searchClassId = SearchClassList.SelectedValue.ToString();
-            searchClassIdList = PelsaVio.Web.Function.ChildIdList(classTable, "PicClassId", "ParentId", searchClassId, true);
-            searchSql = string.Format("MenuId={0} AND PicClassId IN({1})", menuIdValue, searchClassIdList);
-
-            //搜索关键字
-            string searchKey = SearchKey.Text;
-            if (searchKey != "" && searchKey != null)
+            //检查图文分类是否存在
+            int count = dbTable.Scalar("count(PicClassId)", "PicClass", string.Format("MenuId={0}", menuIdValue));
+            if (count < 1)
             {
-                searchSql = string.Format("{0} AND (Title LIKE '%{1}%' OR PicContent LIKE '%{1}%')", searchSql, searchKey.Replace("'", "''"));
+                //添加图文分类
+                string[,] classValues = {
+                                           {"ClassName", (string) picListConfigRow["MenuName"], "NVarChar", "0"}
+                                           ,{"FileName", (string) picListConfigRow["FileName"], "NVarChar", "32"}
+                                           ,{"MenuId", menuId, "int", "0" }
+                                           ,{"SiteLanguage", ManageSiteInfo.SiteLanguage(), "int", "0" }
+                                       };
+                dbTable.Insert("PicClass", classValues);
             }
+            //绑定类别
+            DataTable classTable = dbTable.DataTable("ClassName,ParentId,PicClassId", "PicClass", string.Format("MenuId={0}", menuIdValue), "OrderId ASC");
+            classTable.Columns.Add("ClassNameText");
+            DataTable classTableTemp = classTable.Clone();
+            PelsaVio.Web.Function.PopulateTable(classTable, classTableTemp, "ClassName", "PicClassId", "ParentId", 0, 0);
 
+            PicClassList.DataSource = classTableTemp;
+            PicClassList.DataTextField = "ClassNameText";
+            PicClassList.DataValueField = "PicClassId";
+            PicClassList.DataBind();
+
+            AddTime.Text = DateTime.Now.ToString();
+
+            string fileName = (string)picListConfigRow["FileName"];
+            string menuName = (string)picListConfigRow["MenuName"];
+            MenuName.Text = menuName;
+            SearchMenuName.Text = menuName;
+
+            //绑定图文列表
+            string searchSql;
+            if (IsSearch.Value == "1")
+            {
+
+                string searchClassId;
+                string searchClassIdList;
+                searchClassId = SearchClassList.SelectedValue.ToString();
+                searchClassIdList = PelsaVio.Web.Function.ChildIdList(classTable, "PicClassId", "ParentId", searchClassId, true);
+                searchSql = string.Format("MenuId={0} AND PicClassId IN({1})", menuIdValue, searchClassIdList);
+
+                //搜索关键字
+                string searchKey = SearchKey.Text;
+                if (searchKey != "" && searchKey != null)
+                {
+                    searchSql = string.Format("{0} AND (Title LIKE '%{1}%' OR PicContent LIKE '%{1}%')", searchSql, searchKey.Replace("'", "''"));
+                }
+
+            }
+            else
+            {
+                searchSql = string.Format("MenuId={0}", menuIdValue);
+            }
+            DataTable picListTable = dbTable.DataTable("ClassName,PicClassId,PicId,Title,PicPathSmall,PicPathBig,AddTime", "PicList", searchSql, "PicClassId ASC,OrderId ASC,AddTime DESC");
+
+            PicList.DataSource = picListTable;
+            PicList.DataBind();
+
+            SearchClassList.DataSource = classTableTemp;
+            SearchClassList.DataTextField = "ClassNameText";
+            SearchClassList.DataValueField = "PicClassId";
+            SearchClassList.DataBind();
         }
-        else
+        finally
         {
-            searchSql = string.Format("MenuId={0}", menuIdValue);
+            dbTable.Close();
         }
-        DataTable picListTable = dbTable.DataTable("ClassName,PicClassId,PicId,Title,PicPathSmall,PicPathBig,AddTime", "PicList", searchSql, "PicClassId ASC,OrderId ASC,AddTime DESC");
-        dbTable.Close();
-
-        PicList.DataSource = picListTable;
-        PicList.DataBind();
-
-        SearchClassList.DataSource = classTableTemp;
-        SearchClassList.DataTextField = "ClassNameText";
-        SearchClassList.DataValueField = "PicClassId";
-        SearchClassList.DataBind();
 
     }
 
