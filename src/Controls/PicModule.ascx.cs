@@ -35,27 +35,26 @@ public partial class Controls_PicModule : System.Web.UI.UserControl
     {
         //缓存
         string cacheKey = "PicModule"+_classId+this.ID+Website.GetLanguage();
-        System.Data.DataTable dt;
-        if (System.Web.HttpContext.Current.Cache[cacheKey] == null)
+        System.Data.DataTable dt = (System.Data.DataTable)System.Web.HttpContext.Current.Cache[cacheKey];
+        PicList.RepeatColumns = _columnsNum;//多列
+        if (dt == null)
         {
-            PicList.RepeatColumns = _columnsNum;//多列
-
             DbFactory dbFactory = new DbFactory();
             IDb db = dbFactory.DriverDb();
             db.Open();
-
-            DataTable htmlPicClassTable = db.DataTable("OrderId,ClassName,FileName,ParentId,PicClassId", "PicClass", "", "OrderId ASC");
-            string strPicClassId = Function.ChildIdList(htmlPicClassTable, "PicClassId", "ParentId", this._classId.ToString(), true);
-            dt = db.DataTable(string.Format("TOP {0} ClassName,PicId,Title,PicPathSmall,PicShortContent,FileName", _rowNum * _columnsNum), "PicList",
-                string.Format("SiteLanguage={0}  AND PicClassId IN ({1})", Website.GetLanguage(), strPicClassId), "AddTime DESC,OrderId ASC ,PicId DESC");
-
-            db.Close();
+            try
+            {
+                DataTable htmlPicClassTable = db.DataTable("OrderId,ClassName,FileName,ParentId,PicClassId", "PicClass", "", "OrderId ASC");
+                string strPicClassId = Function.ChildIdList(htmlPicClassTable, "PicClassId", "ParentId", this._classId.ToString(), true);
+                dt = db.DataTable(string.Format("TOP {0} ClassName,PicId,Title,PicPathSmall,PicShortContent,FileName", _rowNum * _columnsNum), "PicList",
+                    string.Format("SiteLanguage={0}  AND PicClassId IN ({1})", Website.GetLanguage(), strPicClassId), "AddTime DESC,OrderId ASC ,PicId DESC");
+            }
+            finally
+            {
+                db.Close();
+            }
 
             System.Web.HttpContext.Current.Cache.Insert(cacheKey, dt, null, DateTime.MaxValue, TimeSpan.FromMinutes(10));//十分钟
-        }
-        else
-        {
-            dt = (System.Data.DataTable)System.Web.HttpContext.Current.Cache[cacheKey];
         }
 
         PicList.DataSource = dt;

@@ -44,29 +44,28 @@ public partial class Controls_ProductModule : System.Web.UI.UserControl
     {
         //缓存
         string cacheKey = "ProductModule" + _classId + this.ID + Website.GetLanguage();
-        System.Data.DataTable dt;
-        if (System.Web.HttpContext.Current.Cache[cacheKey] == null)
+        System.Data.DataTable dt = (System.Data.DataTable)System.Web.HttpContext.Current.Cache[cacheKey];
+        ProductList.RepeatColumns = _columnsNum;//多列
+        if (dt == null)
         {
-            ProductList.RepeatColumns = _columnsNum;//多列
-
             DbFactory dbFactory = new DbFactory();
             IDb db = dbFactory.DriverDb();
             db.Open();
+            try
+            {
+                DataTable htmlProductClassTable = db.DataTable("OrderId,ClassName,FileName,ParentId,ProductClassId", "ProductClass", "", "OrderId ASC");
 
-            DataTable htmlProductClassTable = db.DataTable("OrderId,ClassName,FileName,ParentId,ProductClassId", "ProductClass", "", "OrderId ASC");
+                string strProductClassId = Function.ChildIdList(htmlProductClassTable, "ProductClassId", "ParentId", this._classId.ToString(), true);
 
-            string strProductClassId = Function.ChildIdList(htmlProductClassTable, "ProductClassId", "ParentId", this._classId.ToString(), true);
-
-            dt = db.DataTable(string.Format("TOP {0} ClassName,ProductId,ProductName,ProductNumber,Price,PicPathSmall,ProductShortContent,FileName", _rowNum * _columnsNum), "ProductList",
-                string.Format("SiteLanguage={0}  AND ProductClassId IN ({1})", Website.GetLanguage(), strProductClassId), "AddTime DESC,OrderId ASC,ProductId DESC");
-
-            db.Close();
+                dt = db.DataTable(string.Format("TOP {0} ClassName,ProductId,ProductName,ProductNumber,Price,PicPathSmall,ProductShortContent,FileName", _rowNum * _columnsNum), "ProductList",
+                    string.Format("SiteLanguage={0}  AND ProductClassId IN ({1})", Website.GetLanguage(), strProductClassId), "AddTime DESC,OrderId ASC,ProductId DESC");
+            }
+            finally
+            {
+                db.Close();
+            }
 
             System.Web.HttpContext.Current.Cache.Insert(cacheKey, dt, null, DateTime.MaxValue, TimeSpan.FromMinutes(10));//十分钟
-        }
-        else
-        {
-            dt = (System.Data.DataTable)System.Web.HttpContext.Current.Cache[cacheKey];
         }
 
         ProductList.DataSource = dt;
