@@ -20,6 +20,8 @@ using PelsaVio.Web;
  [System.Web.Script.Services.ScriptService]
 public class WS_Vote : System.Web.Services.WebService
 {
+    // Votes on the same poll are read, counted and written back one at a time, so that no vote is lost.
+    private static readonly object voteLock = new object();
 
     public WS_Vote()
     {
@@ -53,42 +55,45 @@ public class WS_Vote : System.Web.Services.WebService
                 #region 赋值
                 PelsaVio.Data.DbFactory factory = new PelsaVio.Data.DbFactory();
                 IDb driverDb = factory.DriverDb();
-                driverDb.Open();
-                DataRow row = driverDb.TopRow("LabelStr,ValueStr", "vote", string.Format("voteId={0}", voteId), "");
-
-                if (row == null)
+                lock (voteLock)
                 {
-                    driverDb.Close();
-                    return null;
-                }
+                    driverDb.Open();
+                    DataRow row = driverDb.TopRow("LabelStr,ValueStr", "vote", string.Format("voteId={0}", voteId), "");
 
-                string[] labelList = row["LabelStr"].ToString().Split('|');
-                string[] valueConfigList = row["ValueStr"].ToString().Split('|');
-
-                // Trim('|') drops outer separators, so "|1|0|" reads as "1|0"; entries past the
-                // shorter list are ignored.
-                string[] valueConfigListTemp = valueList.Trim('|').Split('|');
-                int length = Math.Min(valueConfigListTemp.Length, valueConfigList.Length);
-                for (int i = 0; i < length; i++)
-                {
-                    if (valueConfigListTemp[i] == "1")
+                    if (row == null)
                     {
-                        // Each stored entry must be an integer string, otherwise Convert.ToInt32
-                        // throws here.
-                        int singValue = Convert.ToInt32(valueConfigList[i]) + 1;
-                        valueConfigList[i] = singValue.ToString();
+                        driverDb.Close();
+                        return null;
                     }
+
+                    string[] labelList = row["LabelStr"].ToString().Split('|');
+                    string[] valueConfigList = row["ValueStr"].ToString().Split('|');
+
+                    // Trim('|') drops outer separators, so "|1|0|" reads as "1|0"; entries past the
+                    // shorter list are ignored.
+                    string[] valueConfigListTemp = valueList.Trim('|').Split('|');
+                    int length = Math.Min(valueConfigListTemp.Length, valueConfigList.Length);
+                    for (int i = 0; i < length; i++)
+                    {
+                        if (valueConfigListTemp[i] == "1")
+                        {
+                            // Each stored entry must be an integer string, otherwise Convert.ToInt32
+                            // throws here.
+                            int singValue = Convert.ToInt32(valueConfigList[i]) + 1;
+                            valueConfigList[i] = singValue.ToString();
+                        }
+                    }
+
+                    string valueConfigListStr = string.Join("|", valueConfigList);
+
+                    tempVoteValue = valueConfigList;
+                    string[,] attrAndValue ={
+                                            {"ValueStr",valueConfigListStr, "NText", "0"}
+                                        };
+
+                    driverDb.Update("Vote", attrAndValue, string.Format("VoteId ={0}", voteId));
+                    driverDb.Close();
                 }
-
-                string valueConfigListStr = string.Join("|", valueConfigList);
-
-                tempVoteValue = valueConfigList;
-                string[,] attrAndValue ={
-                                        {"ValueStr",valueConfigListStr, "NText", "0"}
-                                    };
-
-                driverDb.Update("Vote", attrAndValue, string.Format("VoteId ={0}", voteId));
-                driverDb.Close();
 
                 // The session is marked only after the update, so a missing row or a failed update
                 // leaves the visitor free to vote again.

@@ -40,7 +40,11 @@ public partial class web_Code : System.Web.UI.Page
         int imageH = 18; //图片高度
         Bitmap image = new Bitmap(imageW, imageH); //定义位图
         Graphics g = Graphics.FromImage(image); //装载图片
-        g.DrawString(VNum, new Font("宋体", 12), new SolidBrush(Color.Red),0,0);
+        using (Font font = new Font("宋体", 12))
+        using (SolidBrush brush = new SolidBrush(Color.Red))
+        {
+            g.DrawString(VNum, font, brush,0,0);
+        }
         
         //将图片以png方式输出
         MemoryStream ms = new MemoryStream();
