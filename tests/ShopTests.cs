@@ -226,5 +226,39 @@ namespace PelsaVio.Tests
             Assert.Matches("\\$Save\"[^>]*disabled", b.Get("manage/Product.aspx"));
             Assert.Matches("\\$Save\"[^>]*disabled", b.Get("manage/DeliveryConfig.aspx"));
         }
+
+        [Fact]
+        public void PostedRowsAreCheckedAgainstTheRowsOwnClass()
+        {
+            string menu = Menu(true), root = Root(menu);
+            string child = _site.Insert(string.Format("INSERT INTO ProductClass (ParentId,ClassName,FileName,OrderId,MenuId,SiteLanguage) VALUES ({0},'子','{1}c',1,{2},1)", root, _n, menu));
+            string product = "INSERT INTO Product (ProductClassId,ProductName,ProductNumber,Price,AddTime,MenuId,SiteLanguage) VALUES ({0},'{1}','n',1,'2020-01-01',{2},1)";
+            _site.Sql(string.Format(product, root, "甲", menu));
+            string other = _site.Insert(string.Format(product, child, "乙", menu));
+            Browser b = Manager("3_" + root + "_a");
+            b.Get("manage/ProductList.aspx?MenuId=" + menu);
+            Assert.Contains("您无此权限", b.Click("DelBt"));
+            b.Click("EditBt"); // 甲, of the class the manager may edit
+            Assert.Contains("您无此权限", b.Click("Save", "EditId", other, "ProductName", "改"));
+            Assert.Equal("2|0", _site.Sql("SELECT count(*),(SELECT count(*) FROM Product WHERE ProductName='改') FROM Product WHERE MenuId=" + menu));
+            b.Get("manage/ProductClass.aspx");
+            Assert.Contains("您无此权限", b.Click("DelBt"));
+            b.Click("EditBt");
+            Assert.Contains("您无此权限", b.Click("UpdateBt", "ClassName", "改"));
+            Assert.Equal("2|子", _site.Sql("SELECT count(*),(SELECT ClassName FROM ProductClass WHERE ProductClassId=" + child + ") FROM ProductClass WHERE MenuId=" + menu));
+        }
+
+        [Fact]
+        public void TheConsigneesTextIsShownAsText()
+        {
+            string num = "6" + DateTime.Now.Ticks;
+            _site.Sql("INSERT INTO orderTable (OrderNum,ConsigneeName,ConsigneeRemark,SiteLanguage) VALUES ('" + num + "','a<b>c','d<i>e' || char(13,10) || 'f',1);");
+            Browser b = Manager();
+            b.Get("manage/OrderList.aspx?MenuId=" + Menu(true));
+            b.Click("SearchBt", "OrderNumKey", num);
+            b.Click("DisposalBt");
+            Assert.Contains(">a&lt;b&gt;c<", b.Html);
+            Assert.Contains(">d&lt;i&gt;e<br />f<", b.Html);
+        }
     }
 }

@@ -247,12 +247,12 @@ public partial class manage_OrderList : System.Web.UI.Page
                 db.Open();
                 DataRow orderTable = db.TopRow("*", "orderList", "SiteLanguage=" + ManageSiteInfo.SiteLanguage() + " AND OrderId=" + orderId + "", "OrderId DESC");
                 OrderId.Text = orderTable["OrderId"].ToString();
-                ConsigneeName.Text = orderTable["ConsigneeName"].ToString();
-                ConsigneeEmail.Text = orderTable["ConsigneeEmail"].ToString();
-                ConsigneeTel.Text = orderTable["ConsigneeTel"].ToString();
-                ConsigneeAddress.Text = orderTable["ConsigneeAddress"].ToString();
-                ConsigneeRemark.Text = orderTable["ConsigneeRemark"].ToString().Trim(new char[] { '\n', '\r' }).Replace("\r\n", "<br />"); ;
-                ConsigneePost.Text = orderTable["ConsigneePost"].ToString();
+                ConsigneeName.Text = Server.HtmlEncode(orderTable["ConsigneeName"].ToString());
+                ConsigneeEmail.Text = Server.HtmlEncode(orderTable["ConsigneeEmail"].ToString());
+                ConsigneeTel.Text = Server.HtmlEncode(orderTable["ConsigneeTel"].ToString());
+                ConsigneeAddress.Text = Server.HtmlEncode(orderTable["ConsigneeAddress"].ToString());
+                ConsigneeRemark.Text = Server.HtmlEncode(orderTable["ConsigneeRemark"].ToString().Trim(new char[] { '\n', '\r' })).Replace("\r\n", "<br />"); ;
+                ConsigneePost.Text = Server.HtmlEncode(orderTable["ConsigneePost"].ToString());
                 OrderNum1.Text = orderTable["OrderNum"].ToString();
                 OrderNum.Text = orderTable["OrderNum"].ToString();
                 State.Text = GetGlobalResourceObject("WebResourcesGlobal", "BargainorState" + orderTable["BargainorState"]).ToString() + "[" + GetGlobalResourceObject("WebResourcesGlobal", "PurchaserState" + orderTable["PurchaserState"]).ToString() + "]";

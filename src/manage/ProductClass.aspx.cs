@@ -81,6 +81,14 @@ public class manage_ProductClass : System.Web.UI.Page
     {
         int rowIndex = e.RowIndex;
         string keyValue = this.ProductClassList.DataKeys[rowIndex].Values[0].ToString();
+        if (!ManagerLogin.ValidateRole(string.Format("3_{0}_e", keyValue)))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            this.MsgUpdatePanel.Update();
+            return;
+        }
         DbFactory df = new DbFactory();
         IDb d = df.DriverDb();
         d.Open();
@@ -106,6 +114,14 @@ public class manage_ProductClass : System.Web.UI.Page
         if (IsValid)
         {
             int rowIndex = e.RowIndex;
+            if (!ManagerLogin.ValidateRole(string.Format("3_{0}_d", this.ProductClassList.DataKeys[rowIndex].Values[0])))
+            {
+                Msg.CssClass = "errorMsg";
+                Msg.Text = "您无此权限";
+                Msg.Visible = true;
+                this.MsgUpdatePanel.Update();
+                return;
+            }
             string orderId = ((TextBox)this.ProductClassList.Rows[rowIndex].Cells[1].Controls[0]).Text.ToString();
             string className = ((TextBox)ProductClassList.Rows[rowIndex].FindControl("ClassName")).Text.ToString();
             string fileName = ((TextBox)ProductClassList.Rows[rowIndex].FindControl("FileName")).Text.ToString();

@@ -128,6 +128,14 @@ public partial class manage_ProductList : System.Web.UI.Page
     protected void ProductList_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
         int Index = e.RowIndex;
+        if (!ManagerLogin.ValidateRole("3_" + ProductList.DataKeys[Index].Values[1].ToString() + "_b"))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         string Id = ProductList.DataKeys[Index].Values[0].ToString();
         int DeleteProductId;
         int.TryParse(Id, out DeleteProductId);
@@ -285,7 +293,14 @@ public partial class manage_ProductList : System.Web.UI.Page
             }
             else
             {
-                if (!ManagerLogin.ValidateRole("3_" + ProductClassList.SelectedValue + "_a"))
+                int EditProductId;
+                int.TryParse(this.EditId.Value, out EditProductId);
+                //编辑权限按产品原有的类别判断
+                IDb ClassDb = new DbFactory().DriverDb();
+                ClassDb.Open();
+                int EditClassId = ClassDb.Scalar("ProductClassId", "Product", "ProductId=" + EditProductId.ToString());
+                ClassDb.Close();
+                if (!ManagerLogin.ValidateRole("3_" + EditClassId.ToString() + "_a"))
                 {
                     Msg.CssClass = "errorMsg";
                     Msg.Text = "您无此权限";
@@ -341,8 +356,6 @@ public partial class manage_ProductList : System.Web.UI.Page
             {"ProductContent",ProductContent.Value.ToString(),"NText","0"}
             };
 
-                int EditProductId;
-                int.TryParse(this.EditId.Value, out EditProductId);
                 DbFactoryMSSQL.Update("Product", arr, "ProductId =" + EditProductId.ToString());
 
 
