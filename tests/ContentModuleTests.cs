@@ -169,5 +169,35 @@ namespace PelsaVio.Tests
             Assert.Contains("分类删除成功！", b.Html);
             Assert.Equal("1|0", _site.Sql("SELECT count(*),(SELECT count(*) FROM " + items + " WHERE MenuId=" + menu + ") FROM " + classes + " WHERE MenuId=" + menu));
         }
+
+        [Fact]
+        public void PostedRowsNeedTheRowsOwnRights()
+        {
+            string n = Unique(), menu = Menu(1), pages = Menu(0);
+            string cls = "INSERT INTO ArticleClass (ParentId,ClassName,FileName,OrderId,MenuId,SiteLanguage) VALUES ({0},'{1}','{1}',1,{2},1)";
+            string root = _site.Insert(string.Format(cls, 0, n + "r", menu)), sub = _site.Insert(string.Format(cls, root, n + "s", menu));
+            string article = "INSERT INTO Article (ArticleClassId,Title,Author,AddTime,MenuId,SiteLanguage) VALUES ({0},'{1}','a','2020-01-01',{2},1)";
+            string kept = _site.Insert(string.Format(article, root, n + "a", menu));
+            _site.Sql(string.Format(article, sub, n + "b", menu));
+            string page = "INSERT INTO SinglePage (ParentId,Title,FileName,OrderId,MenuId,SiteLanguage) VALUES ({0},'{1}','{1}',1,{2},1)";
+            string top = _site.Insert(string.Format(page, 0, n + "t", pages));
+            string mine = _site.Insert(string.Format(page, top, n + "m", pages)), other = _site.Insert(string.Format(page, top, n + "o", pages));
+            Browser b = _site.Manager(n, "0_" + mine + "_a,1_" + sub + "_a");
+            b.Get("manage/Article.aspx?MenuId=" + menu);
+            Assert.Contains("您无此权限", b.Click(RowButton(b, n + "a", "DelBt")));
+            b.Click(RowButton(b, n + "b", "EditBt"));
+            Assert.Contains("您无此权限", b.Click("Save", "EditId", kept, "ArticleTitle", "changed"));
+            b.Get("manage/ArticleClass.aspx");
+            Assert.Contains("您无此权限", b.Click(RowButton(b, n + "s", "DelBt")));
+            b.Click(RowButton(b, n + "s", "EditBt"));
+            Assert.Contains("您无此权限", b.Click("UpdateBt", "ClassName", "renamed"));
+            Assert.Equal("2|" + n + "s", _site.Sql("SELECT count(*),(SELECT ClassName FROM ArticleClass WHERE ArticleClassId=" + sub + ") FROM Article WHERE Title LIKE '" + n + "%'"));
+            b.Get("manage/PageChild.aspx?MenuId=" + pages);
+            Assert.Contains("您无此权限", b.Click(RowButton(b, n + "o", "DelBt")));
+            b.Click(RowButton(b, n + "m", "EditBt"));
+            Assert.Contains("子栏目编辑成功", b.Click("Save", "PageTitle", n + "m2"));
+            Assert.Contains("您无此权限", b.Click("Save", "EditId", other, "PageTitle", n + "o2", "FileName", n + "x"));
+            Assert.Equal("3|" + n + "m2|" + n + "o", _site.Sql("SELECT count(*),(SELECT Title FROM SinglePage WHERE SinglePageId=" + mine + "),(SELECT Title FROM SinglePage WHERE SinglePageId=" + other + ") FROM SinglePage WHERE MenuId=" + pages));
+        }
     }
 }

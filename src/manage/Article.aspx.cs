@@ -170,8 +170,14 @@ public class manage_Article : System.Web.UI.Page
             else
             {
                 Save.Enabled = true;//按钮始终可用
-                //判断管理有有编辑权限
-                if (!ManagerLogin.ValidateRole(string.Format("1_{0}_a", ArticleClassList.SelectedValue)))
+                //判断管理有有编辑权限（按文章原有的类别）
+                int editId;
+                int.TryParse(EditId.Value, out editId);
+                IDb classDb = new DbFactory().DriverDb();
+                classDb.Open();
+                int editClassId = classDb.Scalar("ArticleClassId", "Article", string.Format("ArticleId={0}", editId));
+                classDb.Close();
+                if (!ManagerLogin.ValidateRole(string.Format("1_{0}_a", editClassId)))
                 {
                     Msg.CssClass = "errorMsg";
                     Msg.Text = "您无此权限";
@@ -193,8 +199,6 @@ public class manage_Article : System.Web.UI.Page
                 {"ArticleClassId",ArticleClassList.SelectedValue.ToString(),"int","0"},
                 {"ArticleContent",ArticleContent.Value,"NText","0"}
                 };
-                int editId;
-                int.TryParse(EditId.Value, out editId);
                 d.Update("Article", para, string.Format("ArticleId ={0}", editId));
                 d.Close();
                 Msg.Text = "文章更新成功！";
@@ -234,6 +238,14 @@ public class manage_Article : System.Web.UI.Page
     protected void ArticleList_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
         int rowIndex = e.RowIndex;
+        if (!ManagerLogin.ValidateRole(string.Format("1_{0}_b", this.ArticleList.DataKeys[rowIndex].Values[1])))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         string keyValue = this.ArticleList.DataKeys[rowIndex].Values[0].ToString();
         DbFactory df = new DbFactory();
         IDb d = df.DriverDb();

@@ -66,6 +66,14 @@ public partial class manage_ArticleClass : System.Web.UI.Page
     {
         int DelIndex = e.RowIndex;
         string DelId = this.ArticleClassList.DataKeys[DelIndex].Values[0].ToString();
+        if (!ManagerLogin.ValidateRole(String.Format("1_{0}_e", DelId)))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
 
         DbFactory dbFactory = new DbFactory();
         IDb db = dbFactory.DriverDb();
@@ -94,6 +102,14 @@ public partial class manage_ArticleClass : System.Web.UI.Page
         if (this.IsValid)
         {
             int UpdateIndex = e.RowIndex;
+            if (!ManagerLogin.ValidateRole(String.Format("1_{0}_d", this.ArticleClassList.DataKeys[UpdateIndex].Values[0])))
+            {
+                Msg.CssClass = "errorMsg";
+                Msg.Text = "您无此权限";
+                Msg.Visible = true;
+                MsgUpdatePanel.Update();
+                return;
+            }
             String OrderId = ((TextBox)this.ArticleClassList.Rows[UpdateIndex].Cells[1].Controls[0]).Text.ToString();
             String ClassName = ((TextBox)this.ArticleClassList.Rows[UpdateIndex].FindControl("ClassName")).Text.ToString();
             String FileName = ((TextBox)this.ArticleClassList.Rows[UpdateIndex].FindControl("FileName")).Text.ToString();

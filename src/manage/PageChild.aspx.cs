@@ -168,6 +168,14 @@ public partial class manage_PageChild : System.Web.UI.Page
     {
         int rowindex = e.RowIndex;
         string delId = PageList.DataKeys[rowindex].Values[0].ToString();
+        if (!ManagerLogin.ValidateRole(String.Format("0_{0}_b", delId)))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         //取数据
         DbFactory df = new DbFactory();
         IDb db = df.DriverDb();
@@ -263,7 +271,9 @@ public partial class manage_PageChild : System.Web.UI.Page
             }
             else
             {
-                if (!ManagerLogin.ValidateRole(String.Format("0_{0}_a", ParentIdList.SelectedValue)))
+                int editId;
+                int.TryParse(EditId.Value, out editId);
+                if (!ManagerLogin.ValidateRole(String.Format("0_{0}_a", editId)))
                 {
                     Msg.CssClass = "errorMsg";
                     Msg.Text = "您无此权限";
@@ -272,8 +282,6 @@ public partial class manage_PageChild : System.Web.UI.Page
                     return;
                 }
 
-                int editId;
-                int.TryParse(EditId.Value, out editId);
                 //保存数据
 
                 DbFactory df = new DbFactory();
