@@ -202,5 +202,23 @@ namespace PelsaVio.Tests
             Assert.Matches("\\$DelBt\"[^>]*disabled", b.Html);
             Assert.DoesNotMatch("\\$EditBt\"[^>]*disabled", b.Html);
         }
+
+        [Fact]
+        public void PostedRowsAndSavesNeedTheRights()
+        {
+            string n = "i26" + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+            _site.Sql("INSERT INTO Notice(Title,AddTime,SiteLanguage) VALUES('" + n + "','2001-01-01',1);");
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(_site.Root, "App_Data", "Template", n));
+            Browser b = _site.Manager(n, "");
+            b.Get("manage/Notice.aspx");
+            Assert.Contains("您无此权限", b.Click(InRow(b, n, "DelBt")));
+            Assert.Contains("您无此权限", b.Click("Save", "NoticeTitle", n + "a", "NoticeContent", "x"));
+            b.Click(InRow(b, n, "EditBt"));
+            Assert.Contains("您无此权限", b.Click("Save", "NoticeTitle", n + "b"));
+            Assert.Equal("1|" + n, _site.Sql("SELECT count(*),max(Title) FROM Notice WHERE Title LIKE '" + n + "%';"));
+            b.Get("manage/Template.aspx");
+            Assert.Contains("您无此权限", b.Click(InRow(b, n, "DelBt")));
+            Assert.True(System.IO.Directory.Exists(System.IO.Path.Combine(_site.Root, "App_Data", "Template", n)));
+        }
     }
 }

@@ -65,6 +65,14 @@ public partial class manage_Notice : System.Web.UI.Page
     protected void NoticeList_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
         int rowIndex = e.RowIndex;
+        if (!ManagerLogin.ValidateRole("D_Notice.aspx_c"))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         string noticeId = NoticeList.DataKeys[rowIndex].Values[0].ToString();
         //取数据
         DbFactory dbf = new DbFactory();
@@ -134,6 +142,14 @@ public partial class manage_Notice : System.Web.UI.Page
             string saveType = SaveType.Text.Trim();
             if (saveType == "添加")
             {
+                if (!ManagerLogin.ValidateRole("D_Notice.aspx_a"))
+                {
+                    Msg.CssClass = "errorMsg";
+                    Msg.Text = "您无此权限";
+                    Msg.Visible = true;
+                    MsgUpdatePanel.Update();
+                    return;
+                }
                 //保存数据
                 DbFactory dbf = new DbFactory();
                 IDb idb = dbf.DriverDb();
@@ -169,6 +185,14 @@ public partial class manage_Notice : System.Web.UI.Page
             }
             else
             {
+                if (!ManagerLogin.ValidateRole("D_Notice.aspx_b"))
+                {
+                    Msg.CssClass = "errorMsg";
+                    Msg.Text = "您无此权限";
+                    Msg.Visible = true;
+                    MsgUpdatePanel.Update();
+                    return;
+                }
                 //更新数据
                 DbFactory dbf = new DbFactory();
                 IDb idb = dbf.DriverDb();

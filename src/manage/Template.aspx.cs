@@ -84,6 +84,8 @@ public partial class manage_Template : System.Web.UI.Page
         switch (commandName)
         {
             case "TemplateEnabled":
+                if (!ManagerLogin.ValidateRole("D_Template.aspx_a"))
+                { Msg.CssClass = "errorMsg"; Msg.Text = "您无此权限"; Msg.Visible = true; MsgUpdatePanel.Update(); return; }
                 try
                 {
                     TemplateEnabled(commandArgument);
@@ -124,6 +126,8 @@ public partial class manage_Template : System.Web.UI.Page
                 MsgUpdatePanel.Update();
                 break;
             case "UpdateTemplate":
+                if (!ManagerLogin.ValidateRole("D_Template.aspx_b"))
+                { Msg.CssClass = "errorMsg"; Msg.Text = "您无此权限"; Msg.Visible = true; MsgUpdatePanel.Update(); return; }
                 try
                 {
                     TemplateEnabled(commandArgument);
@@ -164,6 +168,8 @@ public partial class manage_Template : System.Web.UI.Page
                 MsgUpdatePanel.Update();
                 break;
             case "DeleteTemplate":
+                if (!ManagerLogin.ValidateRole("D_Template.aspx_c"))
+                { Msg.CssClass = "errorMsg"; Msg.Text = "您无此权限"; Msg.Visible = true; MsgUpdatePanel.Update(); return; }
                 try
                 { DeleteTemplate(commandArgument); Msg.Text = "模板删除成功！"; }
                 catch { Msg.CssClass = "errorMsg"; Msg.Text = "模板删除失败，请重试一次！"; }
