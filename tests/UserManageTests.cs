@@ -203,5 +203,25 @@ namespace PelsaVio.Tests
             Assert.Contains("会员删除成功！", admin.Html);
             Assert.Equal("0", _site.Sql(string.Format("SELECT count(*) FROM Member WHERE MemberName='{0}';", name)));
         }
+
+        [Fact]
+        public void PostedMemberAndGroupChangesNeedTheRights()
+        {
+            string name = Unique("u"), title = Unique("g");
+            _site.Sql(string.Format("INSERT INTO Member (MemberName,Password,FullName,SiteLanguage,RoleId) VALUES ('{0}','{1}','',1,2);" +
+                "INSERT INTO managerRole (Title,RoleList,IsAdmin,SiteLanguage) VALUES ('{2}','x',0,1);", name, AdminMD5, title));
+            Browser b = _site.Manager(Unique("m"), "");
+            b.Get("manage/Member.aspx");
+            Assert.Contains("您无此权限", b.Click(RowButton(b, name, "DelBt")));
+            b.Click(RowButton(b, name, "EditBt"));
+            Assert.Contains("您无此权限", b.Click("Save", "FullName", "张三", "PassWord", "pw2"));
+            Assert.Equal("1|", _site.Sql(string.Format("SELECT count(*),max(FullName) FROM Member WHERE MemberName='{0}';", name)));
+            b.Get("manage/ManagerRole.aspx");
+            b.Click(RowButton(b, title, "EditBt"));
+            Assert.Contains("您无此权限", b.Click("Save", "IsAdmin", "on", "checkbox1", "D_ManagerRole.aspx_b"));
+            Assert.Contains("您无此权限", b.Click(RowButton(b, title, "DelBt")));
+            Assert.Contains("您无此权限", b.Click("AddClass", "AddRoleTitle", title + "x"));
+            Assert.Equal("x|0|1", _site.Sql(string.Format("SELECT RoleList,IsAdmin,(SELECT count(*) FROM managerRole WHERE Title LIKE '{0}%') FROM managerRole WHERE Title='{0}';", title)));
+        }
     }
 }

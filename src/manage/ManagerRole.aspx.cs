@@ -232,6 +232,14 @@ public partial class manage_ManagerRole : System.Web.UI.Page
     protected void ManagerRoleList_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
         int index = e.RowIndex;
+        if (!ManagerLogin.ValidateRole("D_ManagerRole.aspx_c"))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         string gId = ManagerRoleList.DataKeys[index].Values[0].ToString();
 
         DbFactory dbf = new DbFactory();
@@ -308,6 +316,14 @@ public partial class manage_ManagerRole : System.Web.UI.Page
     {
         if (IsValid)
         {
+            if (!ManagerLogin.ValidateRole("D_ManagerRole.aspx_a"))
+            {
+                Msg.CssClass = "errorMsg";
+                Msg.Text = "您无此权限";
+                Msg.Visible = true;
+                MsgUpdatePanel.Update();
+                return;
+            }
             DbFactory dbf = new DbFactory();
             IDb db = dbf.DriverDb();
             db.Open();
@@ -360,6 +376,14 @@ public partial class manage_ManagerRole : System.Web.UI.Page
     {
         if (IsValid)
         {
+            if (!ManagerLogin.ValidateRole("D_ManagerRole.aspx_b"))
+            {
+                Msg.CssClass = "errorMsg";
+                Msg.Text = "您无此权限";
+                Msg.Visible = true;
+                MsgUpdatePanel.Update();
+                return;
+            }
             System.Text.StringBuilder operList = new System.Text.StringBuilder();
             if (Request.Form["checkbox1"] != null) //如果复选框放在页中，则字串格式为：Request.Form["checkbox1"]
                 operList.AppendFormat("{0},", Request.Form["checkbox1"].ToString());

@@ -62,6 +62,14 @@ public partial class manage_Member : System.Web.UI.Page
     protected void MemberList_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
         int rowindex = e.RowIndex;
+        if (!ManagerLogin.ValidateRole("D_Member.aspx_b"))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         string delId = MemberList.DataKeys[rowindex].Values[0].ToString();
         DbFactory df = new DbFactory();
         IDb db = df.DriverDb();
@@ -151,6 +159,14 @@ public partial class manage_Member : System.Web.UI.Page
     {
         if (IsValid)
         {
+            if (!ManagerLogin.ValidateRole("D_Member.aspx_a"))
+            {
+                Msg.CssClass = "errorMsg";
+                Msg.Text = "您无此权限";
+                Msg.Visible = true;
+                MsgUpdatePanel.Update();
+                return;
+            }
             string newPwd = PassWord.Text;
             if (newPwd != "" && newPwd != null)
             {
