@@ -41,6 +41,17 @@ namespace PelsaVio.Tests
         }
 
         [Fact]
+        public void APictureCodeIsGoodForOneSignInOnly()
+        {
+            Browser browser = new Browser(_site);
+            browser.Get("manage/Login.aspx");
+            string code = PictureCode.Read(browser.GetBytes("manage/Code.aspx"));
+            Assert.Contains("用户或密码错误！", browser.Click("LoginBt", "UserName", "admin", "Password", "wrong", "Code", code));
+            Assert.Contains("验证码错误", browser.Click("LoginBt", "UserName", "admin", "Password", "admin", "Code", code));
+            Assert.EndsWith("/manage/Login.aspx", browser.Address.AbsolutePath);
+        }
+
+        [Fact]
         public void PageAskedForWithoutSignInLeadsToLoginAndBack()
         {
             Browser browser = new Browser(_site);

@@ -43,6 +43,8 @@ public partial class manage_Login : System.Web.UI.Page
         // Compares the typed code with the one code.aspx stored for this session.
         if (args.Value == (string)Session["code"])
         {
+            // A code is good once: the next sign-in needs a new image.
+            Session["code"] = null;
             args.IsValid = true;
         }
         else
