@@ -211,6 +211,7 @@ namespace PelsaVio.Tests
             System.IO.Directory.CreateDirectory(System.IO.Path.Combine(_site.Root, "App_Data", "Template", n));
             Browser b = _site.Manager(n, "");
             b.Get("manage/Notice.aspx");
+            b.Click("Search", "NoticeTitleKey", n);
             Assert.Contains("您无此权限", b.Click(InRow(b, n, "DelBt")));
             Assert.Contains("您无此权限", b.Click("Save", "NoticeTitle", n + "a", "NoticeContent", "x"));
             b.Click(InRow(b, n, "EditBt"));

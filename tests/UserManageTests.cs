@@ -209,9 +209,10 @@ namespace PelsaVio.Tests
         {
             string name = Unique("u"), title = Unique("g");
             _site.Sql(string.Format("INSERT INTO Member (MemberName,Password,FullName,SiteLanguage,RoleId) VALUES ('{0}','{1}','',1,2);" +
-                "INSERT INTO managerRole (Title,RoleList,IsAdmin,SiteLanguage) VALUES ('{2}','x',0,1);", name, AdminMD5, title));
+                "INSERT INTO managerRole (Title,RoleList,IsAdmin,SiteLanguage,AddTime) VALUES ('{2}','x',0,1,'2000-01-01');", name, AdminMD5, title));
             Browser b = _site.Manager(Unique("m"), "");
             b.Get("manage/Member.aspx");
+            b.Click("SearchBt", "MemberNameKey", name);
             Assert.Contains("您无此权限", b.Click(RowButton(b, name, "DelBt")));
             b.Click(RowButton(b, name, "EditBt"));
             Assert.Contains("您无此权限", b.Click("Save", "FullName", "张三", "PassWord", "pw2"));
