@@ -182,7 +182,12 @@ namespace PelsaVio.Tests
             string page = "INSERT INTO SinglePage (ParentId,Title,FileName,OrderId,MenuId,SiteLanguage) VALUES ({0},'{1}','{1}',1,{2},1)";
             string top = _site.Insert(string.Format(page, 0, n + "t", pages));
             string mine = _site.Insert(string.Format(page, top, n + "m", pages)), other = _site.Insert(string.Format(page, top, n + "o", pages));
-            Browser b = _site.Manager(n, "0_" + mine + "_a,1_" + sub + "_a");
+            string pics = Menu(2), picClass = "INSERT INTO PicClass (ParentId,ClassName,FileName,OrderId,MenuId,SiteLanguage) VALUES ({0},'{1}','{1}',1,{2},1)";
+            string picRoot = _site.Insert(string.Format(picClass, 0, n + "pr", pics)), picSub = _site.Insert(string.Format(picClass, picRoot, n + "ps", pics));
+            string picOther = _site.Insert(string.Format(picClass, picRoot, n + "po", pics)), pic = "INSERT INTO Pic (PicClassId,Title,AddTime,MenuId,SiteLanguage) VALUES ({0},'{1}','2020-01-01',{2},1)";
+            string keptPic = _site.Insert(string.Format(pic, picSub, n + "pa", pics));
+            _site.Sql(string.Format(pic, picOther, n + "pb", pics));
+            Browser b = _site.Manager(n, "0_" + mine + "_a,1_" + sub + "_a,2_" + picOther + "_a");
             b.Get("manage/Article.aspx?MenuId=" + menu);
             Assert.Contains("您无此权限", b.Click(RowButton(b, n + "a", "DelBt")));
             b.Click(RowButton(b, n + "b", "EditBt"));
@@ -198,6 +203,15 @@ namespace PelsaVio.Tests
             Assert.Contains("子栏目编辑成功", b.Click("Save", "PageTitle", n + "m2"));
             Assert.Contains("您无此权限", b.Click("Save", "EditId", other, "PageTitle", n + "o2", "FileName", n + "x"));
             Assert.Equal("3|" + n + "m2|" + n + "o", _site.Sql("SELECT count(*),(SELECT Title FROM SinglePage WHERE SinglePageId=" + mine + "),(SELECT Title FROM SinglePage WHERE SinglePageId=" + other + ") FROM SinglePage WHERE MenuId=" + pages));
+            b.Get("manage/Pic.aspx?MenuId=" + pics);
+            Assert.Contains("您无此权限", b.Click(RowButton(b, n + "pa", "DelBt")));
+            b.Click(RowButton(b, n + "pb", "EditBt"));
+            Assert.Contains("您无此权限", b.Click("Save", "EditId", keptPic, "PicTitle", "changed"));
+            b.Get("manage/PicClass.aspx");
+            Assert.Contains("您无此权限", b.Click(RowButton(b, n + "ps", "DelBt")));
+            b.Click(RowButton(b, n + "ps", "EditBt"));
+            Assert.Contains("您无此权限", b.Click("UpdateBt", "ClassName", "renamed"));
+            Assert.Equal("2|" + n + "ps|" + n + "pa", _site.Sql("SELECT count(*),(SELECT ClassName FROM PicClass WHERE PicClassId=" + picSub + "),(SELECT Title FROM Pic WHERE PicId=" + keptPic + ") FROM Pic WHERE MenuId=" + pics));
         }
     }
 }

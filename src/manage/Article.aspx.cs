@@ -170,14 +170,14 @@ public class manage_Article : System.Web.UI.Page
             else
             {
                 Save.Enabled = true;//按钮始终可用
-                //判断管理有有编辑权限（按文章原有的类别）
+                //判断管理有有编辑权限（按所选类别及文章原有的类别）
                 int editId;
                 int.TryParse(EditId.Value, out editId);
                 IDb classDb = new DbFactory().DriverDb();
                 classDb.Open();
                 int editClassId = classDb.Scalar("ArticleClassId", "Article", string.Format("ArticleId={0}", editId));
                 classDb.Close();
-                if (!ManagerLogin.ValidateRole(string.Format("1_{0}_a", editClassId)))
+                if (!ManagerLogin.ValidateRole(string.Format("1_{0}_a", ArticleClassList.SelectedValue)) || !ManagerLogin.ValidateRole(string.Format("1_{0}_a", editClassId)))
                 {
                     Msg.CssClass = "errorMsg";
                     Msg.Text = "您无此权限";

@@ -232,8 +232,14 @@ public class manage_Pic : System.Web.UI.Page
             }
             else
             {
-                //验证权限
-                if (!ManagerLogin.ValidateRole(string.Format("2_{0}_a", PicClassList.SelectedValue)))
+                //验证权限（所选分类及图文原有的分类）
+                int editId;
+                int.TryParse(EditId.Value, out editId);
+                IDb classDb = new DbFactory().DriverDb();
+                classDb.Open();
+                int editClassId = classDb.Scalar("PicClassId", "Pic", string.Format("PicId={0}", editId));
+                classDb.Close();
+                if (!ManagerLogin.ValidateRole(string.Format("2_{0}_a", PicClassList.SelectedValue)) || !ManagerLogin.ValidateRole(string.Format("2_{0}_a", editClassId)))
                 {
                     Msg.CssClass = "errorMsg";
                     Msg.Text = "您无此权限";
@@ -269,8 +275,6 @@ public class manage_Pic : System.Web.UI.Page
                                   
                               };
 
-                int editId;
-                int.TryParse(EditId.Value, out editId);
                 dbTable.Update("Pic", values, string.Format("PicId ={0}", editId));
 
                 //释放该表
@@ -303,6 +307,14 @@ public class manage_Pic : System.Web.UI.Page
     protected void PicList_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
         int rowIndex = e.RowIndex;
+        if (!ManagerLogin.ValidateRole(string.Format("2_{0}_b", PicList.DataKeys[rowIndex].Values[1])))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         string picId = PicList.DataKeys[rowIndex].Values[0].ToString();
         //得到数据库对象
         DbFactory dbFactory = new DbFactory();

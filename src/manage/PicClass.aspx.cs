@@ -62,6 +62,14 @@ public partial class manage_PicClass : System.Web.UI.Page
     {
         int index = e.RowIndex;//得到当前行
         string picClassId = PicClassList.DataKeys[index].Values[0].ToString();//获取ID
+        if (!ManagerLogin.ValidateRole(String.Format("2_{0}_e", picClassId)))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         DbFactory dbFactory = new DbFactory();
         IDb _db = dbFactory.DriverDb();
         _db.Open();
@@ -88,6 +96,14 @@ public partial class manage_PicClass : System.Web.UI.Page
         if (IsValid)
         {
             int index = e.RowIndex;//得到当前行
+            if (!ManagerLogin.ValidateRole(String.Format("2_{0}_d", PicClassList.DataKeys[index].Values[0])))
+            {
+                Msg.CssClass = "errorMsg";
+                Msg.Text = "您无此权限";
+                Msg.Visible = true;
+                MsgUpdatePanel.Update();
+                return;
+            }
             string orderId = ((TextBox)PicClassList.Rows[index].Cells[1].Controls[0]).Text.ToString();
             string className = ((TextBox)PicClassList.Rows[index].FindControl("ClassName")).Text.ToString();
             string fileName = ((TextBox)PicClassList.Rows[index].FindControl("FileName")).Text.ToString();

@@ -295,12 +295,12 @@ public partial class manage_ProductList : System.Web.UI.Page
             {
                 int EditProductId;
                 int.TryParse(this.EditId.Value, out EditProductId);
-                //编辑权限按产品原有的类别判断
+                //编辑权限按所选类别及产品原有的类别判断
                 IDb ClassDb = new DbFactory().DriverDb();
                 ClassDb.Open();
                 int EditClassId = ClassDb.Scalar("ProductClassId", "Product", "ProductId=" + EditProductId.ToString());
                 ClassDb.Close();
-                if (!ManagerLogin.ValidateRole("3_" + EditClassId.ToString() + "_a"))
+                if (!ManagerLogin.ValidateRole("3_" + ProductClassList.SelectedValue + "_a") || !ManagerLogin.ValidateRole("3_" + EditClassId.ToString() + "_a"))
                 {
                     Msg.CssClass = "errorMsg";
                     Msg.Text = "您无此权限";
