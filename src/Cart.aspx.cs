@@ -51,7 +51,7 @@ public partial class Cart : System.Web.UI.Page
     protected void Bind()
     {
 
-        string goodsId = Request.QueryString["id"].Trim();
+        string goodsId = (Request.QueryString["id"] ?? "").Trim();
 
         if (IsPostBack)//回发时将矿机内容清空跳转回去
         {

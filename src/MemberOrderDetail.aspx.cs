@@ -93,7 +93,7 @@ public partial class MemberOrderDetail : System.Web.UI.Page
             IDb db = dbFactory.DriverDb();
             db.Open();
 
-            DataRow dataRow = db.TopRow("*", "orderList", string.Format("SiteLanguage={0} AND OrderId={1}", Website.GetLanguage(), id), "OrderId DESC");
+            DataRow dataRow = db.TopRow("*", "orderList", string.Format("SiteLanguage={0} AND OrderId={1} AND MemberId=@p0", Website.GetLanguage(), id), "OrderId DESC", Session["MemberId"]);
             OrderId.Value = (string)dataRow["OrderId"];
             ConsigneeName.Text = (string)dataRow["ConsigneeName"];
             ConsigneeEmail.Text = (string)dataRow["ConsigneeEmail"];
@@ -166,7 +166,7 @@ public partial class MemberOrderDetail : System.Web.UI.Page
             string[,] contentArr ={
                                   {"PurchaserState", "1","int", "32"}
                               };
-            db.Update("orderTable", contentArr, string.Format("OrderId ={0}", id));
+            db.Update("orderTable", contentArr, string.Format("OrderId ={0} AND MemberId={1}", id, Session["MemberId"]));
 
             db.Close();
 
@@ -188,7 +188,7 @@ public partial class MemberOrderDetail : System.Web.UI.Page
             string[,] contentArr ={
                                   {"PurchaserState", "2","int", "32"}
                               };
-            db.Update("orderTable", contentArr, string.Format("OrderId ={0}", id));
+            db.Update("orderTable", contentArr, string.Format("OrderId ={0} AND MemberId={1}", id, Session["MemberId"]));
 
             db.Close();
 
@@ -208,8 +208,8 @@ public partial class MemberOrderDetail : System.Web.UI.Page
             IDb db = dbFactory.DriverDb();
             db.Open();
 
-            db.Delete("orderTable", string.Format("OrderId ={0}", id));
-            db.Delete("goods", string.Format("OrderNum='{0}'", num));
+            db.Delete("orderTable", string.Format("OrderId ={0} AND MemberId={1}", id, Session["MemberId"]));
+            db.Delete("goods", string.Format("OrderNum='{0}' AND OrderNum NOT IN (SELECT OrderNum FROM orderTable)", num));
 
             db.Close();
 

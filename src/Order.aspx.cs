@@ -120,14 +120,19 @@ public partial class Order : System.Web.UI.Page, System.Web.SessionState.IRequir
 
         string[] stringArray = deliveryRadio.Split('|');
 
-        float _deliveryMoney = Convert.ToSingle(stringArray[1]);
+        IDb db = new DbFactory().DriverDb();
+        db.Open();
+        DataRow deliveryRow = db.TopRow("DeliveryMoney", "Delivery", "DeliveryId=@p0 AND SiteLanguage=@p1 AND IsDel=0", "", stringArray[0], Website.GetLanguage());
+        db.Close();
+
+        float _deliveryMoney = Convert.ToSingle(deliveryRow["DeliveryMoney"]);
 
         DeliveryMoney.Text = _moneyUnit + _deliveryMoney;
 
 
         float _oldDeliveryMoney = 0;
 
-        _oldDeliveryMoney = Convert.ToSingle(OldDeliveryMoney.Value);
+        _oldDeliveryMoney = Convert.ToSingle(ViewState["OldDeliveryMoney"] ?? 0);
 
         float _gross;
 
@@ -139,6 +144,7 @@ public partial class Order : System.Web.UI.Page, System.Web.SessionState.IRequir
         
 
         OldDeliveryMoney.Value = _deliveryMoney.ToString();
+        ViewState["OldDeliveryMoney"] = _deliveryMoney;
 
         Gross.Text = _moneyUnit + _gross.ToString("0.00");
     }

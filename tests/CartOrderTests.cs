@@ -1,3 +1,4 @@
+using System;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -131,6 +132,51 @@ namespace PelsaVio.Tests
             Member("buyer9", browser);
             Assert.Contains("cart9A", browser.Get("Order.aspx?Language=1"));
             Assert.Contains("王五", browser.Html);
+        }
+
+        [Fact]
+        public void CartOpensWithoutAProductId()
+        {
+            Assert.Contains("购物车中没有商品", new Browser(_site).Get("Cart.aspx?Language=1"));
+        }
+
+        [Fact]
+        public void DeliveryCostIsTheStoredOne()
+        {
+            string[] ids = Products("cart27");
+            _site.Sql("INSERT INTO Delivery (DeliveryName, DeliveryMoney, SiteLanguage, IsDel) VALUES ('空运', 10, 1, 0); INSERT INTO Payment (PaymentName, SiteLanguage, IsDel) VALUES ('转账', 1, 0);");
+            string delivery = _site.Sql("SELECT max(DeliveryId) FROM Delivery;"), payment = _site.Sql("SELECT max(PaymentId) FROM Payment;");
+            string name = "b" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Browser browser = Member(name);
+            browser.Get("Cart.aspx?id=" + ids[0] + "&Language=1");
+            browser.Get("Cart.aspx?id=" + ids[1] + "&Language=1");
+            browser.Get("Order.aspx?Language=1");
+            browser.PostBack("DeliverySubmitButton", "", "Delivery", delivery + "|1");
+            Assert.Contains("￥22.50", browser.Html);
+            browser.PostBack("DeliverySubmitButton", "", "Delivery", delivery + "|10", "OldDeliveryMoney", "0");
+            Assert.Contains("￥22.50", browser.Html);
+            browser.Click("SubmitButton", "Delivery", delivery + "|10", "Payment", payment);
+            Assert.Equal("22.50", _site.Sql("SELECT TotalPrices FROM orderTable WHERE MemberId=(SELECT MemberId FROM member WHERE MemberName='" + name + "');"));
+        }
+
+        [Fact]
+        public void MemberSeesAndChangesOnlyHisOwnOrders()
+        {
+            string owner = "o" + Guid.NewGuid().ToString("N").Substring(0, 8), other = "p" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            _site.Sql("INSERT INTO member (MemberName, FullName, RoleId, SiteLanguage) VALUES ('" + owner + "', '孙七', 2, 1);");
+            Browser browser = Member(other);
+            string num = DateTime.Now.Ticks.ToString(), sql = "INSERT INTO orderTable (OrderNum, MemberId, ConsigneeName, TotalPrices, SiteLanguage) SELECT '{0}', MemberId, '{1}', '5.00', 1 FROM member WHERE MemberName='{2}'; INSERT INTO goods (OrderNum, ProductId) VALUES ('{0}', " + Products("own27")[0] + "); SELECT OrderId FROM orderTable WHERE OrderNum='{0}';";
+            string theirs = _site.Sql(string.Format(sql, num, "孙七", owner)), mine = _site.Sql(string.Format(sql, num + "1", "周八", other));
+            Assert.DoesNotContain("孙七", browser.Get("MemberOrderDetail.aspx?id=" + theirs + "&Language=1"));
+            Assert.Contains("周八", browser.Get("MemberOrderDetail.aspx?id=" + mine + "&Language=1"));
+            browser.Click("ControlButton1", "OrderId", theirs);
+            browser.Click("ControlButton0", "OrderId", theirs);
+            string count = "SELECT ifnull((SELECT PurchaserState FROM orderTable WHERE OrderNum='{0}'), '-') || '|' || (SELECT count(*) FROM goods WHERE OrderNum='{0}');";
+            Assert.Equal("0|1", _site.Sql(string.Format(count, num)));
+            Assert.Equal("0|1", _site.Sql(string.Format(count, num + "1")));
+            browser.Get("MemberOrderDetail.aspx?id=" + mine + "&Language=1");
+            browser.Click("ControlButton0");
+            Assert.Equal("-|0", _site.Sql(string.Format(count, num + "1")));
         }
 
         [Fact]
