@@ -145,6 +145,7 @@ public class Register : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
 		{
 			args.IsValid = false;
 		}
+		Session.Remove("code");
 	}
 	protected void RegButton_Click(object sender, System.EventArgs e)
 	{

@@ -1,3 +1,4 @@
+using System;
 using Xunit;
 
 namespace PelsaVio.Tests
@@ -42,6 +43,22 @@ namespace PelsaVio.Tests
             Assert.Contains("验证码错误", Register(new Browser(_site), "member3", "secret3", "secret3", "abcd"));
             Assert.Contains("两次输入的密码不一致", Register(new Browser(_site), "member4", "secret4", "other44"));
             Assert.Equal("1", _site.Sql("SELECT count(*) FROM member WHERE MemberName IN ('member2','member3','member4');"));
+        }
+
+        [Fact]
+        public void APictureCodeServesOneRegistration()
+        {
+            string first = "r" + Guid.NewGuid().ToString("N").Substring(0, 8), second = "r" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Browser browser = new Browser(_site);
+            string code = PictureCode.Read(browser.GetBytes("web/Code.aspx"));
+            foreach (string name in new[] { first, second })
+            {
+                browser.Get("Register.aspx?Language=1");
+                browser.Click("RegButton", "MainContent$MemberName", name, "MainContent$Password", "secret9", "RepeatPassword", "secret9", "FullName", "张三",
+                    "Email", "a@b.cn", "Tel", "123", "Address", "北京", "Code", code);
+            }
+            Assert.Contains("验证码错误", browser.Html);
+            Assert.Equal("1", _site.Sql("SELECT count(*) FROM member WHERE MemberName IN ('" + first + "','" + second + "');"));
         }
 
         [Fact]
