@@ -115,81 +115,85 @@ public partial class ProductDetail : System.Web.UI.Page
             IDb _db = _dbFactory.DriverDb();
             _db.Open();
 
-            // The lookup is limited to the current site language, so the same Id in another
-            // language finds no row and falls through to the 404 response.
-            DataRow _dr = _db.TopRow("ClassName,MenuId,ProductName,Price,ProductNumber,ProductClassId,ProductId,ProductContent,ProductShortContent,PicPathSmall,PicPathBig,AddTime,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "productList", "FileName='" + _FileName + "' AND ProductId=" + _ProductId + "  AND SiteLanguage=" + Website.GetLanguage(), "");
-            if (_dr != null)
+            try
             {
-                string _dateTimeFormat = Website.GetMenuConfigHtmlValue("ProductDateTimeFormat");
-
-                Page.Title = (string)_dr["ProductName"] + " - " + (string)_dr["ClassName"] + " - " + Website.GetHtmlValue("WebsiteTitle");
-                ProductTitle.Text = (string)_dr["ProductName"];
-                ClassName.Text = (string)_dr["ClassName"];
-                ProductNumber.Text = (string)_dr["ProductNumber"];
-                // Price is stored as text. The ".00" format gives two decimals and no forced
-                // leading zero: 12.5 shows as "12.50" and 0.5 as ".50".
-                Price.Text = _moneyUnit + (Convert.ToSingle((string)_dr["Price"])).ToString(".00");
-                ProductShortContent.Text = (string)_dr["ProductShortContent"];
-                ProductContent.Text = (string)_dr["ProductContent"];
-                BigImage.ImageUrl = (string)_dr["PicPathBig"];
-                BigImage.Width = _width;
-                BigImage.Height = _height;
-
-                // The product Id and language are written into the client CartOpen call. The Id is
-                // digits only, as checked above.
-                CartButton.Attributes.Add("OnClick", "return CartOpen(" + _ProductId + "," + Website.GetLanguage() + ");");
-
-                DataRow _drAttribute = _db.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", "MenuId=" + (string)_dr["MenuId"], "");
-
-                StringBuilder _htmlAttributer = new StringBuilder();
-                // AttributeNum sets how many labelled attributes are shown. Only Attribute0 to
-                // Attribute14 are selected, so a value above 15 would ask for a column that is not
-                // there.
-                for (int i = 0; i < Convert.ToInt32(_drAttribute["AttributeNum"]); i++)
+                // The lookup is limited to the current site language, so the same Id in another
+                // language finds no row and falls through to the 404 response.
+                DataRow _dr = _db.TopRow("ClassName,MenuId,ProductName,Price,ProductNumber,ProductClassId,ProductId,ProductContent,ProductShortContent,PicPathSmall,PicPathBig,AddTime,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "productList", "FileName='" + _FileName + "' AND ProductId=" + _ProductId + "  AND SiteLanguage=" + Website.GetLanguage(), "");
+                if (_dr != null)
                 {
-                    // Argument {3} is the attribute index, giving each label and value its own CSS
-                    // class, e.g. "attribute2".
-                    _htmlAttributer.AppendFormat("<div>\n<span class=\"attributeLabel{3}\">{0}{1}</span>\n<span class=\"attribute{3}\">{2}</span>\n</div>\n", (string)_drAttribute["Attribute" + i.ToString()], this.GetLocalResourceObject("Colon.Text").ToString(), (string)_dr["Attribute" + i.ToString()], i.ToString());
-                }
-                Attribute1Literal.Text = _htmlAttributer.ToString();
+                    string _dateTimeFormat = Website.GetMenuConfigHtmlValue("ProductDateTimeFormat");
 
-                DataTable _dt = _db.DataTable("ClassName,FileName,ParentId,ProductClassId", "productClass", "MenuId=" + (string)_dr["MenuId"], "OrderId ASC");
-                PageSideMenu.MenuAttributer = "Product";
-                PageSideMenu.DataSource = _dt;
-                PageSideMenu.DataBind();
+                    Page.Title = (string)_dr["ProductName"] + " - " + (string)_dr["ClassName"] + " - " + Website.GetHtmlValue("WebsiteTitle");
+                    ProductTitle.Text = (string)_dr["ProductName"];
+                    ClassName.Text = (string)_dr["ClassName"];
+                    ProductNumber.Text = (string)_dr["ProductNumber"];
+                    // Price is stored as text. The ".00" format gives two decimals and no forced
+                    // leading zero: 12.5 shows as "12.50" and 0.5 as ".50".
+                    Price.Text = _moneyUnit + (Convert.ToSingle((string)_dr["Price"])).ToString(".00");
+                    ProductShortContent.Text = (string)_dr["ProductShortContent"];
+                    ProductContent.Text = (string)_dr["ProductContent"];
+                    BigImage.ImageUrl = (string)_dr["PicPathBig"];
+                    BigImage.Width = _width;
+                    BigImage.Height = _height;
 
-                //首页   网站地图主栏目
-                string _ClassURL;
-                if (Website.IsURLRewriter())
-                {
-                    _ClassURL = "index_" + Website.GetLanguage() + "." + Website.HTMLExtension();
+                    // The product Id and language are written into the client CartOpen call. The Id is
+                    // digits only, as checked above.
+                    CartButton.Attributes.Add("OnClick", "return CartOpen(" + _ProductId + "," + Website.GetLanguage() + ");");
+
+                    DataRow _drAttribute = _db.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", "MenuId=" + (string)_dr["MenuId"], "");
+
+                    StringBuilder _htmlAttributer = new StringBuilder();
+                    // AttributeNum sets how many labelled attributes are shown. Only Attribute0 to
+                    // Attribute14 are selected, so a value above 15 would ask for a column that is not
+                    // there.
+                    for (int i = 0; i < Convert.ToInt32(_drAttribute["AttributeNum"]); i++)
+                    {
+                        // Argument {3} is the attribute index, giving each label and value its own CSS
+                        // class, e.g. "attribute2".
+                        _htmlAttributer.AppendFormat("<div>\n<span class=\"attributeLabel{3}\">{0}{1}</span>\n<span class=\"attribute{3}\">{2}</span>\n</div>\n", (string)_drAttribute["Attribute" + i.ToString()], this.GetLocalResourceObject("Colon.Text").ToString(), (string)_dr["Attribute" + i.ToString()], i.ToString());
+                    }
+                    Attribute1Literal.Text = _htmlAttributer.ToString();
+
+                    DataTable _dt = _db.DataTable("ClassName,FileName,ParentId,ProductClassId", "productClass", "MenuId=" + (string)_dr["MenuId"], "OrderId ASC");
+                    PageSideMenu.MenuAttributer = "Product";
+                    PageSideMenu.DataSource = _dt;
+                    PageSideMenu.DataBind();
+
+                    //首页   网站地图主栏目
+                    string _ClassURL;
+                    if (Website.IsURLRewriter())
+                    {
+                        _ClassURL = "index_" + Website.GetLanguage() + "." + Website.HTMLExtension();
+                    }
+                    else
+                    {
+                        _ClassURL = "Index.aspx?Language=" + Website.GetLanguage();
+                    }
+                    SiteMapPath.Text = "<a href=\"" + _ClassURL + "\" >" + this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName") + "</a>" + Function.PopulateSiteMapPath(_dt, "ClassName", "ProductClassId", "ParentId", (string)_dr["ProductClassId"], "FileName", "3") + "&gt;" + this.GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString();//网站地图
+
+                    PlealseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+
+                    //登录权限验证
+                    DataRow _drRold = _db.TopRow("Encrypt", "menu", "MenuId=" + (string)_dr["MenuId"], "");
+                    // The rights key for a product class has the form "3_<ProductClassId>_b". When
+                    // RoleValidate returns true, the guest notice is shown in place of the member
+                    // content.
+                    string _encrypt = "3_" + (string)_dr["ProductClassId"] + "_b";
+                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
+                    {
+                        NoLoginPanel.Visible = true; //游客登录页面层
+                        LoginPanel.Visible = false; //会员登录用户层
+                    }
                 }
                 else
                 {
-                    _ClassURL = "Index.aspx?Language=" + Website.GetLanguage();
+                    // No matching product for this name, Id and language returns a 404.
+                    Website.Response404();
                 }
-                SiteMapPath.Text = "<a href=\"" + _ClassURL + "\" >" + this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName") + "</a>" + Function.PopulateSiteMapPath(_dt, "ClassName", "ProductClassId", "ParentId", (string)_dr["ProductClassId"], "FileName", "3") + "&gt;" + this.GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString();//网站地图
-
-                PlealseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
-
-                //登录权限验证
-                DataRow _drRold = _db.TopRow("Encrypt", "menu", "MenuId=" + (string)_dr["MenuId"], "");
-                // The rights key for a product class has the form "3_<ProductClassId>_b". When
-                // RoleValidate returns true, the guest notice is shown in place of the member
-                // content.
-                string _encrypt = "3_" + (string)_dr["ProductClassId"] + "_b";
-                if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
-                {
-                    NoLoginPanel.Visible = true; //游客登录页面层
-                    LoginPanel.Visible = false; //会员登录用户层
-                }
-
-                _db.Close();
             }
-            else
+            finally
             {
-                // No matching product for this name, Id and language returns a 404.
-                Website.Response404();
                 _db.Close();
             }
         }
