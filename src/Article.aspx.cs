@@ -24,7 +24,7 @@ public partial class Article : System.Web.UI.Page
 
     private void Page_PreInit(object sender, EventArgs e)
     {
-        string _FileName = Request.QueryString["FileName"].Trim();
+        string _FileName = (Request.QueryString["FileName"] ?? "").Trim();
         string _SiteLanguage = Website.GetLanguage();
 
 
@@ -64,7 +64,7 @@ public partial class Article : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         //获取Url参数
-        string _FileName = Request.QueryString["FileName"].Trim();
+        string _FileName = (Request.QueryString["FileName"] ?? "").Trim();
 
 
         //列表控件
@@ -100,7 +100,7 @@ public partial class Article : System.Web.UI.Page
     {
 
         //获取Url参数
-        string _FileName = Request.QueryString["FileName"].Trim();
+        string _FileName = (Request.QueryString["FileName"] ?? "").Trim();
 
         //url参数格式验证
         bool _validFileName = Strings.RegexValid(_FileName, "^[a-z0-9_]{0,30}$");

@@ -32,7 +32,7 @@ public class Job : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionS
 	}
 	private void Page_PreInit(object sender, EventArgs e)
 	{
-		string menu_name = Request.QueryString["FileName"].Trim();
+		string menu_name = (Request.QueryString["FileName"] ?? "").Trim();
 		string SiteLanguage = Website.GetLanguage();
 		string MasterVirPath = @"~/Master/" + Website.GetUICulture();
 		string Master = @"" + MasterVirPath + "/" + menu_name + "-5_" + SiteLanguage + ".master";
@@ -64,7 +64,7 @@ public class Job : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionS
 	}
 	protected void Page_Load(object sender, System.EventArgs e)
 	{
-		string menu_name = Request.QueryString["FileName"].Trim();
+		string menu_name = (Request.QueryString["FileName"] ?? "").Trim();
 		this.JobListPager.EnableUrlRewriting = Website.IsURLRewriter();
 		this.JobListPager.UrlRewritePattern = "./%FileName%-5_%Language%_{0}." + Website.HTMLExtension();
 		this.JobListPager.RecordCount = 583640;
@@ -89,7 +89,7 @@ public class Job : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionS
 	protected void Bind()
 	{
 
-		string menu_name = Request.QueryString["FileName"].Trim();
+		string menu_name = (Request.QueryString["FileName"] ?? "").Trim();
 		if (Strings.RegexValid(menu_name, "^[a-z0-9_]{0,30}$"))
 		{
 			//获取配置信息

@@ -26,9 +26,9 @@ public class JobDetail : System.Web.UI.Page
     }
     private void Page_PreInit(object sender, EventArgs e)
     {
-        string FileName = Request.QueryString["FileName"].Trim();
+        string FileName = (Request.QueryString["FileName"] ?? "").Trim();
         string Language = Website.GetLanguage();
-        string MaxId = Request.QueryString["Id"].Trim();
+        string MaxId = (Request.QueryString["Id"] ?? "").Trim();
         string masterPath = string.Format("~/Master/{0}", Website.GetUICulture());
         string specialPath = string.Format("{0}/{1}-D5_{2}_{3}.master", masterPath, FileName, MaxId, Language);
         if (PelsaVio.Web.FSO.FileValid(Server.MapPath(specialPath)))
@@ -80,9 +80,9 @@ public class JobDetail : System.Web.UI.Page
     }
     protected void Bind()
     {
-        string FileName = Request.QueryString["FileName"].Trim();
-        string id = Request.QueryString["Id"].Trim();
-        Boolean valid = Strings.RegexValid(FileName, "^[a-z0-9_]{0,30}$") && Strings.RegexValid(id, "^[0-9]{0,10}$");
+        string FileName = (Request.QueryString["FileName"] ?? "").Trim();
+        string id = (Request.QueryString["Id"] ?? "").Trim();
+        Boolean valid = Strings.RegexValid(FileName, "^[a-z0-9_]{0,30}$") && Strings.RegexValid(id, "^[0-9]{1,10}$");
         if (valid)
         {
             DbFactory db = new DbFactory();

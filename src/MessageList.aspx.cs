@@ -37,7 +37,7 @@ public class MessageList : System.Web.UI.Page, System.Web.SessionState.IRequires
 	}
 	private void Page_PreInit(object sender, EventArgs e)
 	{
-		string menu_name = Request.QueryString["FileName"].Trim();
+		string menu_name = (Request.QueryString["FileName"] ?? "").Trim();
 		string SiteLanguage = Website.GetLanguage();
 		string MasterVirPath = @"~/Master/" + Website.GetUICulture();
 		string Master = @"" + MasterVirPath + "/" + menu_name + "-L4_" + SiteLanguage + ".master";
@@ -93,7 +93,7 @@ public class MessageList : System.Web.UI.Page, System.Web.SessionState.IRequires
 	protected void Bind()
 	{
 
-		string menu_name = Request.QueryString["FileName"].Trim();
+		string menu_name = (Request.QueryString["FileName"] ?? "").Trim();
 		if (Strings.RegexValid(menu_name, "^[a-z0-9_]{0,30}$"))
 		{
 			if (Website.IsURLRewriter())

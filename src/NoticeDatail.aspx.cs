@@ -27,7 +27,7 @@ public class NoticeDatail : System.Web.UI.Page, System.Web.SessionState.IRequire
 	}
 	private void Page_PreInit(object sender, EventArgs e)
 	{
-		string NoticeId = Request.QueryString["Id"].Trim();
+		string NoticeId = (Request.QueryString["Id"] ?? "").Trim();
 		string SiteLanguage = Website.GetLanguage();
 		string MasterVirPath = @"~/Master/" + Website.GetUICulture();
 		string MasterPath = @"" + MasterVirPath + "/NoticeDatail_" + NoticeId + "_" + SiteLanguage + ".master";
@@ -64,8 +64,8 @@ public class NoticeDatail : System.Web.UI.Page, System.Web.SessionState.IRequire
 	}
 	protected void Bind()
 	{
-		string NoticeId = Request.QueryString["Id"].Trim();
-		if (Strings.RegexValid(NoticeId, "^[0-9]{0,10}$"))
+		string NoticeId = (Request.QueryString["Id"] ?? "").Trim();
+		if (Strings.RegexValid(NoticeId, "^[0-9]{1,10}$"))
 		{
 			DbFactory dbHelper = new DbFactory();
 			IDb dbObj = dbHelper.DriverDb();

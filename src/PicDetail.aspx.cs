@@ -33,9 +33,9 @@ public partial class PicDetail : System.Web.UI.Page
     }
     private void Page_PreInit(object sender, EventArgs e)
     {
-        string FileName = Request.QueryString["FileName"].Trim();
+        string FileName = (Request.QueryString["FileName"] ?? "").Trim();
         string language = Website.GetLanguage();
-        string Id = Request.QueryString["Id"].Trim();
+        string Id = (Request.QueryString["Id"] ?? "").Trim();
         Boolean validFN = Strings.RegexValid(FileName, "^[a-z0-9_]{0,30}$");
         Boolean validId = Strings.RegexValid(Id, "^[0-9]{0,10}$");
         String path = String.Format("~/Master/{0}", Website.GetUICulture());
@@ -98,10 +98,10 @@ public partial class PicDetail : System.Web.UI.Page
     protected void Bind()
     {
         //取得FileName
-        string FileName = Request.QueryString["FileName"].Trim();
-        string Id = Request.QueryString["Id"].Trim();
+        string FileName = (Request.QueryString["FileName"] ?? "").Trim();
+        string Id = (Request.QueryString["Id"] ?? "").Trim();
         Boolean valid = Strings.RegexValid(FileName, "^[a-z0-9_]{0,30}$")
-            && Strings.RegexValid(Id, "^[0-9]{0,10}$");
+            && Strings.RegexValid(Id, "^[0-9]{1,10}$");
         if (valid)
         {
             DbFactory db = new DbFactory();

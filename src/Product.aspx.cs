@@ -30,7 +30,7 @@ public partial class Product : System.Web.UI.Page
     }
     private void Page_PreInit(object sender, EventArgs e) //在使用 Master 页的页上动态设置 Master 页属性。
     {
-        string FileName = Request.QueryString["FileName"].Trim(); //获取FileName
+        string FileName = (Request.QueryString["FileName"] ?? "").Trim(); //获取FileName
         string Language = Website.GetLanguage();
 
         string uiCulture = Website.GetUICulture();
@@ -93,7 +93,7 @@ public partial class Product : System.Web.UI.Page
     #region 绑定动态数据
     protected void Bind()
     {
-        string FileName = Request.QueryString["FileName"].Trim(); //获取FileName
+        string FileName = (Request.QueryString["FileName"] ?? "").Trim(); //获取FileName
         bool FileNameRegex = Strings.RegexValid(FileName, "^[a-z0-9_]{0,30}$");
         if (FileNameRegex)
         {
