@@ -95,12 +95,12 @@ public partial class MemberOrderDetail : System.Web.UI.Page
 
             DataRow dataRow = db.TopRow("*", "orderList", string.Format("SiteLanguage={0} AND OrderId={1} AND MemberId=@p0", Website.GetLanguage(), id), "OrderId DESC", Session["MemberId"]);
             OrderId.Value = (string)dataRow["OrderId"];
-            ConsigneeName.Text = (string)dataRow["ConsigneeName"];
-            ConsigneeEmail.Text = (string)dataRow["ConsigneeEmail"];
-            ConsigneeTel.Text = (string)dataRow["ConsigneeTel"];
-            ConsigneeAddress.Text = (string)dataRow["ConsigneeAddress"];
-            ConsigneeRemark.Text = ((string)dataRow["ConsigneeRemark"]).Trim(new char[] { Convert.ToChar(10), Convert.ToChar(13) }).Replace("\r\n", "<br />");
-            ConsigneePost.Text = (string)dataRow["ConsigneePost"];
+            ConsigneeName.Text = Server.HtmlEncode((string)dataRow["ConsigneeName"]);
+            ConsigneeEmail.Text = Server.HtmlEncode((string)dataRow["ConsigneeEmail"]);
+            ConsigneeTel.Text = Server.HtmlEncode((string)dataRow["ConsigneeTel"]);
+            ConsigneeAddress.Text = Server.HtmlEncode((string)dataRow["ConsigneeAddress"]);
+            ConsigneeRemark.Text = Server.HtmlEncode(((string)dataRow["ConsigneeRemark"]).Trim(new char[] { Convert.ToChar(10), Convert.ToChar(13) })).Replace("\r\n", "<br />");
+            ConsigneePost.Text = Server.HtmlEncode((string)dataRow["ConsigneePost"]);
             OrderNum.Text = (string)dataRow["OrderNum"];
             State.Text = GetGlobalResourceObject("WebResourcesGlobal", "BargainorState" + (string)dataRow["BargainorState"]).ToString()+"["+GetGlobalResourceObject("WebResourcesGlobal", "PurchaserState" + (string)dataRow["PurchaserState"]).ToString()+"]";
             this.AddTime.Text = Convert.ToDateTime((string)dataRow["AddTime"]).ToString("yy/MM/dd hh:mm:ss");

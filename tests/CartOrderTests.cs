@@ -166,9 +166,9 @@ namespace PelsaVio.Tests
             _site.Sql("INSERT INTO member (MemberName, FullName, RoleId, SiteLanguage) VALUES ('" + owner + "', '孙七', 2, 1);");
             Browser browser = Member(other);
             string num = DateTime.Now.Ticks.ToString(), sql = "INSERT INTO orderTable (OrderNum, MemberId, ConsigneeName, TotalPrices, SiteLanguage) SELECT '{0}', MemberId, '{1}', '5.00', 1 FROM member WHERE MemberName='{2}'; INSERT INTO goods (OrderNum, ProductId) VALUES ('{0}', " + Products("own27")[0] + "); SELECT OrderId FROM orderTable WHERE OrderNum='{0}';";
-            string theirs = _site.Sql(string.Format(sql, num, "孙七", owner)), mine = _site.Sql(string.Format(sql, num + "1", "周八", other));
+            string theirs = _site.Sql(string.Format(sql, num, "孙七", owner)), mine = _site.Sql(string.Format(sql, num + "1", "周<i>八", other));
             Assert.DoesNotContain("孙七", browser.Get("MemberOrderDetail.aspx?id=" + theirs + "&Language=1"));
-            Assert.Contains("周八", browser.Get("MemberOrderDetail.aspx?id=" + mine + "&Language=1"));
+            Assert.Contains(">周&lt;i&gt;八<", browser.Get("MemberOrderDetail.aspx?id=" + mine + "&Language=1"));
             browser.Click("ControlButton1", "OrderId", theirs);
             browser.Click("ControlButton0", "OrderId", theirs);
             string count = "SELECT ifnull((SELECT PurchaserState FROM orderTable WHERE OrderNum='{0}'), '-') || '|' || (SELECT count(*) FROM goods WHERE OrderNum='{0}');";
