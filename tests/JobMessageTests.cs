@@ -133,6 +133,8 @@ namespace PelsaVio.Tests
             Browser b = _site.Manager("job_editor", string.Format("5_{0}_b,5_{0}_e", menu));
             string page = b.Get("manage/Job.aspx?MenuId=" + menu);
             Assert.Matches("name=\"[^\"]*\\$Save\"[^>]*disabled", page);
+            Assert.Contains("您无此权限", b.Click("Save", "JobContentTemplate", "y"));
+            Assert.Equal("x", _site.Sql("SELECT JobContentTemplate FROM JobConfig WHERE MenuId=" + menu));
             page = b.Get("manage/JobList.aspx");
             Assert.Matches("name=\"[^\"]*\\$Save\"[^>]*disabled", page);
             Assert.Matches("name=\"[^\"]*AddBt\"[^>]*disabled", page);

@@ -249,6 +249,27 @@ namespace PelsaVio.Tests
         }
 
         [Fact]
+        public void ConfigDeliveryAndOrderCommandsNeedTheirRights()
+        {
+            string menu = Menu(true), other = Menu(true), num = "5" + DateTime.Now.Ticks;
+            string config = _site.Sql("SELECT ProductConfigId FROM ProductConfig WHERE MenuId=" + other);
+            _site.Sql("INSERT INTO Delivery (DeliveryName,DeliveryMoney,SiteLanguage) VALUES ('运" + _n + "',5,1)");
+            string order = _site.Insert("INSERT INTO orderTable (OrderNum,SiteLanguage) VALUES ('" + num + "',1)");
+            Browser b = Manager("m" + menu + "_h");
+            b.Get("manage/Product.aspx?MenuId=" + menu);
+            Assert.Contains("您无此权限", b.Click("Save", "ProductConfigId", config, "AttributeNum", "1", "Attribute0", "改"));
+            Assert.Equal("0", _site.Sql("SELECT AttributeNum FROM ProductConfig WHERE MenuId=" + other));
+            b.Get("manage/DeliveryConfig.aspx");
+            Assert.Contains("您无此权限", b.Click("DelBt"));
+            Assert.Contains("您无此权限", b.Click("Save", "DeliveryName", "新" + _n, "DeliveryMoney", "1"));
+            Assert.Equal("1|0", _site.Sql("SELECT count(*),sum(IsDel) FROM Delivery WHERE DeliveryName LIKE '%" + _n + "'"));
+            b.Get("manage/OrderList.aspx");
+            foreach (string button in new[] { "Button1", "Button2", "Button3", "Button0" })
+                Assert.Contains("您无此权限", b.Click(button, "EditId", order));
+            Assert.Equal("1|0", _site.Sql("SELECT count(*),sum(BargainorState) FROM orderTable WHERE OrderNum='" + num + "'"));
+        }
+
+        [Fact]
         public void TheConsigneesTextIsShownAsText()
         {
             string num = "6" + DateTime.Now.Ticks;

@@ -49,6 +49,14 @@ public partial class manage_DeliveryConfig : System.Web.UI.Page
 
     protected void DeliveryList_RowDeleting(object sender, System.Web.UI.WebControls.GridViewDeleteEventArgs e)
     {
+        if (!ManagerLogin.ValidateRole("m" + ManageSiteInfo.GetMenuId() + "_g"))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         int DelIndex = e.RowIndex;
         string DeliveryId = this.DeliveryList.DataKeys[DelIndex].Values[0].ToString();
 
@@ -72,6 +80,14 @@ public partial class manage_DeliveryConfig : System.Web.UI.Page
     {
         if (this.IsValid)
         {
+            if (!ManagerLogin.ValidateRole("m" + ManageSiteInfo.GetMenuId() + "_g"))
+            {
+                Msg.CssClass = "errorMsg";
+                Msg.Text = "您无此权限";
+                Msg.Visible = true;
+                MsgUpdatePanel.Update();
+                return;
+            }
             String SaveType = this.SaveType.Text.Trim();
             //添加
             if (SaveType == "添加")

@@ -53,6 +53,14 @@ public partial class manage_Job : System.Web.UI.Page
     {
         if (IsValid)
         {
+            if (!ManagerLogin.ValidateRole(string.Format("5_{0}_a", ManageSiteInfo.GetMenuId())))
+            {
+                Msg.CssClass = "errorMsg";
+                Msg.Text = "您无此权限";
+                Msg.Visible = true;
+                MsgUpdatePanel.Update();
+                return;
+            }
             SaveConfig();
             Msg.Text = "栏目配置更新成功！";
             Msg.Visible = true;

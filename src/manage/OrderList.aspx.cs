@@ -117,6 +117,14 @@ public partial class manage_OrderList : System.Web.UI.Page
     //确认到款
     protected void Button1_Click(object sender, EventArgs e)
     {
+        if (!ManagerLogin.ValidateRole("m" + ManageSiteInfo.GetMenuId() + "_g"))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         string orderId = EditId.Value;
         bool isValid = Strings.RegexValid(orderId, "^[0-9]{0,30}$");
         if (isValid)
@@ -147,6 +155,14 @@ public partial class manage_OrderList : System.Web.UI.Page
     //确认发货
     protected void Button2_Click(object sender, EventArgs e)
     {
+        if (!ManagerLogin.ValidateRole("m" + ManageSiteInfo.GetMenuId() + "_g"))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         string orderId = EditId.Value;
         bool isValid = Strings.RegexValid(orderId, "^[0-9]{0,30}$");
         if (isValid)
@@ -177,6 +193,14 @@ public partial class manage_OrderList : System.Web.UI.Page
     //确认归档
     protected void Button3_Click(object sender, EventArgs e)
     {
+        if (!ManagerLogin.ValidateRole("m" + ManageSiteInfo.GetMenuId() + "_g"))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         string orderId = EditId.Value;
         bool isValid = Strings.RegexValid(orderId, "^[0-9]{0,30}$");
         if (isValid)
@@ -207,6 +231,14 @@ public partial class manage_OrderList : System.Web.UI.Page
     //取消订单
     protected void Button0_Click(object sender, EventArgs e)
     {
+        if (!ManagerLogin.ValidateRole("m" + ManageSiteInfo.GetMenuId() + "_g"))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         string orderId = EditId.Value;
         string orderNum = OrderNum.Text.Trim();
         bool isValid = Strings.RegexValid(orderId + orderNum, "^[0-9]{0,30}$");

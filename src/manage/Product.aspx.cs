@@ -23,6 +23,21 @@ public partial class manage_Product : System.Web.UI.Page
         if (IsValid)
         {
             string menuId = PelsaVio.Web.ManageSiteInfo.GetMenuId();
+            //编辑权限按所编辑配置的栏目判断
+            int configId;
+            int.TryParse(ProductConfigId.Value, out configId);
+            IDb configDb = new DbFactory().DriverDb();
+            configDb.Open();
+            int configMenuId = configDb.Scalar("MenuId", "ProductConfig", "ProductConfigId=" + configId.ToString());
+            configDb.Close();
+            if (!PelsaVio.Web.ManagerLogin.ValidateRole(string.Format("m{0}_h", configMenuId)))
+            {
+                Msg.CssClass = "errorMsg";
+                Msg.Text = "您无此权限";
+                Msg.Visible = true;
+                MsgUpdatePanel.Update();
+                return;
+            }
             string[] attributeString = new string[15];
             for (int i = 0; i < 15; i++)
             {
