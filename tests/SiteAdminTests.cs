@@ -245,5 +245,33 @@ namespace PelsaVio.Tests
             Assert.Contains("您无此权限", b.Click(InRow(b, n, "DelBt")));
             Assert.True(System.IO.Directory.Exists(System.IO.Path.Combine(_site.Root, "App_Data", "Template", n)));
         }
+
+        [Fact]
+        public void PostedMenuVoteAndLogChangesNeedTheRights()
+        {
+            string n = "i26" + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+            _site.Sql("INSERT INTO menu(MenuName,FileName,OrderId,SiteLanguage) VALUES('" + n + "','" + n + "',-99,1);" +
+                "INSERT INTO Vote(Title,LabelStr,ValueStr,SiteLanguage) VALUES('" + n + "','a','1',1);" +
+                "INSERT INTO log(Info,AddTime) VALUES('" + n + "',datetime('now','localtime','-10 days'));");
+            Browser b = _site.Manager("m" + n.Substring(1), "");
+            b.Get("manage/Menu.aspx");
+            Assert.Contains("您无此权限", b.Click("Add", "MenuName", n, "FileName", n + "a", "AttributerList", "0", "OrderId", "-9"));
+            b.Click(InRow(b, n, "EditBt"));
+            string edited = "value=\"" + n + "\"";
+            Assert.Contains("您无此权限", b.Click(InRow(b, edited, "UpdateBt"), InRow(b, edited, "FileName"), n + "b"));
+            b.Get("manage/Menu.aspx");
+            Assert.Contains("您无此权限", b.Click(InRow(b, n, "DelBt")));
+            Assert.Equal("1|" + n, _site.Sql("SELECT count(*),max(FileName) FROM menu WHERE MenuName LIKE '" + n + "%';"));
+            b.Get("manage/Vote.aspx");
+            Assert.Contains("您无此权限", b.Click("Save", "VoteTitle", n + "a", "TypeList", "false", "LockedList", "false", "LabelStr", "a", "ValueStr", "1"));
+            b.Click(InRow(b, n, "EditBt"));
+            Assert.Contains("您无此权限", b.Click("Save", "VoteTitle", n + "b"));
+            Assert.Contains("您无此权限", b.Click(InRow(b, n, "DelBt")));
+            Assert.Equal("1|" + n, _site.Sql("SELECT count(*),max(Title) FROM Vote WHERE Title LIKE '" + n + "%';"));
+            b.Get("manage/LogList.aspx");
+            for (int page = 2; !b.Html.Contains(n) && page < 99; page++) b.PostBack("LogList", "Page$" + page);
+            Assert.Contains("您无此权限", b.Click(InRow(b, n, "DelBt")));
+            Assert.Equal("1", _site.Sql("SELECT count(*) FROM log WHERE Info='" + n + "';"));
+        }
     }
 }

@@ -224,5 +224,26 @@ namespace PelsaVio.Tests
             Assert.Contains("您无此权限", b.Click("AddClass", "AddRoleTitle", title + "x"));
             Assert.Equal("x|0|1", _site.Sql(string.Format("SELECT RoleList,IsAdmin,(SELECT count(*) FROM managerRole WHERE Title LIKE '{0}%') FROM managerRole WHERE Title='{0}';", title)));
         }
+
+        [Fact]
+        public void PostedManagerAndMemberGroupChangesNeedTheRights()
+        {
+            string name = Manager("1", ""), title = Unique("r");
+            _site.Sql(string.Format("INSERT INTO memberRole (Title,RoleList,SiteLanguage,AddTime) VALUES ('{0}','x',1,'2000-01-01');", title));
+            Browser b = _site.Manager(Unique("m"), "");
+            b.Get("manage/Manager.aspx");
+            b.Click(RowButton(b, name, "EditBt"));
+            Assert.Contains("您无此权限", b.Click("UpdateBt", "ChangPassword", "pw2"));
+            b.Get("manage/Manager.aspx");
+            Assert.Contains("您无此权限", b.Click("Save", "ManagerName", name + "x", "Password", "pw", "PenName", "x"));
+            Assert.Contains("您无此权限", b.Click(RowButton(b, name, "DelBt")));
+            Assert.Equal(AdminMD5 + "|1", _site.Sql(string.Format("SELECT Password,(SELECT count(*) FROM manager WHERE ManagerName LIKE '{0}%') FROM manager WHERE ManagerName='{0}';", name)));
+            b.Get("manage/MemberRole.aspx");
+            b.Click(RowButton(b, title, "EditBt"));
+            Assert.Contains("您无此权限", b.Click("Save", "checkbox2", "1_1_b"));
+            Assert.Contains("您无此权限", b.Click("AddClass", "AddRoleTitle", title + "x"));
+            Assert.Contains("您无此权限", b.Click(RowButton(b, title, "DelBt")));
+            Assert.Equal("x|1", _site.Sql(string.Format("SELECT RoleList,(SELECT count(*) FROM memberRole WHERE Title LIKE '{0}%') FROM memberRole WHERE Title='{0}';", title)));
+        }
     }
 }

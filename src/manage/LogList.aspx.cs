@@ -36,6 +36,14 @@ public partial class manage_LogList : System.Web.UI.Page
     {
 
         int rowindex = e.RowIndex;
+        if (!ManagerLogin.ValidateRole("C_SysLog.aspx"))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         string LogId = LogList.DataKeys[rowindex].Values[0].ToString();
         DbFactory df = new DbFactory();
         IDb sql = df.DriverDb();

@@ -87,6 +87,14 @@ public partial class manage_Manager : System.Web.UI.Page
         {
             //管理员ID
             int rowIndex = e.RowIndex;
+            if (!ManagerLogin.ValidateRole("D_Manager.aspx_b"))
+            {
+                Msg.CssClass = "errorMsg";
+                Msg.Text = "您无此权限";
+                Msg.Visible = true;
+                MsgUpdatePanel.Update();
+                return;
+            }
             string id = ManagerList.DataKeys[rowIndex].Values[0].ToString();
             //管理员登录名
             string name = ManagerList.Rows[rowIndex].Cells[1].Text.ToString();
@@ -147,6 +155,14 @@ public partial class manage_Manager : System.Web.UI.Page
     {
         //删除管理员
         int rowIndex = e.RowIndex;
+        if (!ManagerLogin.ValidateRole("D_Manager.aspx_c"))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         string id = ManagerList.DataKeys[rowIndex].Values[0].ToString();
         DbFactory dbFactory = new DbFactory();
         IDb db = dbFactory.DriverDb();
@@ -210,6 +226,14 @@ public partial class manage_Manager : System.Web.UI.Page
     {
         if (IsValid)
         {
+            if (!ManagerLogin.ValidateRole("D_Manager.aspx_a"))
+            {
+                Msg.CssClass = "errorMsg";
+                Msg.Text = "您无此权限";
+                Msg.Visible = true;
+                MsgUpdatePanel.Update();
+                return;
+            }
             //求得角色ID
             string roleIdString = ",";
             for (int i = 0; i < ManagerRoleCheckBoxList.Items.Count; i++)

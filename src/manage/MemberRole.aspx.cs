@@ -45,6 +45,14 @@ public partial class manage_MemberRole : System.Web.UI.Page
     {
 
         int num = e.RowIndex;
+        if (!ManagerLogin.ValidateRole("D_MemberRole.aspx_c"))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         string id = MemberRoleList.DataKeys[num].Values[0].ToString();
         DbFactory DF = new DbFactory();
         IDb Db = DF.DriverDb();
@@ -109,6 +117,14 @@ public partial class manage_MemberRole : System.Web.UI.Page
     {
         if (IsValid)
         {
+            if (!ManagerLogin.ValidateRole("D_MemberRole.aspx_a"))
+            {
+                Msg.CssClass = "errorMsg";
+                Msg.Text = "您无此权限";
+                Msg.Visible = true;
+                MsgUpdatePanel.Update();
+                return;
+            }
             DbFactory DF = new DbFactory();
             IDb Db = DF.DriverDb();
             Db.Open();
@@ -235,6 +251,14 @@ public partial class manage_MemberRole : System.Web.UI.Page
     {
         if (IsValid)
         {
+            if (!ManagerLogin.ValidateRole("D_MemberRole.aspx_b"))
+            {
+                Msg.CssClass = "errorMsg";
+                Msg.Text = "您无此权限";
+                Msg.Visible = true;
+                MsgUpdatePanel.Update();
+                return;
+            }
             System.Text.StringBuilder splitString = new System.Text.StringBuilder();
             if (Request.Form["checkbox1"] != null)
             {

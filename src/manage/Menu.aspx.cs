@@ -51,6 +51,14 @@ public partial class manage_Menu : System.Web.UI.Page
     {
 
         int rowindex = e.RowIndex;
+        if (!ManagerLogin.ValidateRole("D_Menu.aspx_c"))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         string kid = MenuList.DataKeys[rowindex].Values[0].ToString();
         DbFactory df = new DbFactory();
         IDb sql = df.DriverDb();
@@ -105,6 +113,14 @@ public partial class manage_Menu : System.Web.UI.Page
     protected void MenuList_RowUpdating(object sender, GridViewUpdateEventArgs e)
     {
         int rowindex = e.RowIndex;
+        if (!ManagerLogin.ValidateRole("D_Menu.aspx_b"))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         string OrderId = ((TextBox)MenuList.Rows[rowindex].Cells[0].Controls[0]).Text.ToString();
         string MenuName = ((TextBox)MenuList.Rows[rowindex].Cells[1].Controls[0]).Text.ToString();
         string FileName = ((TextBox)MenuList.Rows[rowindex].FindControl("FileName")).Text.ToString();
@@ -265,6 +281,14 @@ public partial class manage_Menu : System.Web.UI.Page
     {
         if (IsValid)
         {
+            if (!ManagerLogin.ValidateRole("D_Menu.aspx_a"))
+            {
+                Msg.CssClass = "errorMsg";
+                Msg.Text = "您无此权限";
+                Msg.Visible = true;
+                MsgUpdatePanel.Update();
+                return;
+            }
             string menuName = MenuName.Text.ToString();
             string fileName = FileName.Text.ToString();
             string Location = LocationList.SelectedItem.Value.ToString();

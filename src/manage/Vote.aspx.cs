@@ -49,6 +49,14 @@ public partial class manage_Vote : System.Web.UI.Page
     protected void VoteList_RowDeleting(object sender, System.Web.UI.WebControls.GridViewDeleteEventArgs e)
     {
         int DelIndex = e.RowIndex;
+        if (!ManagerLogin.ValidateRole("D_Vote.aspx_c"))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         string VoteId = this.VoteList.DataKeys[DelIndex].Values[0].ToString();
 
         DbFactory dbFactory = new DbFactory();
@@ -110,6 +118,14 @@ public partial class manage_Vote : System.Web.UI.Page
             //添加
             if (SaveType == "添加")
             {
+                if (!ManagerLogin.ValidateRole("D_Vote.aspx_a"))
+                {
+                    Msg.CssClass = "errorMsg";
+                    Msg.Text = "您无此权限";
+                    Msg.Visible = true;
+                    MsgUpdatePanel.Update();
+                    return;
+                }
                 int VoteNum = 0;
                 String LabelStr = "";
                 String ValueStr = "";
@@ -151,6 +167,14 @@ public partial class manage_Vote : System.Web.UI.Page
             }
             else
             {//编辑
+                if (!ManagerLogin.ValidateRole("D_Vote.aspx_b"))
+                {
+                    Msg.CssClass = "errorMsg";
+                    Msg.Text = "您无此权限";
+                    Msg.Visible = true;
+                    MsgUpdatePanel.Update();
+                    return;
+                }
                 int VoteNum = 0;
                 String LabelStr = "";
                 String ValueStr = "";
