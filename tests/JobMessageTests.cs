@@ -140,6 +140,11 @@ namespace PelsaVio.Tests
             Assert.Matches("name=\"[^\"]*AddBt\"[^>]*disabled", page);
             Assert.Matches("name=\"[^\"]*DelBt\"[^>]*disabled", page);
             Assert.DoesNotMatch("name=\"[^\"]*EditBt\"[^>]*disabled", page);
+            Assert.Contains("您无此权限", b.Click("Save", "JobTitle", "job_rights_b", "StartTime", "2020-01-01", "EndTime", "2030-01-01"));
+            Assert.Contains("您无此权限", b.Click("DelBt"));
+            b.Click("EditBt");
+            Assert.Contains("职位更新成功", b.Click("Save", "JobTitle", "job_rights_c"));
+            Assert.Equal("job_rights_c", _site.Sql("SELECT group_concat(Title) FROM Job WHERE MenuId=" + menu));
             page = b.Get("manage/ResumeList.aspx");
             Assert.Matches("name=\"[^\"]*DelBt\"[^>]*disabled", page);
             Assert.DoesNotMatch("name=\"[^\"]*EditBt\"[^>]*disabled", page);

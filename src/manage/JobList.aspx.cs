@@ -65,6 +65,14 @@ public partial class manage_JobList : System.Web.UI.Page
             string type_ = SaveType.Text.Trim();
             if (type_ == "添加")
             {
+                if (!ManagerLogin.ValidateRole(string.Format("5_{0}_d", _menuId)))
+                {
+                    Msg.CssClass = "errorMsg";
+                    Msg.Text = "您无此权限";
+                    Msg.Visible = true;
+                    MsgUpdatePanel.Update();
+                    return;
+                }
                 DbFactory Df = new DbFactory();
                 IDb dbObj = Df.DriverDb();
                 dbObj.Open();
@@ -89,6 +97,14 @@ public partial class manage_JobList : System.Web.UI.Page
             }
             else
             {//修改
+                if (!ManagerLogin.ValidateRole(string.Format("5_{0}_b", _menuId)))
+                {
+                    Msg.CssClass = "errorMsg";
+                    Msg.Text = "您无此权限";
+                    Msg.Visible = true;
+                    MsgUpdatePanel.Update();
+                    return;
+                }
                 DbFactory Df = new DbFactory();
                 IDb dbObj = Df.DriverDb();
                 dbObj.Open();
@@ -144,6 +160,14 @@ public partial class manage_JobList : System.Web.UI.Page
     protected void JobList_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
         int rowIndex = e.RowIndex;
+        if (!ManagerLogin.ValidateRole(string.Format("5_{0}_c", ManageSiteInfo.GetMenuId())))
+        {
+            Msg.CssClass = "errorMsg";
+            Msg.Text = "您无此权限";
+            Msg.Visible = true;
+            MsgUpdatePanel.Update();
+            return;
+        }
         string _Id = JobList.DataKeys[rowIndex].Values[0].ToString();
         DbFactory Df = new DbFactory();
         IDb dbObj = Df.DriverDb();
