@@ -85,7 +85,7 @@ namespace PelsaVio.Tests
             Assert.DoesNotMatch("name=\"[^\"]*Save\"[^>]*disabled", b.Get("manage/Website.aspx"));
             Assert.Matches("name=\"[^\"]*Save\"[^>]*disabled", b.Get("manage/MenuConfig.aspx"));
             Assert.Matches("GuestRoleIdList\"[^>]*>\\s*</select>", b.Get("manage/MemberAgreement.aspx"));
-            Assert.Matches("name=\"[^\"]*Chanage\"[^>]*disabled", b.Get("manage/ChangeMyInformation.aspx"));
+            Assert.Matches("name=\"[^\"]*Change\"[^>]*disabled", b.Get("manage/ChangeMyInformation.aspx"));
             Assert.Matches("name=\"[^\"]*DelBt\"[^>]*disabled", b.Get("manage/LogList.aspx"));
         }
 
@@ -94,10 +94,10 @@ namespace PelsaVio.Tests
         {
             Browser b = _site.Manager("pen3", "C_ChangeMyInformation.aspx,");
             b.Get("manage/ChangeMyInformation.aspx");
-            string refused = b.Click("Chanage", "PenName", "Other", "OldPassword", "wrong", "Password", "secret", "AffirmPassword", "secret");
+            string refused = b.Click("Change", "PenName", "Other", "OldPassword", "wrong", "Password", "secret", "AffirmPassword", "secret");
             Assert.Contains("原密码错误", refused);
             Assert.Equal("pen3|21232F297A57A5A743894A0E4A801FC3", _site.Sql("SELECT PenName,Password FROM manager WHERE ManagerName='pen3'"));
-            Assert.Contains("资料修改成功！", b.Click("Chanage", "PenName", "Writer", "OldPassword", "admin", "Password", "secret", "AffirmPassword", "secret"));
+            Assert.Contains("资料修改成功！", b.Click("Change", "PenName", "Writer", "OldPassword", "admin", "Password", "secret", "AffirmPassword", "secret"));
             Assert.Equal("Writer", _site.Sql("SELECT PenName FROM manager WHERE ManagerName='pen3'"));
             Browser again = new Browser(_site);
             again.SignIn("pen3", "secret");

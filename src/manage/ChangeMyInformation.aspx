@@ -14,6 +14,6 @@
         <tr><td>新密码：</td><td><asp:TextBox ID="Password" runat="server" TextMode="Password" /></td></tr>
         <tr><td>确认新密码：</td><td><asp:TextBox ID="AffirmPassword" runat="server" TextMode="Password" />
             <asp:CompareValidator ID="AffirmPasswordCompare" runat="server" ControlToValidate="AffirmPassword" ControlToCompare="Password" ErrorMessage="两次输入的密码不一致" Display="Dynamic" /></td></tr>
-        <tr><td></td><td><asp:Button ID="Chanage" runat="server" Text="修改" OnClick="Chanage_Click" /></td></tr>
+        <tr><td></td><td><asp:Button ID="Change" runat="server" Text="修改" OnClick="Change_Click" /></td></tr>
     </table>
 </asp:Content>

@@ -14,7 +14,7 @@ public partial class manage_ChangeMyInformation : System.Web.UI.Page
     {
         if (!ManagerLogin.ValidateRole("C_ChangeMyInformation.aspx"))
         {
-            Chanage.Enabled = false;
+            Change.Enabled = false;
         }
         Msg.Visible = false;  
         if (!IsPostBack) ShowInfo();
@@ -45,7 +45,7 @@ public partial class manage_ChangeMyInformation : System.Web.UI.Page
             args.IsValid = false;
         }        
     }
-    protected void Chanage_Click(object sender, EventArgs e)
+    protected void Change_Click(object sender, EventArgs e)
     {
         if (IsValid)
         {

@@ -26,9 +26,9 @@ public partial class manage_ChangeMyInformation {
     protected global::System.Web.UI.WebControls.TextBox AffirmPassword;
     
     /// <summary>
-    /// Chanage 控件。
+    /// Change 控件。
     /// </summary>
-    protected global::System.Web.UI.WebControls.Button Chanage;
+    protected global::System.Web.UI.WebControls.Button Change;
     
     /// <summary>
     /// Msg 控件。
