@@ -75,7 +75,7 @@ namespace PelsaVio.Tests
             Browser admin = _site.Admin("Manager.aspx");
             admin.Click(RowButton(admin, name, "EditBt"));
             string penName = Regex.Match(admin.Html, "<input[^>]*value=\"" + name + "\"[^>]*name=\"([^\"]+)\"").Groups[1].Value;
-            admin.Click("UpdateBt", penName, "新笔名", "ChangPassword", "");
+            admin.Click("UpdateBt", penName, "新笔名", "ChangePassword", "");
             Assert.Contains("管理员 " + name + " 的信息修改成功!", admin.Html);
             Assert.Equal("新笔名|" + AdminMD5, _site.Sql(string.Format("SELECT PenName,Password FROM manager WHERE ManagerName='{0}';", name)));
 
@@ -91,9 +91,9 @@ namespace PelsaVio.Tests
             string name = Manager("1", "");
             Browser admin = _site.Admin("Manager.aspx");
             admin.Click(RowButton(admin, name, "EditBt"));
-            string list = admin.Name("ChangPassword").Replace("ChangPassword", "ManagerRoleIdList$");
+            string list = admin.Name("ChangePassword").Replace("ChangePassword", "ManagerRoleIdList$");
             admin.Html = admin.Html.Replace(list + "0\" checked=\"checked\"", list + "0\""); // untick group 1
-            admin.Click("UpdateBt", list + _site.Sql("SELECT count(*) FROM managerRole WHERE SiteLanguage=1 AND RoleId<" + roleId), roleId, "ChangPassword", "");
+            admin.Click("UpdateBt", list + _site.Sql("SELECT count(*) FROM managerRole WHERE SiteLanguage=1 AND RoleId<" + roleId), roleId, "ChangePassword", "");
             Assert.Equal("," + roleId + ",", _site.Sql(string.Format("SELECT RoleId FROM manager WHERE ManagerName='{0}';", name)));
         }
 
@@ -233,7 +233,7 @@ namespace PelsaVio.Tests
             Browser b = _site.Manager(Unique("m"), "");
             b.Get("manage/Manager.aspx");
             b.Click(RowButton(b, name, "EditBt"));
-            Assert.Contains("您无此权限", b.Click("UpdateBt", "ChangPassword", "pw2"));
+            Assert.Contains("您无此权限", b.Click("UpdateBt", "ChangePassword", "pw2"));
             b.Get("manage/Manager.aspx");
             Assert.Contains("您无此权限", b.Click("Save", "ManagerName", name + "x", "Password", "pw", "PenName", "x"));
             Assert.Contains("您无此权限", b.Click(RowButton(b, name, "DelBt")));

@@ -15,7 +15,7 @@
                     <asp:BoundField DataField="ManagerName" HeaderText="登录名" ReadOnly="true" />
                     <asp:TemplateField HeaderText="密码">
                         <ItemTemplate>******</ItemTemplate>
-                        <EditItemTemplate><asp:TextBox ID="ChangPassword" runat="server" TextMode="Password" Width="80" /><br />不改请留空</EditItemTemplate>
+                        <EditItemTemplate><asp:TextBox ID="ChangePassword" runat="server" TextMode="Password" Width="80" /><br />不改请留空</EditItemTemplate>
                     </asp:TemplateField>
                     <asp:BoundField DataField="PenName" HeaderText="笔名" />
                     <asp:TemplateField HeaderText="管理员组">

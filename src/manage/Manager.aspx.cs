@@ -99,7 +99,7 @@ public partial class manage_Manager : System.Web.UI.Page
             //管理员登录名
             string name = ManagerList.Rows[rowIndex].Cells[1].Text.ToString();
             //管理员密码
-            string password = ((TextBox)ManagerList.Rows[rowIndex].FindControl("ChangPassword")).Text.ToString();
+            string password = ((TextBox)ManagerList.Rows[rowIndex].FindControl("ChangePassword")).Text.ToString();
             string EditPass = Function.MD5(password);                
             //管理员笔名
             string penName = ((TextBox)ManagerList.Rows[rowIndex].Cells[3].Controls[0]).Text.ToString();
