@@ -26,7 +26,7 @@ public partial class manage_Main : System.Web.UI.MasterPage
                 ManagerLogin.Out();
             }
 
-            MangerRoleId.Value = Session["RoleList"].ToString();
+            ManagerRoleId.Value = Session["RoleList"].ToString();
             IsAdmin.Value = Session["IsAdmin"].ToString();
         }
         if (!IsPostBack)

@@ -76,9 +76,9 @@ public partial class manage_Main {
     protected global::System.Web.UI.WebControls.HyperLink SrLink;
     
     /// <summary>
-    /// MangerRoleId 控件。
+    /// ManagerRoleId 控件。
     /// </summary>
-    protected global::System.Web.UI.WebControls.HiddenField MangerRoleId;
+    protected global::System.Web.UI.WebControls.HiddenField ManagerRoleId;
     
     /// <summary>
     /// IsAdmin 控件。
