@@ -51,9 +51,9 @@ public partial class manage_Main {
     protected global::System.Web.UI.WebControls.LinkButton ClearCacheButton;
     
     /// <summary>
-    /// CadeUpdatePanel 控件。
+    /// ClearCacheUpdatePanel 控件。
     /// </summary>
-    protected global::System.Web.UI.UpdatePanel CadeUpdatePanel;
+    protected global::System.Web.UI.UpdatePanel ClearCacheUpdatePanel;
     
     /// <summary>
     /// SiteLanguageStr 控件。
