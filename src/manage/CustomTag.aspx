@@ -10,8 +10,8 @@
             标签名或内容：<asp:TextBox ID="CustomTagNameKey" runat="server" />
             <asp:Button ID="Search" runat="server" Text="搜索" CausesValidation="false" OnClick="Search_Click" />
             <asp:GridView ID="CustomTagList" runat="server" AutoGenerateColumns="false" DataKeyNames="CustomTagId" AllowPaging="true"
-                OnPageIndexChanging="NoticeList_PageIndexChanging" OnRowCancelingEdit="NoticeList_RowCancelingEdit" OnRowDeleting="NoticeList_RowDeleting"
-                OnRowEditing="NoticeList_RowEditing" OnRowUpdating="NoticeList_RowUpdating" OnRowDataBound="CustomTagList_RowDataBound" OnRowCommand="CustomTagList_RowCommand">
+                OnPageIndexChanging="CustomTagList_PageIndexChanging" OnRowCancelingEdit="CustomTagList_RowCancelingEdit" OnRowDeleting="CustomTagList_RowDeleting"
+                OnRowEditing="CustomTagList_RowEditing" OnRowUpdating="CustomTagList_RowUpdating" OnRowDataBound="CustomTagList_RowDataBound" OnRowCommand="CustomTagList_RowCommand">
                 <Columns>
                     <asp:BoundField DataField="CustomTagId" HeaderText="编号" />
                     <asp:BoundField DataField="CustomTagName" HeaderText="标签名" />

@@ -59,7 +59,7 @@ public partial class manage_CustomTag :System.Web.UI.Page
     /// <summary>
     /// GridView 翻页事件
     /// </summary>
-    protected void NoticeList_PageIndexChanging(object sender, GridViewPageEventArgs e)
+    protected void CustomTagList_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {
         //GridView
         CustomTagList.PageIndex = e.NewPageIndex;
@@ -68,13 +68,13 @@ public partial class manage_CustomTag :System.Web.UI.Page
     /// <summary>
     /// RowCancelingEdit事件
     /// </summary>
-    protected void NoticeList_RowCancelingEdit(object sender, GridViewCancelEditEventArgs e)
+    protected void CustomTagList_RowCancelingEdit(object sender, GridViewCancelEditEventArgs e)
     {
     }
     /// <summary>
     /// RowDeleting事件
     /// </summary>
-    protected void NoticeList_RowDeleting(object sender, GridViewDeleteEventArgs e)
+    protected void CustomTagList_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
         //删除标签
         int rowIndex = e.RowIndex;
@@ -96,13 +96,13 @@ public partial class manage_CustomTag :System.Web.UI.Page
     /// <summary>
     /// RowEditing事件
     /// </summary>
-    protected void NoticeList_RowEditing(object sender, GridViewEditEventArgs e)
+    protected void CustomTagList_RowEditing(object sender, GridViewEditEventArgs e)
     {
     }
     /// <summary>
     /// RowUpdating事件
     /// </summary>
-    protected void NoticeList_RowUpdating(object sender, GridViewUpdateEventArgs e)
+    protected void CustomTagList_RowUpdating(object sender, GridViewUpdateEventArgs e)
     {
     }
 
