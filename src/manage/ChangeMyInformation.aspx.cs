@@ -52,7 +52,7 @@ public partial class manage_ChangeMyInformation : System.Web.UI.Page
             DbFactory DF = new DbFactory();
             IDb Db = DF.DriverDb();
             Db.Open();
-            string[,] strValue; string[,] strWhere;
+            string[,] strValue;
             if (OldPassword.Text == "" || Password.Text == "" || AffirmPassword.Text == "")//密码不是必填项，为空则修改密码为原值
             {
                 strValue = new string[2, 4];
@@ -66,7 +66,6 @@ public partial class manage_ChangeMyInformation : System.Web.UI.Page
                 strValue[1, 1] = System.DateTime.Now.ToString();
                 strValue[1, 2] = "DateTime";
                 strValue[1, 3] = "0";
-                strWhere = strValue;
             }
             else
             {
@@ -85,10 +84,9 @@ public partial class manage_ChangeMyInformation : System.Web.UI.Page
                 strValue[2, 1] = Function.MD5(Password.Text.ToString());
                 strValue[2, 2] = "NVarChar";
                 strValue[2, 3] = "32";
-                strWhere = strValue;
             }
-            string strWhere2 = string.Format("ManagerName='{0}'", Session["ManagerName"]);
-            Db.Update("manager", strWhere, strWhere2);
+            string strWhere = string.Format("ManagerName='{0}'", Session["ManagerName"]);
+            Db.Update("manager", strValue, strWhere);
             Db.Close();
             System.Web.HttpContext.Current.Session["penName"] = PenName.Text.ToString();
             ShowInfo();
