@@ -38,13 +38,13 @@ public partial class manage_ArticleClass : System.Web.UI.Page
         db.Close();
 
         dt.Columns.Add("ClassNameText");
-        DataTable dr_idName = dt.Clone();
-        Function.PopulateTable(dt, dr_idName, "ClassName", "ArticleClassId", "ParentId", 0, 0);
+        DataTable newClassTable = dt.Clone();
+        Function.PopulateTable(dt, newClassTable, "ClassName", "ArticleClassId", "ParentId", 0, 0);
 
-        this.ArticleClassList.DataSource = dr_idName;
+        this.ArticleClassList.DataSource = newClassTable;
         this.ArticleClassList.DataBind();
 
-        this.ClassList.DataSource = dr_idName;
+        this.ClassList.DataSource = newClassTable;
         this.ClassList.DataTextField = "ClassNameText";
         this.ClassList.DataValueField = "ArticleClassId";
         this.ClassList.DataBind();
