@@ -102,7 +102,7 @@ namespace PelsaVio.Tests
         {
             string classId = ArticleClass("0"), title = Unique("g");
             Browser admin = _site.Admin("ManagerRole.aspx");
-            admin.Click("AddClass", "AddRoleTitle", title);
+            admin.Click("AddRole", "AddRoleTitle", title);
             Assert.Contains("管理员组添加成功！", admin.Html);
             admin.Click(RowButton(admin, title, "EditBt"));
             Func<string, string> box = value => "ctl00_MidContent_HouTaiTreeView_cs_" + Regex.Match(admin.Html, "&#39;([0-9_]+)&#39;,&#39;" + value + "&#39;").Groups[1].Value;
@@ -151,7 +151,7 @@ namespace PelsaVio.Tests
         {
             string classId = ArticleClass("1"), title = Unique("r");
             Browser admin = _site.Admin("MemberRole.aspx");
-            admin.Click("AddClass", "AddRoleTitle", title);
+            admin.Click("AddRole", "AddRoleTitle", title);
             Assert.Contains("会员组添加成功！", admin.Html);
             admin.Click(RowButton(admin, title, "EditBt"));
             admin.Click("Save", "checkbox2", "1_" + classId + "_b");
@@ -221,7 +221,7 @@ namespace PelsaVio.Tests
             b.Click(RowButton(b, title, "EditBt"));
             Assert.Contains("您无此权限", b.Click("Save", "IsAdmin", "on", "checkbox1", "D_ManagerRole.aspx_b"));
             Assert.Contains("您无此权限", b.Click(RowButton(b, title, "DelBt")));
-            Assert.Contains("您无此权限", b.Click("AddClass", "AddRoleTitle", title + "x"));
+            Assert.Contains("您无此权限", b.Click("AddRole", "AddRoleTitle", title + "x"));
             Assert.Equal("x|0|1", _site.Sql(string.Format("SELECT RoleList,IsAdmin,(SELECT count(*) FROM managerRole WHERE Title LIKE '{0}%') FROM managerRole WHERE Title='{0}';", title)));
         }
 
@@ -241,7 +241,7 @@ namespace PelsaVio.Tests
             b.Get("manage/MemberRole.aspx");
             b.Click(RowButton(b, title, "EditBt"));
             Assert.Contains("您无此权限", b.Click("Save", "checkbox2", "1_1_b"));
-            Assert.Contains("您无此权限", b.Click("AddClass", "AddRoleTitle", title + "x"));
+            Assert.Contains("您无此权限", b.Click("AddRole", "AddRoleTitle", title + "x"));
             Assert.Contains("您无此权限", b.Click(RowButton(b, title, "DelBt")));
             Assert.Equal("x|1", _site.Sql(string.Format("SELECT RoleList,(SELECT count(*) FROM memberRole WHERE Title LIKE '{0}%') FROM memberRole WHERE Title='{0}';", title)));
         }

@@ -19,7 +19,7 @@ public partial class manage_ManagerRole : System.Web.UI.Page
     {
         if (!ManagerLogin.ValidateRole("D_ManagerRole.aspx_a"))
         {
-            AddClass.Enabled = false;
+            AddRole.Enabled = false;
         }
 
         Msg.CssClass = "msg";
@@ -313,7 +313,7 @@ public partial class manage_ManagerRole : System.Web.UI.Page
     }
 
     //添加事件
-    protected void AddClass_Click(object sender, EventArgs e)
+    protected void AddRole_Click(object sender, EventArgs e)
     {
         if (IsValid)
         {

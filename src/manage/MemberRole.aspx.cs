@@ -15,7 +15,7 @@ public partial class manage_MemberRole : System.Web.UI.Page
 
         if (!ManagerLogin.ValidateRole("D_MemberRole.aspx_a"))
         {
-            AddClass.Enabled = false;
+            AddRole.Enabled = false;
         }
         Msg.CssClass = "msg"; Msg.Visible = false;
         if (!IsPostBack) Bind();
@@ -113,7 +113,7 @@ public partial class manage_MemberRole : System.Web.UI.Page
             }
         }
     }
-    protected void AddClass_Click(object sender, EventArgs e)
+    protected void AddRole_Click(object sender, EventArgs e)
     {
         if (IsValid)
         {

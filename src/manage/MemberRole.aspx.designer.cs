@@ -26,9 +26,9 @@ public partial class manage_MemberRole {
     protected global::System.Web.UI.WebControls.TextBox AddRoleTitle;
     
     /// <summary>
-    /// AddClass 控件。
+    /// AddRole 控件。
     /// </summary>
-    protected global::System.Web.UI.WebControls.Button AddClass;
+    protected global::System.Web.UI.WebControls.Button AddRole;
     
     /// <summary>
     /// EditId 控件。
