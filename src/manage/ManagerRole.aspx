@@ -28,7 +28,7 @@
     </asp:UpdatePanel>
     <p>添加管理员组：<asp:TextBox ID="AddRoleTitle" runat="server" MaxLength="32" />
         <asp:RequiredFieldValidator ID="AddRoleTitleRequired" runat="server" ControlToValidate="AddRoleTitle" ErrorMessage="请输入组名" Display="Dynamic" ValidationGroup="AddRole" />
-        <asp:CustomValidator ID="CustomValidator1" runat="server" ControlToValidate="AddRoleTitle" OnServerValidate="CustomValidator1_ServerValidate1" ErrorMessage="此组名已存在" Display="Dynamic" ValidationGroup="AddRole" />
+        <asp:CustomValidator ID="CustomValidator1" runat="server" ControlToValidate="AddRoleTitle" OnServerValidate="CustomValidator1_ServerValidate" ErrorMessage="此组名已存在" Display="Dynamic" ValidationGroup="AddRole" />
         <asp:Button ID="AddRole" runat="server" Text="添加" OnClick="AddRole_Click" ValidationGroup="AddRole" /></p>
     <asp:UpdatePanel ID="ManagerRoleEditUpdatePanel" runat="server" UpdateMode="Conditional" OnInit="ManagerRoleEditUpdatePanel_Init">
         <ContentTemplate>

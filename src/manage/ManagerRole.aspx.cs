@@ -354,7 +354,7 @@ public partial class manage_ManagerRole : System.Web.UI.Page
     }
 
     //验证组名是否重复
-    protected void CustomValidator1_ServerValidate1(object source, ServerValidateEventArgs args)
+    protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
     {
         DbFactory dbf = new DbFactory();
         IDb db = dbf.DriverDb();

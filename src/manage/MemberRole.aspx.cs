@@ -148,7 +148,7 @@ public partial class manage_MemberRole : System.Web.UI.Page
         }
 
     }
-    protected void CustomValidator1_ServerValidate1(object source, ServerValidateEventArgs args)
+    protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
     {
         DbFactory DF = new DbFactory();
         IDb Db = DF.DriverDb();
