@@ -58,7 +58,7 @@ public partial class manage_ManagerRole : System.Web.UI.Page
         XmlProvider xmlTree = new XmlProvider(xmlFile);
 
         DataTable dtTopMenu = new DataTable();
-        DataTable dtMiddenMenu = new DataTable();
+        DataTable dtMiddleMenu = new DataTable();
         dtTopMenu = xmlTree.ReadAttributes("descendant::Doc");
         for (int tm0 = 0; tm0 < dtTopMenu.Rows.Count; tm0++)
         {
@@ -69,21 +69,21 @@ public partial class manage_ManagerRole : System.Web.UI.Page
             TreeNode node0 = new TreeNode(topText, "A_" + topHref);
 
              //添加下级节点
-            dtMiddenMenu = xmlTree.ReadAttributes("descendant::Doc/TopMenu[@href='" + topHref + "']");
+            dtMiddleMenu = xmlTree.ReadAttributes("descendant::Doc/TopMenu[@href='" + topHref + "']");
 
             //主页的第二级菜单不是子菜单,单独处理
-            if (dtMiddenMenu != null && topHref != "ContentManage.aspx")
+            if (dtMiddleMenu != null && topHref != "ContentManage.aspx")
             {
-                for (int tm1 = 0; tm1 < dtMiddenMenu.Rows.Count; tm1++)
+                for (int tm1 = 0; tm1 < dtMiddleMenu.Rows.Count; tm1++)
                 {
-                    DataRow rowLeftMenu = dtMiddenMenu.Rows[tm1];
-                    string middenText = rowLeftMenu["text"].ToString();
-                    string middenHref = rowLeftMenu["href"].ToString();
+                    DataRow rowLeftMenu = dtMiddleMenu.Rows[tm1];
+                    string middleText = rowLeftMenu["text"].ToString();
+                    string middleHref = rowLeftMenu["href"].ToString();
 
-                    TreeNode tm = new TreeNode(middenText, "B_" + middenHref);
+                    TreeNode tm = new TreeNode(middleText, "B_" + middleHref);
 
                     //添加循环子节点
-                    DataTable dtLeftMenu = xmlTree.ReadAttributes("descendant::Doc/TopMenu/LeftMenu[@href='" + middenHref + "']");
+                    DataTable dtLeftMenu = xmlTree.ReadAttributes("descendant::Doc/TopMenu/LeftMenu[@href='" + middleHref + "']");
 
                     if (dtLeftMenu != null)
                     {
@@ -101,10 +101,10 @@ public partial class manage_ManagerRole : System.Web.UI.Page
                             {
                                 for (int no = 0; no < dtSubMenu.Rows.Count; no++)
                                 {
-                                    DataRow MenumRow = dtSubMenu.Rows[no];
-                                    string MenumText = MenumRow["text"].ToString();
-                                    string MenumHref = MenumRow["href"].ToString();
-                                    TreeNode nodeMain = new TreeNode(MenumText, "D_" + MenumHref);
+                                    DataRow mainRow = dtSubMenu.Rows[no];
+                                    string mainText = mainRow["text"].ToString();
+                                    string mainHref = mainRow["href"].ToString();
+                                    TreeNode nodeMain = new TreeNode(mainText, "D_" + mainHref);
                                     nodeMain.Expand();
                                     node.ChildNodes.Add(nodeMain);
                                 }
