@@ -178,48 +178,48 @@ public partial class manage_MemberRole : System.Web.UI.Page
 
         Db.Open();
         DataRow thisRow = Db.TopRow("*", "memberRole", string.Format("roleId={0}", roleIdValue), "");
-        DataTable dataTable = Db.DataTable("MenuId,MenuName,Attributer", "menu", string.Format("Attributer<901 AND SiteLanguage={0} ", ManageSiteInfo.SiteLanguage()), "Location ASC, OrderId ASC,MenuId ASC");
-        for (int i = 0; i < dataTable.Rows.Count; i++)
+        DataTable menuTable = Db.DataTable("MenuId,MenuName,Attributer", "menu", string.Format("Attributer<901 AND SiteLanguage={0} ", ManageSiteInfo.SiteLanguage()), "Location ASC, OrderId ASC,MenuId ASC");
+        for (int i = 0; i < menuTable.Rows.Count; i++)
         {
-            DataRow row = dataTable.Rows[i];
+            DataRow row = menuTable.Rows[i];
             int num = (int)row["Attributer"];
-            string key = num.ToString();
+            string attributer = num.ToString();
 
             num = (int)row["MenuId"];
-            string text = num.ToString();
-            DataTable dataTable2;
-            switch (key)
+            string menuId = num.ToString();
+            DataTable classTable;
+            switch (attributer)
             {
                 case "0":
-                    dataTable2 = Db.DataTable("Title,FileName,ParentId,SinglePageId", "SinglePage", string.Format("MenuId={0}", text), "OrderId ASC");
-                    dataTable2.Columns["Title"].ColumnName = "ClassName";
-                    dataTable2.Columns["SinglePageId"].ColumnName = "id";
+                    classTable = Db.DataTable("Title,FileName,ParentId,SinglePageId", "SinglePage", string.Format("MenuId={0}", menuId), "OrderId ASC");
+                    classTable.Columns["Title"].ColumnName = "ClassName";
+                    classTable.Columns["SinglePageId"].ColumnName = "id";
                     break;
                 case "1":
-                    dataTable2 = Db.DataTable("ClassName,FileName,ParentId,ArticleClassId", "articleClass", string.Format("MenuId={0}", text), "OrderId ASC");
-                    dataTable2.Columns["ArticleClassId"].ColumnName = "id";
+                    classTable = Db.DataTable("ClassName,FileName,ParentId,ArticleClassId", "articleClass", string.Format("MenuId={0}", menuId), "OrderId ASC");
+                    classTable.Columns["ArticleClassId"].ColumnName = "id";
                     break;
                 case "2":
-                    dataTable2 = Db.DataTable("ClassName,FileName,ParentId,PicClassId", "picClass", string.Format("MenuId={0}", text), "OrderId ASC");
-                    dataTable2.Columns["PicClassId"].ColumnName = "id";
+                    classTable = Db.DataTable("ClassName,FileName,ParentId,PicClassId", "picClass", string.Format("MenuId={0}", menuId), "OrderId ASC");
+                    classTable.Columns["PicClassId"].ColumnName = "id";
                     break;
                 case "3":
-                    dataTable2 = Db.DataTable("ClassName,FileName,ParentId,ProductClassId", "productClass", string.Format("MenuId={0}", text), "OrderId ASC");
-                    dataTable2.Columns["ProductClassId"].ColumnName = "id";
+                    classTable = Db.DataTable("ClassName,FileName,ParentId,ProductClassId", "productClass", string.Format("MenuId={0}", menuId), "OrderId ASC");
+                    classTable.Columns["ProductClassId"].ColumnName = "id";
                     break;
                 case "4":
-                    dataTable2 = Db.DataTable("MenuName,FileName,MessageConfigId,0 as ParentId", "MessageConfig", string.Format("MenuId={0}", text), "");
-                    dataTable2.Columns["MenuName"].ColumnName = "ClassName";
-                    dataTable2.Columns["MessageConfigId"].ColumnName = "id";
+                    classTable = Db.DataTable("MenuName,FileName,MessageConfigId,0 as ParentId", "MessageConfig", string.Format("MenuId={0}", menuId), "");
+                    classTable.Columns["MenuName"].ColumnName = "ClassName";
+                    classTable.Columns["MessageConfigId"].ColumnName = "id";
                     break;
                 default:
-                    dataTable2 = null;
+                    classTable = null;
                     break;
             }
-            if (dataTable2 != null && dataTable2.Rows.Count > 0)
+            if (classTable != null && classTable.Rows.Count > 0)
             {
                 TreeNode treeNode = new TreeNode();
-                Function.PopulateTreeNode(dataTable2, treeNode, "ClassName", "id", "ParentId", 0, "FileName", key, (string)thisRow["RoleList"]);
+                Function.PopulateTreeNode(classTable, treeNode, "ClassName", "id", "ParentId", 0, "FileName", attributer, (string)thisRow["RoleList"]);
                 MemberTreeView.Nodes.Add(treeNode.ChildNodes[0]);
             }
         }
