@@ -276,8 +276,8 @@ public partial class manage_MemberRole : System.Web.UI.Page
             {
                 foreach (TreeNode tn in MemberTreeView.CheckedNodes)
                 {
-                    string CstrCheckValue = tn.Value;
-                    if (!splitString.ToString().Contains(CstrCheckValue + "_")) splitString.AppendFormat("{0},", CstrCheckValue);
+                    string checkValue = tn.Value;
+                    if (!splitString.ToString().Contains(checkValue + "_")) splitString.AppendFormat("{0},", checkValue);
                 }
             }
             DbFactory DF = new DbFactory();
