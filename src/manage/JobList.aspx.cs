@@ -32,27 +32,26 @@ public partial class manage_JobList : System.Web.UI.Page
         IDb dbObj = df.DriverDb();
         dbObj.Open();
         DataRow dr = dbObj.TopRow("MenuName,MenuId,FileName", "menu", string.Format("MenuId={0}", _menuId), "");
-        string MenuName_ = (string)dr["MenuName"];
-        string colFile_ = (string)dr["FileName"];
-        MenuName.Text = MenuName_;
-        SearchMenuName.Text = MenuName_;
+        string menuName = (string)dr["MenuName"];
+        MenuName.Text = menuName;
+        SearchMenuName.Text = menuName;
         string whereC;
         if (IsSearch.Value == "1")
         {
             whereC = string.Format("MenuId={0}", _menuId);
-            string keyword_ = SearchKey.Text; 
-            if (!(keyword_ == "" || keyword_ == null))
-                whereC = string.Format("{0} AND (Title LIKE '%{1}%' OR JobContent LIKE '%{1}%')", whereC, keyword_.Replace("'", "''"));
+            string keyword = SearchKey.Text; 
+            if (!(keyword == "" || keyword == null))
+                whereC = string.Format("{0} AND (Title LIKE '%{1}%' OR JobContent LIKE '%{1}%')", whereC, keyword.Replace("'", "''"));
         }
         else
         { whereC = string.Format("MenuId={0}", _menuId); }
         DataTable dt = dbObj.DataTable("JobId,Title,StartTime,EndTime", "Job", whereC, "EndTime DESC");
-        DataRow dr2 = dbObj.TopRow("JobContentTemplate", "JobConfig", string.Format("MenuId={0}", _menuId) ,"");
+        DataRow configRow = dbObj.TopRow("JobContentTemplate", "JobConfig", string.Format("MenuId={0}", _menuId) ,"");
         dbObj.Close();
         JobList.DataSource = dt;
         JobList.DataBind();
         StartTime.Text = System.DateTime.Now.ToString();//预设为当前日期
-        JobContent.Value = dr2["JobContentTemplate"].ToString();
+        JobContent.Value = configRow["JobContentTemplate"].ToString();
     }
 
     protected void Save_Click(object sender, EventArgs e)
@@ -62,8 +61,8 @@ public partial class manage_JobList : System.Web.UI.Page
             string _menuId = ManageSiteInfo.GetMenuId();
             string _fileName = ManageSiteInfo.GetFileName();
             string _siteLanguage = ManageSiteInfo.SiteLanguage();
-            string type_ = SaveType.Text.Trim();
-            if (type_ == "添加")
+            string saveType = SaveType.Text.Trim();
+            if (saveType == "添加")
             {
                 if (!ManagerLogin.ValidateRole(string.Format("5_{0}_d", _menuId)))
                 {
@@ -242,12 +241,12 @@ public partial class manage_JobList : System.Web.UI.Page
                 dbObj1.Open();
                 int _jobId;
                 int.TryParse(_commandArgument, out _jobId);
-                DataRow dr1 = dbObj1.TopRow("*", "job", string.Format("jobId={0}", _jobId),"");
+                DataRow jobRow = dbObj1.TopRow("*", "job", string.Format("jobId={0}", _jobId),"");
                 dbObj1.Close();
-                JobTitle.Text = (string)dr1["Title"];
-                JobContent.Value = (string)dr1["JobContent"];
-                StartTime.Text = (string)dr1["StartTime"];
-                EndTime.Text = (string)dr1["EndTime"];
+                JobTitle.Text = (string)jobRow["Title"];
+                JobContent.Value = (string)jobRow["JobContent"];
+                StartTime.Text = (string)jobRow["StartTime"];
+                EndTime.Text = (string)jobRow["EndTime"];
                 break;
 
         }
