@@ -20,10 +20,10 @@ public partial class manage_LogList : System.Web.UI.Page
     protected void Bind()
     {
         DbFactory df = new DbFactory();
-        IDb sql = df.DriverDb();
-        sql.Open();
-        DataTable dt = sql.DataTable("LogId,ManagerName,Url,Info,AddTime,AddIp", "log", "", "AddTime DESC");
-        sql.Close();
+        IDb db = df.DriverDb();
+        db.Open();
+        DataTable dt = db.DataTable("LogId,ManagerName,Url,Info,AddTime,AddIp", "log", "", "AddTime DESC");
+        db.Close();
         LogList.DataSource = dt;
         LogList.DataBind();
     }
@@ -46,16 +46,16 @@ public partial class manage_LogList : System.Web.UI.Page
         }
         string LogId = LogList.DataKeys[rowindex].Values[0].ToString();
         DbFactory df = new DbFactory();
-        IDb sql = df.DriverDb();
-        sql.Open();
+        IDb db = df.DriverDb();
+        db.Open();
         try
         {
             DateTime today = System.DateTime.Now;
             DateTime newDt = today.AddDays(-7);
-            int num = sql.Scalar("count(LogId)", "log", string.Format("LogId={0} AND AddTime<'{1}'", LogId, newDt.ToString()));
+            int num = db.Scalar("count(LogId)", "log", string.Format("LogId={0} AND AddTime<'{1}'", LogId, newDt.ToString()));
             if (num > 0)
             {
-                sql.Delete("log", string.Format("LogId={0}", LogId));
+                db.Delete("log", string.Format("LogId={0}", LogId));
                 Msg.Text = "日志删除成功！";
             }
             else
@@ -66,7 +66,7 @@ public partial class manage_LogList : System.Web.UI.Page
         }
         finally
         {
-            sql.Close();
+            db.Close();
         }
         Bind();
         Msg.Visible = true;
