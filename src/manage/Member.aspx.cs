@@ -28,21 +28,21 @@ public partial class manage_Member : System.Web.UI.Page
         IDb db = df.DriverDb();
         db.Open();
 
-        string w;
+        string where;
         if (IsSearch.Value == "1")
         {
-            w = String.Format("SiteLanguage={0} ", ManageSiteInfo.SiteLanguage());
+            where = String.Format("SiteLanguage={0} ", ManageSiteInfo.SiteLanguage());
             string key = MemberNameKey.Text;
             if (key != "" && key != null)
             {
-                w = String.Format("{0} AND (MemberName LIKE '%{1}%' OR FullName LIKE '%{1}%' OR Email LIKE '%{1}%' OR Tel LIKE '%{1}%')", w, key.Replace("'", "''"));
+                where = String.Format("{0} AND (MemberName LIKE '%{1}%' OR FullName LIKE '%{1}%' OR Email LIKE '%{1}%' OR Tel LIKE '%{1}%')", where, key.Replace("'", "''"));
             }
         }
         else
         {
-            w = String.Format("SiteLanguage={0} ", ManageSiteInfo.SiteLanguage());
+            where = String.Format("SiteLanguage={0} ", ManageSiteInfo.SiteLanguage());
         }
-        DataTable dt = db.DataTable("MemberId,MemberName,FullName,Email,Tel,RegTime,RegIp", "Member", w, "RegTime DESC");
+        DataTable dt = db.DataTable("MemberId,MemberName,FullName,Email,Tel,RegTime,RegIp", "Member", where, "RegTime DESC");
 
         db.Close();
         MemberList.DataSource = dt;
@@ -129,7 +129,7 @@ public partial class manage_Member : System.Web.UI.Page
                 IDb db = df.DriverDb();
                 db.Open();
                 DataRow dr = db.TopRow("*", "member", String.Format("memberId={0}", id), "");
-                DataTable rt = db.DataTable("RoleId,[Title]", "memberRole", String.Format("SiteLanguage={0}", ManageSiteInfo.SiteLanguage()), "");
+                DataTable roleTable = db.DataTable("RoleId,[Title]", "memberRole", String.Format("SiteLanguage={0}", ManageSiteInfo.SiteLanguage()), "");
                 db.Close();
                 ShowMemberId.Text = (string)dr["MemberId"];
                 MemberName.Text = (string)dr["MemberName"];
@@ -147,7 +147,7 @@ public partial class manage_Member : System.Web.UI.Page
             
                 RoleList.DataValueField = "RoleId";
                 RoleList.DataTextField = "Title";
-                RoleList.DataSource = rt;
+                RoleList.DataSource = roleTable;
                 RoleList.DataBind();
                 RoleList.SelectedValue = (string)dr["RoleId"];
                 break;
