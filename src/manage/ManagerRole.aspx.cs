@@ -246,8 +246,8 @@ public partial class manage_ManagerRole : System.Web.UI.Page
         IDb db = dbf.DriverDb();
         db.Open();
 
-        int a = db.Scalar("count(roleId)", "manager", "roleId LIKE '%," + gId + ",%'");
-        if (a > 0)
+        int count = db.Scalar("count(roleId)", "manager", "roleId LIKE '%," + gId + ",%'");
+        if (count > 0)
         {
             db.Close();
             Msg.CssClass = "errorMsg";
@@ -360,9 +360,9 @@ public partial class manage_ManagerRole : System.Web.UI.Page
         IDb db = dbf.DriverDb();
         db.Open();
 
-        int rs = db.Scalar("count([Title])", "managerRole", "Title='" + args.Value.ToString().Replace("'", "''") + "' ");
+        int count = db.Scalar("count([Title])", "managerRole", "Title='" + args.Value.ToString().Replace("'", "''") + "' ");
         db.Close();
-        if (rs > 0)
+        if (count > 0)
         {
             args.IsValid = false;
         }
