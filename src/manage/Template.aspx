@@ -7,7 +7,7 @@
         OnPageIndexChanging="TemplateList_PageIndexChanging" OnRowDataBound="TemplateList_RowDataBound" OnRowCommand="TemplateList_RowCommand">
         <Columns>
             <asp:TemplateField HeaderText="模板">
-                <ItemTemplate><asp:Label ID="TemplateFolderLable" runat="server" Text='<%# Eval("Key") %>' /></ItemTemplate>
+                <ItemTemplate><asp:Label ID="TemplateFolderLabel" runat="server" Text='<%# Eval("Key") %>' /></ItemTemplate>
             </asp:TemplateField>
             <asp:TemplateField HeaderText="当前模板">
                 <ItemTemplate><asp:CheckBox ID="TemplateCheckBox" runat="server" Enabled="false" /></ItemTemplate>

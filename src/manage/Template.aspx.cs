@@ -36,7 +36,7 @@ public partial class manage_Template : System.Web.UI.Page
     protected void Bind()
     {
         string _path = Server.MapPath("~/App_Data/Template/");
-        System.Collections.SortedList _templateSList = FSO.FolderLsit(_path);
+        System.Collections.SortedList _templateSList = FSO.FolderList(_path);
         TemplateList.DataSource = _templateSList;
         TemplateList.DataBind();
     }
@@ -48,10 +48,10 @@ public partial class manage_Template : System.Web.UI.Page
     protected void TemplateList_RowDataBound(object sender, GridViewRowEventArgs e)
     {
         //设置默认模板提示
-        Label TemplateFolderLable = (Label)e.Row.Cells[0].FindControl("TemplateFolderLable");
-        if (TemplateFolderLable != null)
+        Label TemplateFolderLabel = (Label)e.Row.Cells[0].FindControl("TemplateFolderLabel");
+        if (TemplateFolderLabel != null)
         {
-            string _folder = TemplateFolderLable.Text;
+            string _folder = TemplateFolderLabel.Text;
             CheckBox TemplateCheckBox = (CheckBox)e.Row.FindControl("TemplateCheckBox");
           
             if (_folder == _defaultTemplate.Trim())
