@@ -51,7 +51,7 @@
             <asp:HiddenField ID="FieldNum" runat="server" Value="0" />
             <table>
             <tr><td>编号：</td><td><asp:Label ID="ShowMessageId" runat="server" /></td></tr>
-            <tr><td>状态：</td><td><asp:Label ID="IsAuditingLabe" runat="server" /> <asp:Label ID="IsAnswerLabe" runat="server" />
+            <tr><td>状态：</td><td><asp:Label ID="IsAuditingLabel" runat="server" /> <asp:Label ID="IsAnswerLabel" runat="server" />
                 <asp:LinkButton ID="AuditingLinkButton" runat="server" CausesValidation="false" OnClick="AuditingLinkButton_Click">审核通过</asp:LinkButton>
                 <asp:LinkButton ID="NoAuditingLinkButton" runat="server" CausesValidation="false" OnClick="NoAuditingLinkButton_Click">取消审核</asp:LinkButton></td></tr>
             <tr><td>发信人：</td><td><asp:HyperLink ID="MemberHyperLink" runat="server" /></td></tr>

@@ -180,19 +180,19 @@ public partial class manage_MessageList : System.Web.UI.Page, IRequiresSessionSt
                 myBD_Com.Close();
                 if (Convert.ToBoolean((string)MessageDataRow["IsAuditing"]))
                 {
-                    IsAuditingLabe.Text = "已审核";
+                    IsAuditingLabel.Text = "已审核";
                 }
                 else
                 {
-                    IsAuditingLabe.Text = "未审核";
+                    IsAuditingLabel.Text = "未审核";
                 }
                 if (Convert.ToBoolean((string)MessageDataRow["IsAnswer"]))
                 {
-                    IsAnswerLabe.Text = "已回复";
+                    IsAnswerLabel.Text = "已回复";
                 }
                 else
                 {
-                    IsAnswerLabe.Text = "未回复";
+                    IsAnswerLabel.Text = "未回复";
                 }
                 //发信来源
                 string fromMemberId = (string)MessageDataRow["MemberId"];

@@ -61,14 +61,14 @@ public partial class manage_MessageList {
     protected global::System.Web.UI.WebControls.Label ShowMessageId;
     
     /// <summary>
-    /// IsAuditingLabe 控件。
+    /// IsAuditingLabel 控件。
     /// </summary>
-    protected global::System.Web.UI.WebControls.Label IsAuditingLabe;
+    protected global::System.Web.UI.WebControls.Label IsAuditingLabel;
     
     /// <summary>
-    /// IsAnswerLabe 控件。
+    /// IsAnswerLabel 控件。
     /// </summary>
-    protected global::System.Web.UI.WebControls.Label IsAnswerLabe;
+    protected global::System.Web.UI.WebControls.Label IsAnswerLabel;
     
     /// <summary>
     /// AuditingLinkButton 控件。
