@@ -122,13 +122,13 @@ public partial class manage_PageChild : System.Web.UI.Page
     protected void PageList_RowDataBound(object sender, GridViewRowEventArgs e)
     {
         //把根栏目行的编辑删除按纽去掉
-        HiddenField panrentId = (HiddenField)e.Row.FindControl("ParentIdHiddenField");
-        string PanId = "";
-        if (panrentId != null)
+        HiddenField parentIdHiddenField = (HiddenField)e.Row.FindControl("ParentIdHiddenField");
+        string parentId = "";
+        if (parentIdHiddenField != null)
         {
-            PanId = panrentId.Value.ToString();
+            parentId = parentIdHiddenField.Value.ToString();
         }
-        if (PanId == "0")
+        if (parentId == "0")
         {
 
             ((Button)e.Row.FindControl("DelBt")).Visible = false;
