@@ -25,8 +25,8 @@
                 <asp:Button ID="SearchBt" runat="server" Text="搜索" CausesValidation="false" OnClick="Search_Click" />
             </p>
             <asp:GridView ID="OrderList" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="20"
-                OnPageIndexChanging="ProductList_PageIndexChanging" OnRowCancelingEdit="ProductList_RowCancelingEdit" OnRowDeleting="ProductList_RowDeleting"
-                OnRowEditing="ProductList_RowEditing" OnRowUpdating="ProductList_RowUpdating" OnRowCommand="OrderList_RowCommand">
+                OnPageIndexChanging="OrderList_PageIndexChanging" OnRowCancelingEdit="OrderList_RowCancelingEdit" OnRowDeleting="OrderList_RowDeleting"
+                OnRowEditing="OrderList_RowEditing" OnRowUpdating="OrderList_RowUpdating" OnRowCommand="OrderList_RowCommand">
                 <Columns>
                     <asp:BoundField DataField="OrderNum" HeaderText="订单号" />
                     <asp:BoundField DataField="TotalPrices" HeaderText="总价" />

@@ -69,39 +69,39 @@ public partial class manage_OrderList : System.Web.UI.Page
     }
 
     //----------------------------------------------------------------
-    // ProductList_PageIndexChanging 页码改变时产生
+    // OrderList_PageIndexChanging 页码改变时产生
     //----------------------------------------------------------------
-    protected void ProductList_PageIndexChanging(object sender, GridViewPageEventArgs e)
+    protected void OrderList_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {
         OrderList.PageIndex = e.NewPageIndex;
         Bind();
     }
 
     //----------------------------------------------------------------
-    // ProductList_RowCancelingEdit 编辑取消时产生
+    // OrderList_RowCancelingEdit 编辑取消时产生
     //----------------------------------------------------------------
-    protected void ProductList_RowCancelingEdit(object sender, GridViewCancelEditEventArgs e)
+    protected void OrderList_RowCancelingEdit(object sender, GridViewCancelEditEventArgs e)
     {
     }
 
     //----------------------------------------------------------------
-    // ProductList_RowDeleting 产品删除前产生
+    // OrderList_RowDeleting 订单删除前产生
     //----------------------------------------------------------------
-    protected void ProductList_RowDeleting(object sender, GridViewDeleteEventArgs e)
+    protected void OrderList_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
     }
 
     //----------------------------------------------------------------
-    // ProductList_RowEditing 编辑检索数据时产生
+    // OrderList_RowEditing 编辑检索数据时产生
     //----------------------------------------------------------------
-    protected void ProductList_RowEditing(object sender, GridViewEditEventArgs e)
+    protected void OrderList_RowEditing(object sender, GridViewEditEventArgs e)
     {
     }
 
     //----------------------------------------------------------------
-    // ProductList_RowUpdating 数据产生更新时产生
+    // OrderList_RowUpdating 数据产生更新时产生
     //----------------------------------------------------------------
-    protected void ProductList_RowUpdating(object sender, GridViewUpdateEventArgs e)
+    protected void OrderList_RowUpdating(object sender, GridViewUpdateEventArgs e)
     {
     }
 
