@@ -132,11 +132,11 @@ namespace PelsaVio.Tests
             Assert.Contains("快递" + _n, b.Html);
             Assert.Contains("8.00", b.Html);
             string state = "SELECT BargainorState FROM orderTable WHERE OrderNum='" + num + "'";
-            b.Click("Button1");
+            b.Click("ConfirmPaymentBt");
             Assert.Equal("1", _site.Sql(state));
-            b.Click("Button2");
+            b.Click("ConfirmShipmentBt");
             Assert.Equal("2", _site.Sql(state));
-            b.Click("Button3");
+            b.Click("ArchiveBt");
             Assert.Equal("3", _site.Sql(state));
             Assert.Contains("已完成[未付款]", b.Html);
             Assert.Contains("暂无订单", b.Click("SearchBt", "OrderNumKey", num, "BargainorStateList", "0"));
@@ -167,10 +167,10 @@ namespace PelsaVio.Tests
             Browser b = Manager();
             b.Get("manage/OrderList.aspx?MenuId=" + Menu(true));
             b.Click("SearchBt", "OrderNumKey", num + "1");
-            Assert.DoesNotContain("Button0", b.Click("DisposalBt"));
+            Assert.DoesNotContain("CancelOrderBt", b.Click("DisposalBt"));
             b.Click("SearchBt", "OrderNumKey", num + "2");
             b.Click("DisposalBt");
-            b.Click("Button0");
+            b.Click("CancelOrderBt");
             Assert.Contains("订单取消操作成功", b.Html);
             Assert.Equal("0|0", _site.Sql("SELECT count(*),(SELECT count(*) FROM goods WHERE OrderNum='" + num + "2') FROM orderTable WHERE OrderNum='" + num + "2'"));
         }
@@ -264,7 +264,7 @@ namespace PelsaVio.Tests
             Assert.Contains("您无此权限", b.Click("Save", "DeliveryName", "新" + _n, "DeliveryMoney", "1"));
             Assert.Equal("1|0", _site.Sql("SELECT count(*),sum(IsDel) FROM Delivery WHERE DeliveryName LIKE '%" + _n + "'"));
             b.Get("manage/OrderList.aspx");
-            foreach (string button in new[] { "Button1", "Button2", "Button3", "Button0" })
+            foreach (string button in new[] { "ConfirmPaymentBt", "ConfirmShipmentBt", "ArchiveBt", "CancelOrderBt" })
                 Assert.Contains("您无此权限", b.Click(button, "EditId", order));
             Assert.Equal("1|0", _site.Sql("SELECT count(*),sum(BargainorState) FROM orderTable WHERE OrderNum='" + num + "'"));
         }

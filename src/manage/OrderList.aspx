@@ -51,7 +51,7 @@
                 <h2>订单处理</h2>
                 <asp:HiddenField ID="EditId" runat="server" />
                 <table>
-                    <tr><td>编号：</td><td><asp:Label ID="OrderId" runat="server" /></td><td>订单号：</td><td><asp:Label ID="OrderNum1" runat="server" /></td></tr>
+                    <tr><td>编号：</td><td><asp:Label ID="OrderId" runat="server" /></td><td>订单号：</td><td><asp:Label ID="ShowOrderNum" runat="server" /></td></tr>
                     <tr><td>状态：</td><td><asp:Label ID="State" runat="server" /></td><td>下单时间：</td><td><asp:Label ID="AddTime" runat="server" /></td></tr>
                     <tr><td>IP：</td><td><asp:Label ID="AddIP" runat="server" /></td><td>总价：</td><td><asp:Label ID="TotalPrices" runat="server" /></td></tr>
                     <tr><td>收货人：</td><td><asp:Label ID="ConsigneeName" runat="server" /></td><td>电子邮件：</td><td><asp:Label ID="ConsigneeEmail" runat="server" /></td></tr>
@@ -71,10 +71,10 @@
                     </Columns>
                 </asp:GridView>
                 <asp:Label ID="OrderNum" runat="server" CssClass="hide" />
-                <asp:Button ID="Button1" runat="server" Text="确认到款" CausesValidation="false" OnClick="Button1_Click" />
-                <asp:Button ID="Button2" runat="server" Text="确认发货" CausesValidation="false" OnClick="Button2_Click" />
-                <asp:Button ID="Button3" runat="server" Text="订单归档" CausesValidation="false" OnClick="Button3_Click" />
-                <asp:Button ID="Button0" runat="server" Text="取消订单" CausesValidation="false" OnClick="Button0_Click" OnClientClick="return confirm('确定取消该订单？');" />
+                <asp:Button ID="ConfirmPaymentBt" runat="server" Text="确认到款" CausesValidation="false" OnClick="ConfirmPaymentBt_Click" />
+                <asp:Button ID="ConfirmShipmentBt" runat="server" Text="确认发货" CausesValidation="false" OnClick="ConfirmShipmentBt_Click" />
+                <asp:Button ID="ArchiveBt" runat="server" Text="订单归档" CausesValidation="false" OnClick="ArchiveBt_Click" />
+                <asp:Button ID="CancelOrderBt" runat="server" Text="取消订单" CausesValidation="false" OnClick="CancelOrderBt_Click" OnClientClick="return confirm('确定取消该订单？');" />
             </asp:Panel>
         </ContentTemplate>
     </asp:UpdatePanel>

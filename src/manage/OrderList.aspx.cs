@@ -115,7 +115,7 @@ public partial class manage_OrderList : System.Web.UI.Page
     }
 
     //确认到款
-    protected void Button1_Click(object sender, EventArgs e)
+    protected void ConfirmPaymentBt_Click(object sender, EventArgs e)
     {
         if (!ManagerLogin.ValidateRole("m" + ManageSiteInfo.GetMenuId() + "_g"))
         {
@@ -153,7 +153,7 @@ public partial class manage_OrderList : System.Web.UI.Page
     }
 
     //确认发货
-    protected void Button2_Click(object sender, EventArgs e)
+    protected void ConfirmShipmentBt_Click(object sender, EventArgs e)
     {
         if (!ManagerLogin.ValidateRole("m" + ManageSiteInfo.GetMenuId() + "_g"))
         {
@@ -191,7 +191,7 @@ public partial class manage_OrderList : System.Web.UI.Page
     }
 
     //确认归档
-    protected void Button3_Click(object sender, EventArgs e)
+    protected void ArchiveBt_Click(object sender, EventArgs e)
     {
         if (!ManagerLogin.ValidateRole("m" + ManageSiteInfo.GetMenuId() + "_g"))
         {
@@ -229,7 +229,7 @@ public partial class manage_OrderList : System.Web.UI.Page
     }
 
     //取消订单
-    protected void Button0_Click(object sender, EventArgs e)
+    protected void CancelOrderBt_Click(object sender, EventArgs e)
     {
         if (!ManagerLogin.ValidateRole("m" + ManageSiteInfo.GetMenuId() + "_g"))
         {
@@ -285,7 +285,7 @@ public partial class manage_OrderList : System.Web.UI.Page
                 ConsigneeAddress.Text = Server.HtmlEncode(orderTable["ConsigneeAddress"].ToString());
                 ConsigneeRemark.Text = Server.HtmlEncode(orderTable["ConsigneeRemark"].ToString().Trim(new char[] { '\n', '\r' })).Replace("\r\n", "<br />"); ;
                 ConsigneePost.Text = Server.HtmlEncode(orderTable["ConsigneePost"].ToString());
-                OrderNum1.Text = orderTable["OrderNum"].ToString();
+                ShowOrderNum.Text = orderTable["OrderNum"].ToString();
                 OrderNum.Text = orderTable["OrderNum"].ToString();
                 State.Text = GetGlobalResourceObject("WebResourcesGlobal", "BargainorState" + orderTable["BargainorState"]).ToString() + "[" + GetGlobalResourceObject("WebResourcesGlobal", "PurchaserState" + orderTable["PurchaserState"]).ToString() + "]";
                 AddTime.Text = Convert.ToDateTime(orderTable["AddTime"]).ToString("yy/MM/dd hh:mm:ss");
@@ -304,12 +304,12 @@ public partial class manage_OrderList : System.Web.UI.Page
                 GoodsList.DataSource = goodsListTable;
                 GoodsList.DataBind();
 
-                Button1.Enabled = Button2.Enabled = Button0.Visible = true; // 归档订单的按钮状态不带到下一张订单
+                ConfirmPaymentBt.Enabled = ConfirmShipmentBt.Enabled = CancelOrderBt.Visible = true; // 归档订单的按钮状态不带到下一张订单
                 if (BargainorState == "3")
                 {
-                    Button1.Enabled = false;
-                    Button2.Enabled = false;
-                    Button0.Visible = false;
+                    ConfirmPaymentBt.Enabled = false;
+                    ConfirmShipmentBt.Enabled = false;
+                    CancelOrderBt.Visible = false;
                 }
 
                 db.Close();

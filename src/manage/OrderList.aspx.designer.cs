@@ -56,9 +56,9 @@ public partial class manage_OrderList {
     protected global::System.Web.UI.WebControls.Label OrderId;
     
     /// <summary>
-    /// OrderNum1 控件。
+    /// ShowOrderNum 控件。
     /// </summary>
-    protected global::System.Web.UI.WebControls.Label OrderNum1;
+    protected global::System.Web.UI.WebControls.Label ShowOrderNum;
     
     /// <summary>
     /// State 控件。
@@ -146,19 +146,19 @@ public partial class manage_OrderList {
     protected global::System.Web.UI.WebControls.Label OrderNum;
     
     /// <summary>
-    /// Button1 控件。
+    /// ConfirmPaymentBt 控件。
     /// </summary>
-    protected global::System.Web.UI.WebControls.Button Button1;
+    protected global::System.Web.UI.WebControls.Button ConfirmPaymentBt;
     
     /// <summary>
-    /// Button2 控件。
+    /// ConfirmShipmentBt 控件。
     /// </summary>
-    protected global::System.Web.UI.WebControls.Button Button2;
+    protected global::System.Web.UI.WebControls.Button ConfirmShipmentBt;
     
     /// <summary>
-    /// Button0 控件。
+    /// CancelOrderBt 控件。
     /// </summary>
-    protected global::System.Web.UI.WebControls.Button Button0;
+    protected global::System.Web.UI.WebControls.Button CancelOrderBt;
     
     /// <summary>
     /// OrderDisposalPanel 控件。
