@@ -92,14 +92,14 @@ public partial class manage_ProductList : System.Web.UI.Page
         ProductClassList.DataBind();
 
         //属性绑定
-        DataRow Product = DbFactoryMSSQL.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", "MenuId=" + MenuId, "");
+        DataRow configRow = DbFactoryMSSQL.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", "MenuId=" + MenuId, "");
 
         DbFactoryMSSQL.Close();
-        int anum = System.Convert.ToInt32((string)Product["AttributeNum"]);
+        int anum = System.Convert.ToInt32((string)configRow["AttributeNum"]);
         AttributeNum.Value = anum.ToString();
         for (int i = 0; i < anum; i++)
         {
-            string AttributeField = (string)Product["Attribute" + i.ToString()];
+            string AttributeField = (string)configRow["Attribute" + i.ToString()];
             string LabelName = "AttributeName" + i.ToString();
             Label alabel = (Label)AttributeName0.Parent.FindControl(LabelName);
             if (AttributeField != null)
@@ -385,7 +385,7 @@ public partial class manage_ProductList : System.Web.UI.Page
 
         int anum = System.Convert.ToInt32(AttributeNum.Value);
         string errTag = "";
-        bool Isvalide = true;
+        bool isValid = true;
         for (int i = 0; i < anum; i++)
         {
             Label alabel = (Label)AttributeName0.Parent.FindControl("AttributeName" + i.ToString());
@@ -395,12 +395,12 @@ public partial class manage_ProductList : System.Web.UI.Page
             if (atext == null | atext == "")
             {
                 errTag = errTag + alabel.Text + " ";
-                Isvalide = false;
+                isValid = false;
             }
         }
 
         AttributeValidator.ErrorMessage = "必须填写: " + errTag;
-        args.IsValid = Isvalide;
+        args.IsValid = isValid;
     }
     protected void TimeCustomValidator_ServerValidate(object source, ServerValidateEventArgs args)
     {
@@ -465,17 +465,17 @@ public partial class manage_ProductList : System.Web.UI.Page
                 DbFactory DbFactoryObject = new DbFactory();
                 IDb DbFactoryMSSQL = DbFactoryObject.DriverDb();
                 DbFactoryMSSQL.Open();
-                DataRow RowObj = DbFactoryMSSQL.TopRow("ProductName,Price,ProductNumber,ProductClassId,ProductId,ProductContent,ProductShortContent,PicPathSmall,PicPathBig,AddTime,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "Product", "ProductId=" + ArgProductId.ToString(), "");
-                DataRow RowObj2 = DbFactoryMSSQL.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", "MenuId=" + MenuId, "");
+                DataRow productRow = DbFactoryMSSQL.TopRow("ProductName,Price,ProductNumber,ProductClassId,ProductId,ProductContent,ProductShortContent,PicPathSmall,PicPathBig,AddTime,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "Product", "ProductId=" + ArgProductId.ToString(), "");
+                DataRow configRow = DbFactoryMSSQL.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", "MenuId=" + MenuId, "");
                 DbFactoryMSSQL.Close();
 
                 //属性添加
-                int anum = System.Convert.ToInt32((string)RowObj2["AttributeNum"]);
+                int anum = System.Convert.ToInt32((string)configRow["AttributeNum"]);
                 AttributeNum.Value = anum.ToString();
                 for (int i = 0; i < anum; i++)
                 {
-                    string LabelField = (string)RowObj2["Attribute" + i.ToString()];
-                    string field = (string)RowObj["Attribute" + i.ToString()];
+                    string LabelField = (string)configRow["Attribute" + i.ToString()];
+                    string field = (string)productRow["Attribute" + i.ToString()];
                     string LabelName = "AttributeName" + i.ToString();
                     Label alabel = (Label)AttributeName0.Parent.FindControl(LabelName);
                     TextBox atext = (TextBox)AttributeName0.Parent.FindControl("Attribute" + i.ToString());
@@ -486,17 +486,17 @@ public partial class manage_ProductList : System.Web.UI.Page
                     }
 
                 }
-                ProductNumber.Text = (string)RowObj["ProductNumber"];
-                Price.Text = (string)RowObj["Price"];
-                ProductName.Text = (string)RowObj["ProductName"];
-                ProductShortContent.Text = (string)RowObj["ProductShortContent"];
-                ProductContent.Value = (string)RowObj["ProductContent"];
-                AddTime.Text = (string)RowObj["AddTime"];
-                ProductClassList.SelectedValue = (string)RowObj["ProductClassId"];
-                PicBigHyperLink.NavigateUrl = (string)RowObj["PicPathBig"];
-                PicSmallHyperLink.NavigateUrl = (string)RowObj["PicPathSmall"];
-                PicSmall.Value = (string)RowObj["PicPathSmall"];
-                PicBig.Value = (string)RowObj["PicPathBig"];
+                ProductNumber.Text = (string)productRow["ProductNumber"];
+                Price.Text = (string)productRow["Price"];
+                ProductName.Text = (string)productRow["ProductName"];
+                ProductShortContent.Text = (string)productRow["ProductShortContent"];
+                ProductContent.Value = (string)productRow["ProductContent"];
+                AddTime.Text = (string)productRow["AddTime"];
+                ProductClassList.SelectedValue = (string)productRow["ProductClassId"];
+                PicBigHyperLink.NavigateUrl = (string)productRow["PicPathBig"];
+                PicSmallHyperLink.NavigateUrl = (string)productRow["PicPathSmall"];
+                PicSmall.Value = (string)productRow["PicPathSmall"];
+                PicBig.Value = (string)productRow["PicPathBig"];
 
                 break;
 
