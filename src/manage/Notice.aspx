@@ -37,7 +37,7 @@
             <p>内容：</p>
             <FCKeditorV2:FCKeditor ID="NoticeContent" runat="server" Width="100%" Height="300" />
             <p>时间：<asp:TextBox ID="AddTime" runat="server" />
-                <asp:CustomValidator ID="CustomValidator1" runat="server" ControlToValidate="AddTime" ValidateEmptyText="true" ValidationGroup="NoticeSave" OnServerValidate="CustomValidator1_ServerValidate1" ErrorMessage="时间格式错误" Display="Dynamic" /></p>
+                <asp:CustomValidator ID="AddTimeCustomValidator" runat="server" ControlToValidate="AddTime" ValidateEmptyText="true" ValidationGroup="NoticeSave" OnServerValidate="AddTimeCustomValidator_ServerValidate" ErrorMessage="时间格式错误" Display="Dynamic" /></p>
             <p><asp:Button ID="Save" runat="server" Text="添加公告" ValidationGroup="NoticeSave" OnClick="Save_Click" /></p>
         </ContentTemplate>
     </asp:UpdatePanel>

@@ -122,7 +122,7 @@ public partial class manage_Notice : System.Web.UI.Page
         }
     }
    
-    protected void CustomValidator1_ServerValidate1(object source, ServerValidateEventArgs args)
+    protected void AddTimeCustomValidator_ServerValidate(object source, ServerValidateEventArgs args)
     {
         try
         {
@@ -250,16 +250,16 @@ public partial class manage_Notice : System.Web.UI.Page
 
                 EditId.Value = value;
                 //取数据
-                DbFactory dbf1 = new DbFactory();
-                IDb idb1 = dbf1.DriverDb();
-                idb1.Open();
+                DbFactory dbf = new DbFactory();
+                IDb idb = dbf.DriverDb();
+                idb.Open();
                 int noticeId;
                 int.TryParse(value, out noticeId);
-                DataRow dr1 = idb1.TopRow("Title,NoticeId,NoticeContent,AddTime", "notice", string.Format("noticeId={0}", noticeId), "");
-                idb1.Close();
-                NoticeTitle.Text = (string)dr1["Title"];
-                NoticeContent.Value = (string)dr1["NoticeContent"];
-                AddTime.Text = (string)dr1["AddTime"];
+                DataRow dr = idb.TopRow("Title,NoticeId,NoticeContent,AddTime", "notice", string.Format("noticeId={0}", noticeId), "");
+                idb.Close();
+                NoticeTitle.Text = (string)dr["Title"];
+                NoticeContent.Value = (string)dr["NoticeContent"];
+                AddTime.Text = (string)dr["AddTime"];
                 break;
         }
         NoticeSaveUpdatePanel.Update();
