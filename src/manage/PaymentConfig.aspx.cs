@@ -73,8 +73,8 @@ public partial class manage_PaymentConfig : System.Web.UI.Page
     {
         if (IsValid)
         {
-            string type_ = SaveType.Text.Trim();
-            if (type_ == "添加")
+            string saveType = SaveType.Text.Trim();
+            if (saveType == "添加")
             {
                 DbFactory Df = new DbFactory();
                 IDb dbObj = Df.DriverDb();
@@ -137,14 +137,14 @@ public partial class manage_PaymentConfig : System.Web.UI.Page
                  SaveType.Text = "编辑"; Save.Text = "编辑支付";
                  EditId.Value = _commandArgument;
                 DbFactory df = new DbFactory();
-                IDb dbObj1 = df.DriverDb();
-                dbObj1.Open();                
+                IDb dbObj = df.DriverDb();
+                dbObj.Open();                
                 int _paymentId;
                 int.TryParse(_commandArgument, out _paymentId);
-                DataRow dr1 = dbObj1.TopRow("PaymentId,PaymentName,PaymentContent", "Payment", string.Format("PaymentId={0}", _paymentId),"");
-                dbObj1.Close();
-                PaymentContent.Value = (string)dr1["PaymentContent"];
-                PaymentName.Text = (string)dr1["PaymentName"];
+                DataRow dr = dbObj.TopRow("PaymentId,PaymentName,PaymentContent", "Payment", string.Format("PaymentId={0}", _paymentId),"");
+                dbObj.Close();
+                PaymentContent.Value = (string)dr["PaymentContent"];
+                PaymentName.Text = (string)dr["PaymentName"];
                 break;
 
         }
