@@ -73,8 +73,8 @@ public partial class manage_PicClass : System.Web.UI.Page
         DbFactory dbFactory = new DbFactory();
         IDb _db = dbFactory.DriverDb();
         _db.Open();
-        DataTable provinceCityTable = _db.DataTable("PicClassId,ParentId", "PicClass", String.Format("menuId={0}", ManageSiteInfo.GetMenuId()), "");
-        string childrenPicClassIdStr = Function.ChildIdList(provinceCityTable, "PicClassId", "ParentId", picClassId, true);
+        DataTable picClassTable = _db.DataTable("PicClassId,ParentId", "PicClass", String.Format("menuId={0}", ManageSiteInfo.GetMenuId()), "");
+        string childrenPicClassIdStr = Function.ChildIdList(picClassTable, "PicClassId", "ParentId", picClassId, true);
         _db.Delete("PicClass", String.Format("PicClassId IN({0})", childrenPicClassIdStr));
         _db.Delete("pic", String.Format("PicClassId IN({0})", childrenPicClassIdStr));
         _db.Close();
