@@ -34,7 +34,7 @@
                             <asp:TextBox ID="FileName" runat="server" Text='<%# Eval("FileName") %>' Width="80" />
                             <asp:RequiredFieldValidator ID="FileNameRequired" runat="server" ControlToValidate="FileName" ValidationGroup="MenuEdit" ErrorMessage="请填写文件名" Display="Dynamic" />
                             <asp:RegularExpressionValidator ID="FileNameFormat" runat="server" ControlToValidate="FileName" ValidationGroup="MenuEdit" ValidationExpression="^[a-z0-9_]{1,30}$" ErrorMessage="文件名只能由小写字母、数字和下划线组成" Display="Dynamic" />
-                            <asp:CustomValidator ID="CustomValidator1" runat="server" ControlToValidate="FileName" ValidationGroup="MenuEdit" OnServerValidate="CustomValidator1_ServerValidate" ErrorMessage="文件名已存在" Display="Dynamic" />
+                            <asp:CustomValidator ID="MenuListCustomValidator" runat="server" ControlToValidate="FileName" ValidationGroup="MenuEdit" OnServerValidate="MenuListCustomValidator_ServerValidate" ErrorMessage="文件名已存在" Display="Dynamic" />
                         </EditItemTemplate>
                     </asp:TemplateField>
                     <asp:TemplateField HeaderText="类型">

@@ -260,7 +260,7 @@ public partial class manage_Menu : System.Web.UI.Page
             }
         }
     }
-    protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
+    protected void MenuListCustomValidator_ServerValidate(object source, ServerValidateEventArgs args)
     {
         string kid = MenuList.DataKeys[MenuList.EditIndex].Values[0].ToString();
         DbFactory df = new DbFactory();

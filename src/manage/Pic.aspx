@@ -41,7 +41,7 @@
             <asp:HiddenField ID="EditId" runat="server" />
             <p>分类：<asp:DropDownList ID="PicClassList" runat="server" /></p>
             <p>标题：<asp:TextBox ID="PicTitle" runat="server" Width="400" />
-                <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="PicTitle" ErrorMessage="请填写标题" Display="Dynamic" /></p>
+                <asp:RequiredFieldValidator ID="PicTitleRequired" runat="server" ControlToValidate="PicTitle" ErrorMessage="请填写标题" Display="Dynamic" /></p>
             <p>小图：<asp:HyperLink ID="PicSmallHyperLink" runat="server" Target="_blank" Visible="false">查看</asp:HyperLink>
                 <span id="PicSmallEditSpan" runat="server" visible="false">（不更换则无需上传）</span>
                 <asp:HiddenField ID="PicSmall" runat="server" Value="无" />
@@ -53,8 +53,8 @@
                 <a href="javascript:PicUpLoad('PicBig')">上传大图</a>
                 <asp:CustomValidator ID="PicBigCustomValidator" runat="server" ClientValidationFunction="PicUpLoaded" ErrorMessage="请上传大图" Display="Dynamic" /></p>
             <p>添加时间：<asp:TextBox ID="AddTime" runat="server" />
-                <asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" ControlToValidate="AddTime" ErrorMessage="请填写添加时间" Display="Dynamic" />
-                <asp:CustomValidator ID="CustomValidator1" runat="server" ControlToValidate="AddTime" OnServerValidate="CustomValidator1_ServerValidate" ErrorMessage="时间格式不正确" Display="Dynamic" /></p>
+                <asp:RequiredFieldValidator ID="AddTimeRequired" runat="server" ControlToValidate="AddTime" ErrorMessage="请填写添加时间" Display="Dynamic" />
+                <asp:CustomValidator ID="AddTimeCustomValidator" runat="server" ControlToValidate="AddTime" OnServerValidate="AddTimeCustomValidator_ServerValidate" ErrorMessage="时间格式不正确" Display="Dynamic" /></p>
             <p>简介：<asp:TextBox ID="PicShortContent" runat="server" TextMode="MultiLine" Rows="3" Width="400" /></p>
             <FCKeditorV2:FCKeditor ID="PicContent" runat="server" Width="100%" Height="300" />
             <asp:Button ID="Save" runat="server" Text="添加图片" OnClick="Save_Click" />

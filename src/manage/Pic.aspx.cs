@@ -29,7 +29,7 @@ public class manage_Pic : System.Web.UI.Page
     protected HiddenField EditId;
     protected DropDownList PicClassList;
     protected TextBox PicTitle;
-    protected RequiredFieldValidator RequiredFieldValidator1;
+    protected RequiredFieldValidator PicTitleRequired;
     protected HyperLink PicSmallHyperLink;
     protected HtmlGenericControl PicSmallEditSpan;
     protected HiddenField PicSmall;
@@ -39,8 +39,8 @@ public class manage_Pic : System.Web.UI.Page
     protected HiddenField PicBig;
     protected CustomValidator PicBigCustomValidator;
     protected TextBox AddTime;
-    protected RequiredFieldValidator RequiredFieldValidator3;
-    protected CustomValidator CustomValidator1;
+    protected RequiredFieldValidator AddTimeRequired;
+    protected CustomValidator AddTimeCustomValidator;
     protected TextBox PicShortContent;
     protected FredCK.FCKeditorV2.FCKeditor PicContent;
     protected Button Save;
@@ -152,7 +152,7 @@ public class manage_Pic : System.Web.UI.Page
 
     }
 
-    protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
+    protected void AddTimeCustomValidator_ServerValidate(object source, ServerValidateEventArgs args)
     {
         try
         {

@@ -50,7 +50,7 @@
             <p>文件名：<asp:TextBox ID="FileName" runat="server" MaxLength="30" />
                 <asp:RequiredFieldValidator ID="FileNameRequired" runat="server" ControlToValidate="FileName" ErrorMessage="请填写文件名" Display="Dynamic" ValidationGroup="Add" />
                 <asp:RegularExpressionValidator ID="FileNameFormat" runat="server" ControlToValidate="FileName" ValidationExpression="^[a-z0-9_]{1,30}$" ErrorMessage="文件名只能由小写字母、数字和下划线组成" Display="Dynamic" ValidationGroup="Add" />
-                <asp:CustomValidator ID="CustomValidator1" runat="server" ControlToValidate="FileName" OnServerValidate="CustomValidator1_ServerValidate" ErrorMessage="文件名已存在" Display="Dynamic" ValidationGroup="Add" /></p>
+                <asp:CustomValidator ID="FileNameCustomValidator" runat="server" ControlToValidate="FileName" OnServerValidate="FileNameCustomValidator_ServerValidate" ErrorMessage="文件名已存在" Display="Dynamic" ValidationGroup="Add" /></p>
             <p>排序：<asp:TextBox ID="OrderId" runat="server" Text="0" Width="60" />
                 <asp:RegularExpressionValidator ID="OrderIdFormat" runat="server" ControlToValidate="OrderId" ValidationExpression="^[0-9]{1,9}$" ErrorMessage="排序须为数字" Display="Dynamic" ValidationGroup="Add" /></p>
             <asp:Button ID="AddClass" runat="server" Text="添加分类" OnClick="AddClass_Click" ValidationGroup="Add" />

@@ -136,7 +136,7 @@ public partial class manage_PicClass : System.Web.UI.Page
 
 
 
-    protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
+    protected void FileNameCustomValidator_ServerValidate(object source, ServerValidateEventArgs args)
     {
         DbFactory dbFactory = new DbFactory();
         IDb _db = dbFactory.DriverDb();

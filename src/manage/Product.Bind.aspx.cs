@@ -20,7 +20,7 @@ public partial class manage_Product : System.Web.UI.Page
     protected Label MenuName;
     protected DropDownList AttributeNum;
     protected HiddenField ProductConfigId;
-    protected CustomValidator CustomValidator1;
+    protected CustomValidator AttributeValidator;
     protected TextBox Attribute0;
     protected TextBox Attribute1;
     protected TextBox Attribute2;

@@ -32,7 +32,7 @@
                 <tr id="attributeTr12"><td>属性13：</td><td><asp:TextBox ID="Attribute12" runat="server" /></td></tr>
                 <tr id="attributeTr13"><td>属性14：</td><td><asp:TextBox ID="Attribute13" runat="server" /></td></tr>
                 <tr id="attributeTr14"><td>属性15：</td><td><asp:TextBox ID="Attribute14" runat="server" /></td></tr>
-                <tr><td></td><td><asp:CustomValidator ID="CustomValidator1" runat="server" OnServerValidate="CustomValidator1_ServerValidate" ErrorMessage="请填写全部属性名称" /></td></tr>
+                <tr><td></td><td><asp:CustomValidator ID="AttributeValidator" runat="server" OnServerValidate="AttributeValidator_ServerValidate" ErrorMessage="请填写全部属性名称" /></td></tr>
                 <tr><td></td><td><asp:Button ID="Save" runat="server" Text="保存设置" OnClick="Save_Click" /></td></tr>
             </table>
         </ContentTemplate>

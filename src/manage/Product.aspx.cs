@@ -130,7 +130,7 @@ public partial class manage_Product : System.Web.UI.Page
             this.MsgUpdatePanel.Update();
         }
     }
-    protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
+    protected void AttributeValidator_ServerValidate(object source, ServerValidateEventArgs args)
     {
         bool isOK = true;
         for (int i = 0; i < int.Parse(AttributeNum.SelectedValue); i++)

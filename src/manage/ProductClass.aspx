@@ -62,14 +62,14 @@
             <table>
                 <tr><td>上级分类：</td><td><asp:DropDownList ID="ClassList" runat="server" /></td></tr>
                 <tr><td>排序：</td><td><asp:TextBox ID="OrderId" runat="server" Text="0" />
-                    <asp:RequiredFieldValidator ID="RequiredFieldValidator4" runat="server" ControlToValidate="OrderId" ErrorMessage="请填写排序" ValidationGroup="Add" />
-                    <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" ControlToValidate="OrderId" ValidationExpression="^[0-9]{1,9}$" ErrorMessage="排序须为数字" ValidationGroup="Add" /></td></tr>
+                    <asp:RequiredFieldValidator ID="OrderIdRequired" runat="server" ControlToValidate="OrderId" ErrorMessage="请填写排序" ValidationGroup="Add" />
+                    <asp:RegularExpressionValidator ID="OrderIdFormat" runat="server" ControlToValidate="OrderId" ValidationExpression="^[0-9]{1,9}$" ErrorMessage="排序须为数字" ValidationGroup="Add" /></td></tr>
                 <tr><td>分类名称：</td><td><asp:TextBox ID="ClassName" runat="server" />
-                    <asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" ControlToValidate="ClassName" ErrorMessage="请填写分类名称" ValidationGroup="Add" /></td></tr>
+                    <asp:RequiredFieldValidator ID="ClassNameRequired" runat="server" ControlToValidate="ClassName" ErrorMessage="请填写分类名称" ValidationGroup="Add" /></td></tr>
                 <tr><td>文件名：</td><td><asp:TextBox ID="FileName" runat="server" MaxLength="30" />
-                    <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="FileName" ErrorMessage="请填写文件名" ValidationGroup="Add" />
-                    <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" ControlToValidate="FileName" ValidationExpression="^[a-z0-9_]{1,30}$" ErrorMessage="文件名只能是小写字母、数字或下划线" ValidationGroup="Add" />
-                    <asp:CustomValidator ID="CustomValidator1" runat="server" ControlToValidate="FileName" OnServerValidate="CustomValidator1_ServerValidate" ErrorMessage="文件名已存在" ValidationGroup="Add" /></td></tr>
+                    <asp:RequiredFieldValidator ID="FileNameRequired" runat="server" ControlToValidate="FileName" ErrorMessage="请填写文件名" ValidationGroup="Add" />
+                    <asp:RegularExpressionValidator ID="FileNameFormat" runat="server" ControlToValidate="FileName" ValidationExpression="^[a-z0-9_]{1,30}$" ErrorMessage="文件名只能是小写字母、数字或下划线" ValidationGroup="Add" />
+                    <asp:CustomValidator ID="FileNameCustomValidator" runat="server" ControlToValidate="FileName" OnServerValidate="FileNameCustomValidator_ServerValidate" ErrorMessage="文件名已存在" ValidationGroup="Add" /></td></tr>
                 <tr><td></td><td><asp:Button ID="AddClass" runat="server" Text="添加分类" ValidationGroup="Add" OnClick="AddClass_Click" /></td></tr>
             </table>
         </ContentTemplate>

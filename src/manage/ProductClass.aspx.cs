@@ -21,14 +21,14 @@ public class manage_ProductClass : System.Web.UI.Page
     protected UpdatePanel ProductClassListUpdatePanel;
     protected DropDownList ClassList;
     protected TextBox OrderId;
-    protected RequiredFieldValidator RequiredFieldValidator4;
-    protected RegularExpressionValidator RegularExpressionValidator2;
+    protected RequiredFieldValidator OrderIdRequired;
+    protected RegularExpressionValidator OrderIdFormat;
     protected TextBox ClassName;
-    protected RequiredFieldValidator RequiredFieldValidator3;
+    protected RequiredFieldValidator ClassNameRequired;
     protected TextBox FileName;
-    protected RequiredFieldValidator RequiredFieldValidator2;
-    protected RegularExpressionValidator RegularExpressionValidator1;
-    protected CustomValidator CustomValidator1;
+    protected RequiredFieldValidator FileNameRequired;
+    protected RegularExpressionValidator FileNameFormat;
+    protected CustomValidator FileNameCustomValidator;
     protected Button AddClass;
     protected UpdatePanel AddProductClassUpdatePanel;
 
@@ -146,7 +146,7 @@ public class manage_ProductClass : System.Web.UI.Page
         MsgUpdatePanel.Update();
         AddProductClassUpdatePanel.Update();
     }
-    protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
+    protected void FileNameCustomValidator_ServerValidate(object source, ServerValidateEventArgs args)
     {
         DbFactory df = new DbFactory();
         IDb d = df.DriverDb();
