@@ -84,8 +84,8 @@ public partial class manage_ResumeList : System.Web.UI.Page
 
     protected void ResumeList_RowDataBound(object sender, GridViewRowEventArgs e)
     {
-        int id = e.Row.DataItemIndex - ResumeList.PageIndex * ResumeList.PageSize;
-        if (id < 0) return;
+        int dataIndex = e.Row.DataItemIndex - ResumeList.PageIndex * ResumeList.PageSize;
+        if (dataIndex < 0) return;
         string MenuId = ManageSiteInfo.GetMenuId();
         Button DelBt = (Button)e.Row.FindControl("DelBt");
         Button EditBt = (Button)e.Row.FindControl("EditBt");
@@ -143,7 +143,7 @@ public partial class manage_ResumeList : System.Web.UI.Page
             strValue[0, 3] = "0";
             int resumeId;
             int.TryParse(EditId.Value, out resumeId);
-            Db.Update("Resume", strValue, string.Format("ResumeId ={0}", new object[] { resumeId }));
+            Db.Update("Resume", strValue, string.Format("ResumeId ={0}", resumeId));
 
             Db.Close();
             Msg.Text = "简历备注修改成功";
