@@ -79,7 +79,7 @@ public class manage_Pic : System.Web.UI.Page
 
         try
         {
-            DataRow picListConfigRow = dbTable.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", menuIdValue), "");
+            DataRow menuRow = dbTable.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", menuIdValue), "");
 
             //检查图文分类是否存在
             int count = dbTable.Scalar("count(PicClassId)", "PicClass", string.Format("MenuId={0}", menuIdValue));
@@ -87,8 +87,8 @@ public class manage_Pic : System.Web.UI.Page
             {
                 //添加图文分类
                 string[,] classValues = {
-                                           {"ClassName", (string) picListConfigRow["MenuName"], "NVarChar", "0"}
-                                           ,{"FileName", (string) picListConfigRow["FileName"], "NVarChar", "32"}
+                                           {"ClassName", (string) menuRow["MenuName"], "NVarChar", "0"}
+                                           ,{"FileName", (string) menuRow["FileName"], "NVarChar", "32"}
                                            ,{"MenuId", menuId, "int", "0" }
                                            ,{"SiteLanguage", ManageSiteInfo.SiteLanguage(), "int", "0" }
                                        };
@@ -107,8 +107,8 @@ public class manage_Pic : System.Web.UI.Page
 
             AddTime.Text = DateTime.Now.ToString();
 
-            string fileName = (string)picListConfigRow["FileName"];
-            string menuName = (string)picListConfigRow["MenuName"];
+            string fileName = (string)menuRow["FileName"];
+            string menuName = (string)menuRow["MenuName"];
             MenuName.Text = menuName;
             SearchMenuName.Text = menuName;
 

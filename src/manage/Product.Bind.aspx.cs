@@ -57,7 +57,7 @@ public partial class manage_Product : System.Web.UI.Page
         dbTable.Open();
         try
         {
-            DataRow productConfigRow = dbTable.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", menuIdValue), "");
+            DataRow menuRow = dbTable.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", menuIdValue), "");
 
 
 
@@ -67,8 +67,8 @@ public partial class manage_Product : System.Web.UI.Page
             {
                 //添加分类
                 string[,] classValues = {
-                                           {"ClassName", (string) productConfigRow["MenuName"], "NVarChar", "0"}
-                                           ,{"FileName", (string) productConfigRow["FileName"], "NVarChar", "32"}
+                                           {"ClassName", (string) menuRow["MenuName"], "NVarChar", "0"}
+                                           ,{"FileName", (string) menuRow["FileName"], "NVarChar", "32"}
                                            ,{"MenuId", menuId, "int", "0" }
                                            ,{"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
                                        };
@@ -99,13 +99,13 @@ public partial class manage_Product : System.Web.UI.Page
                 tb.Text = attribute;
             }
 
-            MenuName.Text = (string)productConfigRow["MenuName"];
+            MenuName.Text = (string)menuRow["MenuName"];
 
             //选择添加属性个数时，显示对应的属性控件
             AttributeNum.Attributes.Add("onchange", "attributeTrShow(this)");
 
             //编辑权限
-            if (!ManagerLogin.ValidateRole(string.Format("m{0}_h", (string)productConfigRow["MenuId"])))
+            if (!ManagerLogin.ValidateRole(string.Format("m{0}_h", (string)menuRow["MenuId"])))
             {
                 this.Save.Enabled = false;
             }
