@@ -93,8 +93,8 @@ public class manage_ProductClass : System.Web.UI.Page
         IDb d = df.DriverDb();
         d.Open();
         //删除当前类别以及子类别的产品
-        DataTable indexT = d.DataTable("ProductClassId,ParentId","ProductClass",string.Format("menuId={0}", ManageSiteInfo.GetMenuId()),"");
-        string idChildList = Function.ChildIdList(indexT, "ProductClassId", "ParentId", keyValue, true);
+        DataTable classTable = d.DataTable("ProductClassId,ParentId","ProductClass",string.Format("menuId={0}", ManageSiteInfo.GetMenuId()),"");
+        string idChildList = Function.ChildIdList(classTable, "ProductClassId", "ParentId", keyValue, true);
         d.Delete("ProductClass", string.Format("ProductClassId IN({0})", idChildList));
         d.Delete("Product", string.Format("ProductClassId IN({0})", idChildList));
         d.Close();
@@ -177,12 +177,12 @@ public class manage_ProductClass : System.Web.UI.Page
         }
 
         //防止页眉行，页脚行
-        int c = e.Row.DataItemIndex - this.ProductClassList.PageIndex * this.ProductClassList.PageSize;
-        if (c < 0)
+        int dataIndex = e.Row.DataItemIndex - this.ProductClassList.PageIndex * this.ProductClassList.PageSize;
+        if (dataIndex < 0)
         { }
         else
         {
-            string keyValue = this.ProductClassList.DataKeys[c].Values[0].ToString();
+            string keyValue = this.ProductClassList.DataKeys[dataIndex].Values[0].ToString();
 
             Button EditBt = (Button)e.Row.FindControl("EditBt");
             Button DelBt = (Button)e.Row.FindControl("DelBt");
