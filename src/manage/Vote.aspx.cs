@@ -142,7 +142,7 @@ public partial class manage_Vote : System.Web.UI.Page
                 DbFactory dbFactory = new DbFactory();
                 IDb db = dbFactory.DriverDb();
                 db.Open();
-                String[,] values1 = {
+                String[,] voteRecord = {
 							 {"Title",VoteTitle.Text,"NVarChar","32"},
 							 {"VoteNum",VoteNum.ToString(),"int","0"},
 							 {"Type",this.TypeList.SelectedValue,"bit","0"},
@@ -151,7 +151,7 @@ public partial class manage_Vote : System.Web.UI.Page
 							 {"ValueStr",ValueStr,"NText","0"},
 							 {"SiteLanguage",ManageSiteInfo.SiteLanguage().ToString(),"int","0"},
 						};
-                db.Insert("Vote", values1);
+                db.Insert("Vote", voteRecord);
                 db.Close();
 
                 this.Msg.Text = "投票添加成功！";
@@ -194,7 +194,7 @@ public partial class manage_Vote : System.Web.UI.Page
                 DbFactory dbFactory = new DbFactory();
                 IDb db = dbFactory.DriverDb();
                 db.Open();
-                String[,] values1 = {
+                String[,] voteRecord = {
 							 {"Title",VoteTitle.Text,"NVarChar","32"},
 							 {"VoteNum",VoteNum.ToString(),"int","0"},
 							 {"Type",this.TypeList.SelectedValue,"bit","0"},
@@ -202,7 +202,7 @@ public partial class manage_Vote : System.Web.UI.Page
 							 {"LabelStr",LabelStr,"NText","0"},
 							 {"ValueStr",ValueStr,"NText","0"},
 						};
-                db.Update("Vote", values1, String.Format("VoteId ={0}", EditVoteId));
+                db.Update("Vote", voteRecord, String.Format("VoteId ={0}", EditVoteId));
                 db.Close();
 
                 this.Msg.Text = "投票更新成功！";
