@@ -34,9 +34,9 @@ public partial class manage_ProductList : System.Web.UI.Page
         MenuName.Text = MenuNameText;
 
         DbFactory DbFactoryObject = new DbFactory();
-        IDb DbFactoryMSSQL = DbFactoryObject.DriverDb();
-        DbFactoryMSSQL.Open();
-        DataTable ProductClassTable = DbFactoryMSSQL.DataTable("OrderId,ClassName,FileName,ParentId,ProductClassId", "ProductClass", "MenuId=" + MenuId, "OrderId ASC");
+        IDb db = DbFactoryObject.DriverDb();
+        db.Open();
+        DataTable ProductClassTable = db.DataTable("OrderId,ClassName,FileName,ParentId,ProductClassId", "ProductClass", "MenuId=" + MenuId, "OrderId ASC");
 
 
 
@@ -68,7 +68,7 @@ public partial class manage_ProductList : System.Web.UI.Page
 
 
 
-        DataTable ProductListTable = DbFactoryMSSQL.DataTable("ProductClassId,ClassName,ProductId,ProductName,PicPathSmall,PicPathBig,AddTime", "ProductList", Sql, "ProductClassId ASC,OrderId ASC,AddTime DESC");
+        DataTable ProductListTable = db.DataTable("ProductClassId,ClassName,ProductId,ProductName,PicPathSmall,PicPathBig,AddTime", "ProductList", Sql, "ProductClassId ASC,OrderId ASC,AddTime DESC");
 
         ProductList.DataSource = ProductListTable;
         ProductList.DataBind();
@@ -92,9 +92,9 @@ public partial class manage_ProductList : System.Web.UI.Page
         ProductClassList.DataBind();
 
         //属性绑定
-        DataRow configRow = DbFactoryMSSQL.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", "MenuId=" + MenuId, "");
+        DataRow configRow = db.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", "MenuId=" + MenuId, "");
 
-        DbFactoryMSSQL.Close();
+        db.Close();
         int anum = System.Convert.ToInt32((string)configRow["AttributeNum"]);
         AttributeNum.Value = anum.ToString();
         for (int i = 0; i < anum; i++)
@@ -141,10 +141,10 @@ public partial class manage_ProductList : System.Web.UI.Page
         int.TryParse(Id, out DeleteProductId);
 
         DbFactory DbFactoryObject = new DbFactory();
-        IDb DbFactoryMSSQL = DbFactoryObject.DriverDb();
-        DbFactoryMSSQL.Open();
-        DbFactoryMSSQL.Delete("Product", "ProductId=" + DeleteProductId.ToString());
-        DbFactoryMSSQL.Close();
+        IDb db = DbFactoryObject.DriverDb();
+        db.Open();
+        db.Delete("Product", "ProductId=" + DeleteProductId.ToString());
+        db.Close();
         Bind();
         Msg.Text = "产品删除成功！";
         Msg.Visible = true;
@@ -233,8 +233,8 @@ public partial class manage_ProductList : System.Web.UI.Page
 
 
                 DbFactory DbFactoryObject = new DbFactory();
-                IDb DbFactoryMSSQL = DbFactoryObject.DriverDb();
-                DbFactoryMSSQL.Open();
+                IDb db = DbFactoryObject.DriverDb();
+                db.Open();
                 string[,] arr;
                 arr = new string[,]{
             {"PicPathSmall",PicSmallHyperLink.NavigateUrl,"NvarChar","0"},
@@ -266,9 +266,9 @@ public partial class manage_ProductList : System.Web.UI.Page
             {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
             };
 
-                DbFactoryMSSQL.Insert("Product", arr);
+                db.Insert("Product", arr);
 
-                DbFactoryMSSQL.Close();
+                db.Close();
 
                 Msg.Text = "产品添加成功！";
                 Msg.Visible = true;
@@ -324,8 +324,8 @@ public partial class manage_ProductList : System.Web.UI.Page
                 string SAddTime = AddTime.Text.ToString();
 
                 DbFactory DbFactoryObject = new DbFactory();
-                IDb DbFactoryMSSQL = DbFactoryObject.DriverDb();
-                DbFactoryMSSQL.Open();
+                IDb db = DbFactoryObject.DriverDb();
+                db.Open();
                 string[,] arr;
                 arr = new string[,]{
             {"PicPathSmall",PicSmallHyperLink.NavigateUrl,"NvarChar","0"},
@@ -356,10 +356,10 @@ public partial class manage_ProductList : System.Web.UI.Page
             {"ProductContent",ProductContent.Value.ToString(),"NText","0"}
             };
 
-                DbFactoryMSSQL.Update("Product", arr, "ProductId =" + EditProductId.ToString());
+                db.Update("Product", arr, "ProductId =" + EditProductId.ToString());
 
 
-                DbFactoryMSSQL.Close();
+                db.Close();
 
                 Msg.Text = "产品更新成功！";
                 Msg.Visible = true;
@@ -463,11 +463,11 @@ public partial class manage_ProductList : System.Web.UI.Page
                 int.TryParse(arg, out ArgProductId);
                 EditId.Value = ArgProductId.ToString();
                 DbFactory DbFactoryObject = new DbFactory();
-                IDb DbFactoryMSSQL = DbFactoryObject.DriverDb();
-                DbFactoryMSSQL.Open();
-                DataRow productRow = DbFactoryMSSQL.TopRow("ProductName,Price,ProductNumber,ProductClassId,ProductId,ProductContent,ProductShortContent,PicPathSmall,PicPathBig,AddTime,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "Product", "ProductId=" + ArgProductId.ToString(), "");
-                DataRow configRow = DbFactoryMSSQL.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", "MenuId=" + MenuId, "");
-                DbFactoryMSSQL.Close();
+                IDb db = DbFactoryObject.DriverDb();
+                db.Open();
+                DataRow productRow = db.TopRow("ProductName,Price,ProductNumber,ProductClassId,ProductId,ProductContent,ProductShortContent,PicPathSmall,PicPathBig,AddTime,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "Product", "ProductId=" + ArgProductId.ToString(), "");
+                DataRow configRow = db.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", "MenuId=" + MenuId, "");
+                db.Close();
 
                 //属性添加
                 int anum = System.Convert.ToInt32((string)configRow["AttributeNum"]);
