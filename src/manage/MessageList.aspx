@@ -46,7 +46,7 @@
     <asp:UpdatePanel ID="MessageSaveUpdatePanel" runat="server" UpdateMode="Conditional">
         <ContentTemplate>
             <asp:Panel ID="MessageEditPanel" runat="server" CssClass="hide">
-            <h2><asp:Label ID="MenuName1" runat="server" /> 查看留言</h2>
+            <h2><asp:Label ID="EditMenuName" runat="server" /> 查看留言</h2>
             <asp:HiddenField ID="EditId" runat="server" />
             <asp:HiddenField ID="FieldNum" runat="server" Value="0" />
             <table>

@@ -29,7 +29,7 @@ public partial class manage_MessageList : System.Web.UI.Page, IRequiresSessionSt
         string MenuId = ManageSiteInfo.GetMenuId();//当前菜单
         string menuName = ManageSiteInfo.GetMenuName();//当前菜单名称
         MenuName.Text = menuName;
-        MenuName1.Text = menuName;
+        EditMenuName.Text = menuName;
         DbFactory dbFactory = new DbFactory();
         IDb myBD_Com = dbFactory.DriverDb();
         myBD_Com.Open();

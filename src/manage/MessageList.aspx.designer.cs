@@ -41,9 +41,9 @@ public partial class manage_MessageList {
     protected global::System.Web.UI.UpdatePanel MessageListUpdatePanel;
     
     /// <summary>
-    /// MenuName1 控件。
+    /// EditMenuName 控件。
     /// </summary>
-    protected global::System.Web.UI.WebControls.Label MenuName1;
+    protected global::System.Web.UI.WebControls.Label EditMenuName;
     
     /// <summary>
     /// EditId 控件。

@@ -32,7 +32,7 @@
     <asp:UpdatePanel ID="ResumeSaveUpdatePanel" runat="server" UpdateMode="Conditional">
         <ContentTemplate>
             <asp:Panel ID="ResumeEditPanel" runat="server" CssClass="hide">
-            <h2><asp:Label ID="MenuName1" runat="server" /> 查看简历</h2>
+            <h2><asp:Label ID="EditMenuName" runat="server" /> 查看简历</h2>
             <asp:HiddenField ID="EditId" runat="server" />
             <table>
             <tr><td>编号：</td><td><asp:Label ID="ShowResumeId" runat="server" /></td></tr>

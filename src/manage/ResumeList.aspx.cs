@@ -23,7 +23,7 @@ public partial class manage_ResumeList : System.Web.UI.Page
         string MenuId = ManageSiteInfo.GetMenuId();
         string menuNameText = ManageSiteInfo.GetMenuName();
         MenuName.Text = menuNameText;
-        MenuName1.Text = menuNameText;
+        EditMenuName.Text = menuNameText;
         DbFactory DF = new DbFactory();
         IDb Db = DF.DriverDb();
         Db.Open();

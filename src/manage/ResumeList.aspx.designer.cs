@@ -36,9 +36,9 @@ public partial class manage_ResumeList {
     protected global::System.Web.UI.UpdatePanel ResumeListUpdatePanel;
     
     /// <summary>
-    /// MenuName1 控件。
+    /// EditMenuName 控件。
     /// </summary>
-    protected global::System.Web.UI.WebControls.Label MenuName1;
+    protected global::System.Web.UI.WebControls.Label EditMenuName;
     
     /// <summary>
     /// EditId 控件。
