@@ -126,7 +126,7 @@ public partial class manage_Notice : System.Web.UI.Page
     {
         try
         {
-            DateTime newTime = Convert.ToDateTime(AddTime.Text);
+            Convert.ToDateTime(AddTime.Text);
             args.IsValid = true;
         }
         catch

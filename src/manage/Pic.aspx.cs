@@ -156,7 +156,7 @@ public class manage_Pic : System.Web.UI.Page
     {
         try
         {
-            System.DateTime dt = (System.Convert.ToDateTime(AddTime.Text));
+            System.Convert.ToDateTime(AddTime.Text);
             args.IsValid = true;
         }
         catch

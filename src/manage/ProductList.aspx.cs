@@ -406,7 +406,7 @@ public partial class manage_ProductList : System.Web.UI.Page
     {
         try
         {
-            DateTime ITime = System.Convert.ToDateTime(AddTime.Text);
+            System.Convert.ToDateTime(AddTime.Text);
             args.IsValid = true;
         }
         catch
