@@ -189,9 +189,6 @@ public class manage_Pic : System.Web.UI.Page
                     return;
                 }
 
-                //得到菜单id
-                string currentMenuId = menuId;
-
                 PicSmallHyperLink.NavigateUrl = PicSmall.Value;
                 PicBigHyperLink.NavigateUrl = PicBig.Value;
 
