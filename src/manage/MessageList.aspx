@@ -46,12 +46,12 @@
     <asp:UpdatePanel ID="MessageSaveUpdatePanel" runat="server" UpdateMode="Conditional">
         <ContentTemplate>
             <asp:Panel ID="MessageEditPanel" runat="server" CssClass="hide">
-            <h2><asp:Label ID="MenuName1" runat="server" /> 查看留言</h2>
+            <h2><asp:Label ID="EditMenuName" runat="server" /> 查看留言</h2>
             <asp:HiddenField ID="EditId" runat="server" />
             <asp:HiddenField ID="FieldNum" runat="server" Value="0" />
             <table>
             <tr><td>编号：</td><td><asp:Label ID="ShowMessageId" runat="server" /></td></tr>
-            <tr><td>状态：</td><td><asp:Label ID="IsAuditingLabe" runat="server" /> <asp:Label ID="IsAnswerLabe" runat="server" />
+            <tr><td>状态：</td><td><asp:Label ID="IsAuditingLabel" runat="server" /> <asp:Label ID="IsAnswerLabel" runat="server" />
                 <asp:LinkButton ID="AuditingLinkButton" runat="server" CausesValidation="false" OnClick="AuditingLinkButton_Click">审核通过</asp:LinkButton>
                 <asp:LinkButton ID="NoAuditingLinkButton" runat="server" CausesValidation="false" OnClick="NoAuditingLinkButton_Click">取消审核</asp:LinkButton></td></tr>
             <tr><td>发信人：</td><td><asp:HyperLink ID="MemberHyperLink" runat="server" /></td></tr>

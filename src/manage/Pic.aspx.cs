@@ -29,7 +29,7 @@ public class manage_Pic : System.Web.UI.Page
     protected HiddenField EditId;
     protected DropDownList PicClassList;
     protected TextBox PicTitle;
-    protected RequiredFieldValidator RequiredFieldValidator1;
+    protected RequiredFieldValidator PicTitleRequired;
     protected HyperLink PicSmallHyperLink;
     protected HtmlGenericControl PicSmallEditSpan;
     protected HiddenField PicSmall;
@@ -39,8 +39,8 @@ public class manage_Pic : System.Web.UI.Page
     protected HiddenField PicBig;
     protected CustomValidator PicBigCustomValidator;
     protected TextBox AddTime;
-    protected RequiredFieldValidator RequiredFieldValidator3;
-    protected CustomValidator CustomValidator1;
+    protected RequiredFieldValidator AddTimeRequired;
+    protected CustomValidator AddTimeCustomValidator;
     protected TextBox PicShortContent;
     protected FredCK.FCKeditorV2.FCKeditor PicContent;
     protected Button Save;
@@ -79,7 +79,7 @@ public class manage_Pic : System.Web.UI.Page
 
         try
         {
-            DataRow picListConfigRow = dbTable.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", menuIdValue), "");
+            DataRow menuRow = dbTable.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", menuIdValue), "");
 
             //检查图文分类是否存在
             int count = dbTable.Scalar("count(PicClassId)", "PicClass", string.Format("MenuId={0}", menuIdValue));
@@ -87,8 +87,8 @@ public class manage_Pic : System.Web.UI.Page
             {
                 //添加图文分类
                 string[,] classValues = {
-                                           {"ClassName", (string) picListConfigRow["MenuName"], "NVarChar", "0"}
-                                           ,{"FileName", (string) picListConfigRow["FileName"], "NVarChar", "32"}
+                                           {"ClassName", (string) menuRow["MenuName"], "NVarChar", "0"}
+                                           ,{"FileName", (string) menuRow["FileName"], "NVarChar", "32"}
                                            ,{"MenuId", menuId, "int", "0" }
                                            ,{"SiteLanguage", ManageSiteInfo.SiteLanguage(), "int", "0" }
                                        };
@@ -107,8 +107,8 @@ public class manage_Pic : System.Web.UI.Page
 
             AddTime.Text = DateTime.Now.ToString();
 
-            string fileName = (string)picListConfigRow["FileName"];
-            string menuName = (string)picListConfigRow["MenuName"];
+            string fileName = (string)menuRow["FileName"];
+            string menuName = (string)menuRow["MenuName"];
             MenuName.Text = menuName;
             SearchMenuName.Text = menuName;
 
@@ -152,11 +152,11 @@ public class manage_Pic : System.Web.UI.Page
 
     }
 
-    protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
+    protected void AddTimeCustomValidator_ServerValidate(object source, ServerValidateEventArgs args)
     {
         try
         {
-            System.DateTime dt = (System.Convert.ToDateTime(AddTime.Text));
+            System.Convert.ToDateTime(AddTime.Text);
             args.IsValid = true;
         }
         catch
@@ -188,9 +188,6 @@ public class manage_Pic : System.Web.UI.Page
                     ManagerLogin.Out();
                     return;
                 }
-
-                //得到菜单id
-                string currentMenuId = menuId;
 
                 PicSmallHyperLink.NavigateUrl = PicSmall.Value;
                 PicBigHyperLink.NavigateUrl = PicBig.Value;

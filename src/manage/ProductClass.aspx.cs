@@ -21,14 +21,14 @@ public class manage_ProductClass : System.Web.UI.Page
     protected UpdatePanel ProductClassListUpdatePanel;
     protected DropDownList ClassList;
     protected TextBox OrderId;
-    protected RequiredFieldValidator RequiredFieldValidator4;
-    protected RegularExpressionValidator RegularExpressionValidator2;
+    protected RequiredFieldValidator OrderIdRequired;
+    protected RegularExpressionValidator OrderIdFormat;
     protected TextBox ClassName;
-    protected RequiredFieldValidator RequiredFieldValidator3;
+    protected RequiredFieldValidator ClassNameRequired;
     protected TextBox FileName;
-    protected RequiredFieldValidator RequiredFieldValidator2;
-    protected RegularExpressionValidator RegularExpressionValidator1;
-    protected CustomValidator CustomValidator1;
+    protected RequiredFieldValidator FileNameRequired;
+    protected RegularExpressionValidator FileNameFormat;
+    protected CustomValidator FileNameCustomValidator;
     protected Button AddClass;
     protected UpdatePanel AddProductClassUpdatePanel;
 
@@ -93,8 +93,8 @@ public class manage_ProductClass : System.Web.UI.Page
         IDb d = df.DriverDb();
         d.Open();
         //删除当前类别以及子类别的产品
-        DataTable indexT = d.DataTable("ProductClassId,ParentId","ProductClass",string.Format("menuId={0}", ManageSiteInfo.GetMenuId()),"");
-        string idChildList = Function.ChildIdList(indexT, "ProductClassId", "ParentId", keyValue, true);
+        DataTable classTable = d.DataTable("ProductClassId,ParentId","ProductClass",string.Format("menuId={0}", ManageSiteInfo.GetMenuId()),"");
+        string idChildList = Function.ChildIdList(classTable, "ProductClassId", "ParentId", keyValue, true);
         d.Delete("ProductClass", string.Format("ProductClassId IN({0})", idChildList));
         d.Delete("Product", string.Format("ProductClassId IN({0})", idChildList));
         d.Close();
@@ -146,7 +146,7 @@ public class manage_ProductClass : System.Web.UI.Page
         MsgUpdatePanel.Update();
         AddProductClassUpdatePanel.Update();
     }
-    protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
+    protected void FileNameCustomValidator_ServerValidate(object source, ServerValidateEventArgs args)
     {
         DbFactory df = new DbFactory();
         IDb d = df.DriverDb();
@@ -177,12 +177,12 @@ public class manage_ProductClass : System.Web.UI.Page
         }
 
         //防止页眉行，页脚行
-        int c = e.Row.DataItemIndex - this.ProductClassList.PageIndex * this.ProductClassList.PageSize;
-        if (c < 0)
+        int dataIndex = e.Row.DataItemIndex - this.ProductClassList.PageIndex * this.ProductClassList.PageSize;
+        if (dataIndex < 0)
         { }
         else
         {
-            string keyValue = this.ProductClassList.DataKeys[c].Values[0].ToString();
+            string keyValue = this.ProductClassList.DataKeys[dataIndex].Values[0].ToString();
 
             Button EditBt = (Button)e.Row.FindControl("EditBt");
             Button DelBt = (Button)e.Row.FindControl("DelBt");
