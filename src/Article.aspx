@@ -5,7 +5,7 @@
         <div class="siteMapPath"><asp:Literal ID="SiteMapPath" runat="server" /></div>
         <h1><%= articleListTitle %></h1>
         <asp:Panel ID="NoLoginPanel" runat="server" Visible="false">
-            <p><asp:Label ID="PlealseLogin" runat="server" /></p>
+            <p><asp:Label ID="PleaseLogin" runat="server" /></p>
             <pelsaVio:MemberLogin ID="MemberLogin1" runat="server" />
         </asp:Panel>
         <asp:Panel ID="LoginPanel" runat="server">

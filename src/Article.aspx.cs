@@ -148,7 +148,7 @@ public partial class Article : System.Web.UI.Page
                 DataTable _dt2 = _db.DataTablePageSplit("[ClassName],[FileName],[ArticleId],[Title],[Author],[AddTime]", "ArticleList", _srtSqlWhere, "AddTime DESC,ArticleClassId ASC,OrderId ASC", ArticleListPager.CurrentPageIndex.ToString(), ArticleListPager.PageSize.ToString(), "ArticleId");
                 ArticleList.DataSource = _dt2;
                 ArticleList.DataBind();
-                PlealseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+                PleaseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
 
                 //登录权限验证
                 DataRow _drRold = _db.TopRow("Encrypt", "menu", "MenuId=" + (string)_dr["MenuId"], "");

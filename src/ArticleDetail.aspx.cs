@@ -134,7 +134,7 @@ public partial class ArticleDetail : System.Web.UI.Page, System.Web.SessionState
                     }
                     SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>{2}&gt;{3}", indexUrl, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), Function.PopulateSiteMapPath(objTable2201, "ClassName", "ArticleClassId", "ParentId", (string)objRow2["ArticleClassId"], "FileName", "1"), GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString());
 
-                    PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+                    PleaseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
 
                     DataRow objRow5 = db.TopRow("Encrypt", "menu", string.Format("MenuId={0}", (string)objRow2["MenuId"]), "");
 

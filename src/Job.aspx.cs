@@ -18,7 +18,7 @@ public class Job : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionS
 	protected string jobListTitle;
 	protected Label SideMenuTitle;
 	protected Literal SiteMapPath;
-	protected Label PlealseLogin;
+	protected Label PleaseLogin;
 	protected PelsaVio.Control.MemberLogin MemberLogin1;
 	protected Panel NoLoginPanel;
 	protected Repeater JobList;
@@ -119,7 +119,7 @@ public class Job : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionS
 				DataTable dataTableItem = dbObj.DataTablePageSplit("[FileName],[JobId],[Title],[StartTime],[EndTime]", "JobList", SqlWhereString, "EndTime DESC", this.JobListPager.CurrentPageIndex.ToString(), this.JobListPager.PageSize.ToString(), "JobId");
 				this.JobList.DataSource = dataTableItem;
 				this.JobList.DataBind();
-				PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+				PleaseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
 				DataRow menuItem = dbObj.TopRow("Encrypt", "menu", "MenuId=" + MenuId + "", "");
 				string roleRule = "5_" + MenuId + "_a";
 				if (MemberLogin.RoleValidate((string)menuItem["Encrypt"], roleRule))

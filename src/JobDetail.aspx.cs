@@ -13,7 +13,7 @@ public class JobDetail : System.Web.UI.Page
 {
     protected System.Web.UI.WebControls.Label SideMenuTitle;
     protected System.Web.UI.WebControls.Literal SiteMapPath;
-    protected System.Web.UI.WebControls.Label PlealseLogin;
+    protected System.Web.UI.WebControls.Label PleaseLogin;
     protected PelsaVio.Control.MemberLogin MemberLogin1;
     protected System.Web.UI.WebControls.Panel NoLoginPanel;
     protected System.Web.UI.WebControls.Literal JobTitle;
@@ -118,7 +118,7 @@ public class JobDetail : System.Web.UI.Page
                     url = string.Format("Job.aspx?FileName={0}&Language={1}", FileName, Website.GetLanguage());
                 }
                 SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>&gt;<a href=\"{2}\" >{4}</a>&gt;{3}", indexUrl, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"),url, GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString(), MenuName);
-                PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+                PleaseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
                 //检查用户栏目权限
                 DataRow drs = driverdb.TopRow("Encrypt", "menu", string.Format("MenuId={0}", MenuId), "");
                 string strpower = string.Format("5_{0}_b", MenuId);

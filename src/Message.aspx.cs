@@ -17,7 +17,7 @@ public partial class Message : System.Web.UI.Page
     protected HyperLink MessageList;
     protected HtmlGenericControl MessageListLi;
     protected Literal SiteMapPath;
-    protected Label PlealseLogin;
+    protected Label PleaseLogin;
     protected PelsaVio.Control.MemberLogin MemberLogin1;
     protected Panel NoLoginPanel;
     protected Literal PageMainContentTitle;
@@ -186,7 +186,7 @@ public partial class Message : System.Web.UI.Page
 
 
                     //请先登录
-                    PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+                    PleaseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
                     //查加密字段
                     DataRow dataRowMenu = idb.TopRow("Encrypt", "menu", String.Format("MenuId={0}", (String)newsConfig["MenuId"]), "");
                     String requestChar = String.Format("4_{0}_b", (string)newsConfig["MessageConfigId"]);

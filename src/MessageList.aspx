@@ -6,7 +6,7 @@
     <div class="content">
         <div class="siteMapPath"><asp:Literal ID="SiteMapPath" runat="server" /></div>
         <asp:Panel ID="NoLoginPanel" runat="server" Visible="false">
-            <p><asp:Label ID="PlealseLogin" runat="server" /></p>
+            <p><asp:Label ID="PleaseLogin" runat="server" /></p>
             <pelsaVio:MemberLogin ID="MemberLogin1" runat="server" />
         </asp:Panel>
         <asp:Panel ID="LoginPanel" runat="server">

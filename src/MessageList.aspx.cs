@@ -24,7 +24,7 @@ public class MessageList : System.Web.UI.Page, System.Web.SessionState.IRequires
 	protected HyperLink MessageListLink;
 	protected HtmlGenericControl MessageListLi;
 	protected Literal SiteMapPath;
-	protected Label PlealseLogin;
+	protected Label PleaseLogin;
 	protected PelsaVio.Control.MemberLogin MemberLogin1;
 	protected Panel NoLoginPanel;
 	protected Literal PageMainContentTitle;
@@ -150,7 +150,7 @@ public class MessageList : System.Web.UI.Page, System.Web.SessionState.IRequires
 					indexPath = "Index.aspx?Language=" + Website.GetLanguage();
 				}
 				this.SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>&gt;{2}", indexPath, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), MenuName);
-				PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+				PleaseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
 				DataRow menuItem = dbObj.TopRow("Encrypt", "menu", "MenuId=" + (string)myConfigDataRow["MenuId"] + "", "");
 				string roleRule = "4_" + (string)myConfigDataRow["MessageConfigId"] + "_a";
 				if (MemberLogin.RoleValidate((string)menuItem["Encrypt"], roleRule))

@@ -9,7 +9,7 @@
     <form id="form1" runat="server">
     <asp:ScriptManager ID="OrderScriptManager" runat="server"><Services><asp:ServiceReference Path="~/WS_Member.asmx" /></Services></asp:ScriptManager>
     <asp:Panel ID="NoLoginPanel" runat="server" Visible="false">
-        <p><asp:Label ID="PlealseLogin" runat="server" /></p>
+        <p><asp:Label ID="PleaseLogin" runat="server" /></p>
         <pelsaVio:MemberLogin ID="MemberLogin1" runat="server" />
     </asp:Panel>
     <asp:Panel ID="LoginPanel" runat="server">

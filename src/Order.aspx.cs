@@ -99,7 +99,7 @@ public partial class Order : System.Web.UI.Page, System.Web.SessionState.IRequir
         }
         else
         {
-            PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+            PleaseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
             NoLoginPanel.Visible = true;
             LoginPanel.Visible = false;
         }

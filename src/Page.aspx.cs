@@ -87,7 +87,7 @@ public partial class Page : System.Web.UI.Page
                     }
                     SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>{2}", Link, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), Function.PopulateSiteMapPath(PageSideMenuTable, "Title", "SinglePageId", "ParentId", (string)myRow["SinglePageId"], "FileName", "0"));
 
-                    PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+                    PleaseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
                     DataRow prow = driverDb.TopRow("Encrypt", "menu", string.Format("MenuId={0}", ((string)myRow["MenuId"])), "");
                     string RoleString = string.Format("0_{0},", (string)myRow["SinglePageId"]);
                     if (PelsaVio.Web.MemberLogin.RoleValidate((string)prow["Encrypt"], RoleString))

@@ -155,7 +155,7 @@ public partial class Pic : System.Web.UI.Page, System.Web.SessionState.IRequires
                     PicList.DataSource = pageTable;
                     PicList.DataBind();
 
-                    PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+                    PleaseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
 
                     DataRow objRow5 = db.TopRow("Encrypt", "menu", string.Format("MenuId={0}", (string)objRow2["MenuId"]), "");
 

@@ -16,9 +16,9 @@ public partial class Pic {
     protected global::System.Web.UI.WebControls.Literal PageMainContentTitle;
     
     /// <summary>
-    /// PlealseLogin 控件。
+    /// PleaseLogin 控件。
     /// </summary>
-    protected global::System.Web.UI.WebControls.Label PlealseLogin;
+    protected global::System.Web.UI.WebControls.Label PleaseLogin;
     
     /// <summary>
     /// NoLoginPanel 控件。

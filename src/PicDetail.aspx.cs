@@ -15,7 +15,7 @@ public partial class PicDetail : System.Web.UI.Page
 {
     protected SideMenu PageSideMenu;
     protected Literal SiteMapPath;
-    protected Label PlealseLogin;
+    protected Label PleaseLogin;
     protected PelsaVio.Control.MemberLogin MemberLogin1;
     protected Panel NoLoginPanel;
     protected Label PicTitle;
@@ -146,7 +146,7 @@ public partial class PicDetail : System.Web.UI.Page
                 SiteMapPath.Text = String.Format("<a href=\"{0}\" >{1}</a>{2}&gt;{3}", link, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), Function.PopulateSiteMapPath(dataTable, "ClassName", "PicClassId", "ParentId", (string)dataRow["PicClassId"], "FileName", "2"), GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString());
 
                 //请先登录
-                PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+                PleaseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
                 //查加密字段
                 DataRow dataRowMenu = idb.TopRow("Encrypt", "menu", String.Format("MenuId={0}", (String)dataRow["MenuId"]), "");
                 String requestChar = String.Format("2_{0}_b", (string)dataRow["PicClassId"]);

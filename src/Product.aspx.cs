@@ -134,7 +134,7 @@ public partial class Product : System.Web.UI.Page
                 ProductList.DataSource = ProductListTable;
                 ProductList.DataBind();
 
-                PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+                PleaseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
                 DataRow prow = driverDb.TopRow("Encrypt", "menu", string.Format("MenuId={0}", ((string)myRow["MenuId"])), "");
                 string RoleString = string.Format("3_{0}_a", (string)myRow["ProductClassId"]);
                 if (PelsaVio.Web.MemberLogin.RoleValidate((string)prow["Encrypt"], RoleString))

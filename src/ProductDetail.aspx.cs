@@ -172,7 +172,7 @@ public partial class ProductDetail : System.Web.UI.Page
                     }
                     SiteMapPath.Text = "<a href=\"" + _ClassURL + "\" >" + this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName") + "</a>" + Function.PopulateSiteMapPath(_dt, "ClassName", "ProductClassId", "ParentId", (string)_dr["ProductClassId"], "FileName", "3") + "&gt;" + this.GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString();//网站地图
 
-                    PlealseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+                    PleaseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
 
                     //登录权限验证
                     DataRow _drRold = _db.TopRow("Encrypt", "menu", "MenuId=" + (string)_dr["MenuId"], "");

@@ -11,9 +11,9 @@ public partial class ProductDetail {
     protected global::System.Web.UI.WebControls.Literal SiteMapPath;
     
     /// <summary>
-    /// PlealseLogin 控件。
+    /// PleaseLogin 控件。
     /// </summary>
-    protected global::System.Web.UI.WebControls.Label PlealseLogin;
+    protected global::System.Web.UI.WebControls.Label PleaseLogin;
     
     /// <summary>
     /// NoLoginPanel 控件。

@@ -146,7 +146,7 @@ public partial class Resume : System.Web.UI.Page
                     }
                     SiteMapPath.Text = "<a href=\"" + _urlIndex + "\" >" + this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName") + "</a>&gt;<a href=\"" + urlJob + "\" >" + _MenuName + "</a>" + "&gt;" + this.GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString();//网站地图
 
-                    PlealseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+                    PleaseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
 
                     //登录权限验证
                     DataRow _drRold = _db.TopRow("Encrypt", "menu", "MenuId=" + _MenuId, "");

@@ -275,11 +275,11 @@ namespace Resources
             }
         }
 
-        public static string PlealseLoginText
+        public static string PleaseLoginText
         {
             get
             {
-                return ResourceManager.GetString("PlealseLoginText", resourceCulture);
+                return ResourceManager.GetString("PleaseLoginText", resourceCulture);
             }
         }
 
