@@ -8,7 +8,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-    <h2><asp:Literal ID="CartTtitle" runat="server" Text="我的购物车" /></h2>
+    <h2><asp:Literal ID="CartTitle" runat="server" Text="我的购物车" /></h2>
     <asp:GridView ID="GoodsList" runat="server" AutoGenerateColumns="false" DataKeyNames="ProductId"
         OnRowUpdating="GoodsList_RowUpdating" OnRowDeleting="GoodsList_RowDeleting" OnRowCommand="GoodsList_RowCommand" EmptyDataText="购物车中没有商品">
         <Columns>
@@ -27,7 +27,7 @@
     <p><asp:Label ID="Gross" runat="server" /></p>
     <p>
         <asp:Button ID="ExitButton" runat="server" Text="继续购物" OnClientClick="window.close();return false;" />
-        <asp:Button ID="CharButton" runat="server" Text="清空购物车" OnClick="CharButton_Click" />
+        <asp:Button ID="ClearButton" runat="server" Text="清空购物车" OnClick="ClearButton_Click" />
         <asp:Button ID="NextButton" runat="server" Text="去结算" />
     </p>
     </form>

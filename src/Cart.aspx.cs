@@ -109,7 +109,7 @@ public partial class Cart : System.Web.UI.Page
             // A non-numeric or overflowing quantity throws and is swallowed, so the cart is left
             // unchanged before rebinding.
             int num = Convert.ToInt32(((TextBox)GoodsList.Rows[e.RowIndex].FindControl("GoodsNum")).Text);
-            CartObj.UpDate(goodsId, num);
+            CartObj.Update(goodsId, num);
         }
         catch { }
 
@@ -125,9 +125,9 @@ public partial class Cart : System.Web.UI.Page
         CartObj.Del(goodsId);
         Bind();
     }
-    protected void CharButton_Click(object sender, EventArgs e)
+    protected void ClearButton_Click(object sender, EventArgs e)
     {
-        CartObj.Char();
+        CartObj.Clear();
         Bind();
     }
 }

@@ -1,9 +1,9 @@
 public partial class Cart {
     
     /// <summary>
-    /// CartTtitle 控件。
+    /// CartTitle 控件。
     /// </summary>
-    protected global::System.Web.UI.WebControls.Literal CartTtitle;
+    protected global::System.Web.UI.WebControls.Literal CartTitle;
     
     /// <summary>
     /// GoodsList 控件。
@@ -21,9 +21,9 @@ public partial class Cart {
     protected global::System.Web.UI.WebControls.Button ExitButton;
     
     /// <summary>
-    /// CharButton 控件。
+    /// ClearButton 控件。
     /// </summary>
-    protected global::System.Web.UI.WebControls.Button CharButton;
+    protected global::System.Web.UI.WebControls.Button ClearButton;
     
     /// <summary>
     /// NextButton 控件。

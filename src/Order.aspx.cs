@@ -230,8 +230,8 @@ public partial class Order : System.Web.UI.Page, System.Web.SessionState.IRequir
 
 
             // 清空购物车
-            CartObj.Char();
-            CartObj.GrossChar();
+            CartObj.Clear();
+            CartObj.GrossClear();
 
             db.Close();
 

@@ -47,7 +47,7 @@ namespace PelsaVio.Tests
             browser.Get("Cart.aspx?id=0&Language=1");
             browser.Click(quantity.Replace("GoodsNum", "DelBt"));
             Assert.DoesNotContain("cart1B", browser.Html);
-            browser.Click("CharButton");
+            browser.Click("ClearButton");
             Assert.Contains("购物车中没有商品", browser.Html);
         }
 

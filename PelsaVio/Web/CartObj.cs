@@ -44,7 +44,7 @@ namespace PelsaVio.Web
         }
 
         /// <summary>Sets the quantity of a product in the cart; below 1 removes it.</summary>
-        public static void UpDate(string id, int count)
+        public static void Update(string id, int count)
         {
             Hashtable list = GoodsList();
             if (!list.ContainsKey(id))
@@ -56,13 +56,13 @@ namespace PelsaVio.Web
         }
 
         /// <summary>Empties the cart.</summary>
-        public static void Char()
+        public static void Clear()
         {
             GoodsList().Clear();
         }
 
         /// <summary>Clears the stored total.</summary>
-        public static void GrossChar()
+        public static void GrossClear()
         {
             Session.Remove("Gross" + Website.GetLanguage());
         }
