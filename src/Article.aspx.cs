@@ -140,21 +140,21 @@ public partial class Article : System.Web.UI.Page
                 // Passing true includes the class itself together with all its descendants, so a
                 // parent class lists articles from every subclass.
                 string _childIdList = Function.ChildIdList(_dt, "ArticleClassId", "ParentId", _articleClassId, true);
-                string _srtSqlWhere = "MenuId=" + (string)_dr["MenuId"] + " AND ArticleClassId IN(" + _childIdList + ")";
+                string _strSqlWhere = "MenuId=" + (string)_dr["MenuId"] + " AND ArticleClassId IN(" + _childIdList + ")";
 
                 // The record count is set before paging so the pager can clamp CurrentPageIndex to
                 // the real number of pages.
-                ArticleListPager.RecordCount = _db.Scalar("count(ArticleId)", "ArticleList", _srtSqlWhere);
-                DataTable _dt2 = _db.DataTablePageSplit("[ClassName],[FileName],[ArticleId],[Title],[Author],[AddTime]", "ArticleList", _srtSqlWhere, "AddTime DESC,ArticleClassId ASC,OrderId ASC", ArticleListPager.CurrentPageIndex.ToString(), ArticleListPager.PageSize.ToString(), "ArticleId");
+                ArticleListPager.RecordCount = _db.Scalar("count(ArticleId)", "ArticleList", _strSqlWhere);
+                DataTable _dt2 = _db.DataTablePageSplit("[ClassName],[FileName],[ArticleId],[Title],[Author],[AddTime]", "ArticleList", _strSqlWhere, "AddTime DESC,ArticleClassId ASC,OrderId ASC", ArticleListPager.CurrentPageIndex.ToString(), ArticleListPager.PageSize.ToString(), "ArticleId");
                 ArticleList.DataSource = _dt2;
                 ArticleList.DataBind();
                 PleaseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
 
                 //登录权限验证
-                DataRow _drRold = _db.TopRow("Encrypt", "menu", "MenuId=" + (string)_dr["MenuId"], "");
+                DataRow _drRole = _db.TopRow("Encrypt", "menu", "MenuId=" + (string)_dr["MenuId"], "");
                 // Article rights are keyed per class with the suffix "a": "1_<ArticleClassId>_a".
                 string _encrypt = "1_" + (string)_dr["ArticleClassId"] + "_a";
-                if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
+                if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRole["Encrypt"], _encrypt))
                 {
                     NoLoginPanel.Visible = true; //游客登录页面层
                     LoginPanel.Visible = false; //会员登录用户层

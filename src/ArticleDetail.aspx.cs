@@ -105,22 +105,22 @@ public partial class ArticleDetail : System.Web.UI.Page, System.Web.SessionState
             db.Open();
             try
             {
-                DataRow objRow2 = db.TopRow("MenuId,ClassName,ArticleClassId,Title,ArticleContent,Author,AddTime", "articleList", string.Format("FileName='{0}' AND ArticleId={1}  AND SiteLanguage={2}", fileName, articleId, Website.GetLanguage()), "");
+                DataRow articleRow = db.TopRow("MenuId,ClassName,ArticleClassId,Title,ArticleContent,Author,AddTime", "articleList", string.Format("FileName='{0}' AND ArticleId={1}  AND SiteLanguage={2}", fileName, articleId, Website.GetLanguage()), "");
 
-                if (objRow2 != null)
+                if (articleRow != null)
                 {
                     string dateTimeFormat = Website.GetMenuConfigHtmlValue("ArticleDateTimeFormat");
 
-                    Page.Title = string.Format("{2} - {0} - {1}", (string)objRow2["ClassName"], Website.GetHtmlValue("WebsiteTitle"), (string)objRow2["Title"]);
+                    Page.Title = string.Format("{2} - {0} - {1}", (string)articleRow["ClassName"], Website.GetHtmlValue("WebsiteTitle"), (string)articleRow["Title"]);
 
-                    ArticleTitle.Text = (string)objRow2["Title"];
-                    Author.Text = GetGlobalResourceObject("WebResourcesGlobal", "ArticleAuthorText").ToString() + (string)objRow2["Author"];
-                    AddTime.Text = GetGlobalResourceObject("WebResourcesGlobal", "ArticleAddTimeText").ToString() + Convert.ToDateTime((string)objRow2["AddTime"]).ToString(dateTimeFormat);
-                    ArticleContent.Text = (string)objRow2["ArticleContent"];
+                    ArticleTitle.Text = (string)articleRow["Title"];
+                    Author.Text = GetGlobalResourceObject("WebResourcesGlobal", "ArticleAuthorText").ToString() + (string)articleRow["Author"];
+                    AddTime.Text = GetGlobalResourceObject("WebResourcesGlobal", "ArticleAddTimeText").ToString() + Convert.ToDateTime((string)articleRow["AddTime"]).ToString(dateTimeFormat);
+                    ArticleContent.Text = (string)articleRow["ArticleContent"];
 
-                    DataTable objTable2201 = db.DataTable("ClassName,FileName,ParentId,ArticleClassId", "articleClass", string.Format("MenuId={0}", (string)objRow2["MenuId"]), "OrderId ASC");
+                    DataTable classTable = db.DataTable("ClassName,FileName,ParentId,ArticleClassId", "articleClass", string.Format("MenuId={0}", (string)articleRow["MenuId"]), "OrderId ASC");
                     PageSideMenu.MenuAttributer = "article";
-                    PageSideMenu.DataSource = objTable2201;
+                    PageSideMenu.DataSource = classTable;
                     PageSideMenu.DataBind();
 
                     string indexUrl = "";
@@ -132,15 +132,15 @@ public partial class ArticleDetail : System.Web.UI.Page, System.Web.SessionState
                     {
                         indexUrl = string.Format("Index.aspx?Language={0}", Website.GetLanguage());
                     }
-                    SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>{2}&gt;{3}", indexUrl, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), Function.PopulateSiteMapPath(objTable2201, "ClassName", "ArticleClassId", "ParentId", (string)objRow2["ArticleClassId"], "FileName", "1"), GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString());
+                    SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>{2}&gt;{3}", indexUrl, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), Function.PopulateSiteMapPath(classTable, "ClassName", "ArticleClassId", "ParentId", (string)articleRow["ArticleClassId"], "FileName", "1"), GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString());
 
                     PleaseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
 
-                    DataRow objRow5 = db.TopRow("Encrypt", "menu", string.Format("MenuId={0}", (string)objRow2["MenuId"]), "");
+                    DataRow menuRow = db.TopRow("Encrypt", "menu", string.Format("MenuId={0}", (string)articleRow["MenuId"]), "");
 
-                    string code = string.Format("1_{0}_b", (string)objRow2["ArticleClassId"]);
+                    string code = string.Format("1_{0}_b", (string)articleRow["ArticleClassId"]);
 
-                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)objRow5["Encrypt"], code))
+                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)menuRow["Encrypt"], code))
                     {
                         NoLoginPanel.Visible = true;
                         LoginPanel.Visible = false;

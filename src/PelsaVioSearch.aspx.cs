@@ -241,16 +241,16 @@ public class PelsaVioSearch : System.Web.UI.Page
                     dt.ImportRow(dr);
                 }
                 SearchListPager.RecordCount = dt.Rows.Count;
-                DataTable dt10 = dt.Clone();
+                DataTable pageTable = dt.Clone();
                 int rc = dt.Rows.Count;
                 for (int i = 0; i < rc; i++)
                 {
                     if (i > SearchListPager.PageSize * (SearchListPager.CurrentPageIndex - 1) - 1 && i < SearchListPager.PageSize * SearchListPager.CurrentPageIndex)
                     {
-                        dt10.ImportRow(dt.Rows[i]);
+                        pageTable.ImportRow(dt.Rows[i]);
                     }
                 }
-                SearchList.DataSource = dt10;
+                SearchList.DataSource = pageTable;
                 SearchList.DataBind();
             }
             finally

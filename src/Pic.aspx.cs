@@ -119,17 +119,17 @@ public partial class Pic : System.Web.UI.Page, System.Web.SessionState.IRequires
             db.Open();
             try
             {
-                DataRow objRow2 = db.TopRow("MenuId,ClassName,PicClassId", "picClass", string.Format("FileName='{0}' AND SiteLanguage={1} ", fileName, Website.GetLanguage()), "");
-                if (objRow2 != null)
+                DataRow classRow = db.TopRow("MenuId,ClassName,PicClassId", "picClass", string.Format("FileName='{0}' AND SiteLanguage={1} ", fileName, Website.GetLanguage()), "");
+                if (classRow != null)
                 {
-                    Page.Title = string.Format("{0} - {1}", (string)objRow2["ClassName"], Website.GetHtmlValue("WebsiteTitle"));
-                    picListTitle = (string)objRow2["ClassName"];
+                    Page.Title = string.Format("{0} - {1}", (string)classRow["ClassName"], Website.GetHtmlValue("WebsiteTitle"));
+                    picListTitle = (string)classRow["ClassName"];
 
                     PageMainContentTitle.Text = picListTitle;
 
-                    DataTable objTable2201 = db.DataTable("ClassName,FileName,ParentId,PicClassId", "picClass", string.Format("MenuId={0}", (string)objRow2["MenuId"]), "OrderId ASC");
+                    DataTable classTable = db.DataTable("ClassName,FileName,ParentId,PicClassId", "picClass", string.Format("MenuId={0}", (string)classRow["MenuId"]), "OrderId ASC");
                     PageSideMenu.MenuAttributer = "pic";
-                    PageSideMenu.DataSource = objTable2201;
+                    PageSideMenu.DataSource = classTable;
                     PageSideMenu.DataBind();
 
                     string indexUrl = "";
@@ -141,13 +141,13 @@ public partial class Pic : System.Web.UI.Page, System.Web.SessionState.IRequires
                     {
                         indexUrl = string.Format("Index.aspx?Language={0}", Website.GetLanguage());
                     }
-                    SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>{2}", indexUrl, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), Function.PopulateSiteMapPath(objTable2201, "ClassName", "PicClassId", "ParentId", (string)objRow2["PicClassId"], "FileName", "2"));
+                    SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>{2}", indexUrl, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), Function.PopulateSiteMapPath(classTable, "ClassName", "PicClassId", "ParentId", (string)classRow["PicClassId"], "FileName", "2"));
 
 
-                    string _picClassId = (string)objRow2["PicClassId"];
-                    string _childIdList = Function.ChildIdList(objTable2201, "PicClassId", "ParentId", _picClassId,true);
+                    string _picClassId = (string)classRow["PicClassId"];
+                    string _childIdList = Function.ChildIdList(classTable, "PicClassId", "ParentId", _picClassId,true);
 
-                    string picListWhere = string.Format("MenuId={0} AND PicClassId IN({1})", (string)objRow2["MenuId"],_childIdList);
+                    string picListWhere = string.Format("MenuId={0} AND PicClassId IN({1})", (string)classRow["MenuId"],_childIdList);
 
                     PicListPager.RecordCount = db.Scalar("count(PicId)", "PicList", picListWhere);
 
@@ -157,11 +157,11 @@ public partial class Pic : System.Web.UI.Page, System.Web.SessionState.IRequires
 
                     PleaseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
 
-                    DataRow objRow5 = db.TopRow("Encrypt", "menu", string.Format("MenuId={0}", (string)objRow2["MenuId"]), "");
+                    DataRow menuRow = db.TopRow("Encrypt", "menu", string.Format("MenuId={0}", (string)classRow["MenuId"]), "");
 
-                    string code = string.Format("2_{0}_a", (string)objRow2["PicClassId"]);
+                    string code = string.Format("2_{0}_a", (string)classRow["PicClassId"]);
 
-                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)objRow5["Encrypt"], code))
+                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)menuRow["Encrypt"], code))
                     {
                         NoLoginPanel.Visible = true;
                         LoginPanel.Visible = false;

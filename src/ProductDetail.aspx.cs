@@ -175,12 +175,12 @@ public partial class ProductDetail : System.Web.UI.Page
                     PleaseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
 
                     //登录权限验证
-                    DataRow _drRold = _db.TopRow("Encrypt", "menu", "MenuId=" + (string)_dr["MenuId"], "");
+                    DataRow _drRole = _db.TopRow("Encrypt", "menu", "MenuId=" + (string)_dr["MenuId"], "");
                     // The rights key for a product class has the form "3_<ProductClassId>_b". When
                     // RoleValidate returns true, the guest notice is shown in place of the member
                     // content.
                     string _encrypt = "3_" + (string)_dr["ProductClassId"] + "_b";
-                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
+                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRole["Encrypt"], _encrypt))
                     {
                         NoLoginPanel.Visible = true; //游客登录页面层
                         LoginPanel.Visible = false; //会员登录用户层

@@ -149,10 +149,10 @@ public partial class Resume : System.Web.UI.Page
                     PleaseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
 
                     //登录权限验证
-                    DataRow _drRold = _db.TopRow("Encrypt", "menu", "MenuId=" + _MenuId, "");
+                    DataRow _drRole = _db.TopRow("Encrypt", "menu", "MenuId=" + _MenuId, "");
                     // Job rights are keyed by menu rather than by class: "5_<MenuId>_b".
                     string _encrypt = "5_" + _MenuId + "_b";
-                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
+                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRole["Encrypt"], _encrypt))
                     {
                         NoLoginPanel.Visible = true;
                         LoginPanel.Visible = false;
