@@ -23,13 +23,13 @@ public class WS_Member : System.Web.Services.WebService
         string userName = memberName;
         string passWord = password;
 
-        // isValidateName is true when the name fails the pattern; only names of up to 12 ASCII
+        // isInvalidName is true when the name fails the pattern; only names of up to 12 ASCII
         // letters or digits pass.
-        bool isValidateName = !Strings.RegexValid(userName, @"^[a-zA-Z0-9]{0,12}$");
+        bool isInvalidName = !Strings.RegexValid(userName, @"^[a-zA-Z0-9]{0,12}$");
 
         // The pattern allows an empty name, so this empty check keeps the usable length at 1 to
         // 12.
-        if (string.IsNullOrEmpty(userName) || string.IsNullOrEmpty(passWord) || isValidateName)
+        if (string.IsNullOrEmpty(userName) || string.IsNullOrEmpty(passWord) || isInvalidName)
             return false;
 
         return MemberLogin.Login(userName, passWord);

@@ -72,7 +72,7 @@ namespace PelsaVio.Tests
             Assert.Contains("资料已保存", browser.Html);
             Assert.Equal("李四", _site.Sql("SELECT FullName FROM member WHERE MemberName='member5';"));
             Assert.Contains("true", new Browser(_site).Json("WS_Member.asmx/Login", "{\"memberName\":\"member5\",\"password\":\"newpass5\"}"));
-            browser.PostBack("EditLinkButton", "");
+            browser.PostBack("OutLinkButton", "");
             Assert.Contains("\"null\"", browser.Json("WS_Member.asmx/Validate", "{}"));
         }
 

@@ -17,7 +17,7 @@ public partial class Controls_MemberControlMenu : System.Web.UI.UserControl
         MessageLink.NavigateUrl = "~/MemberMessage.aspx?Language=" + PelsaVio.Web.Website.GetLanguage();
     }
 
-    protected void EditLinkButton_Click(object sender, EventArgs e)
+    protected void OutLinkButton_Click(object sender, EventArgs e)
     {
         PelsaVio.Web.MemberLogin.Out();
         HttpContext.Current.Response.Redirect(string.Format("~/Index.aspx?Language={0}",Website.GetLanguage()));
