@@ -28,9 +28,9 @@ public class JobDetail : System.Web.UI.Page
     {
         string FileName = (Request.QueryString["FileName"] ?? "").Trim();
         string Language = Website.GetLanguage();
-        string MaxId = (Request.QueryString["Id"] ?? "").Trim();
+        string id = (Request.QueryString["Id"] ?? "").Trim();
         string masterPath = string.Format("~/Master/{0}", Website.GetUICulture());
-        string specialPath = string.Format("{0}/{1}-D5_{2}_{3}.master", masterPath, FileName, MaxId, Language);
+        string specialPath = string.Format("{0}/{1}-D5_{2}_{3}.master", masterPath, FileName, id, Language);
         if (PelsaVio.Web.FSO.FileValid(Server.MapPath(specialPath)))
         {
             MasterPageFile = specialPath;

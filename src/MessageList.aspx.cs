@@ -191,8 +191,8 @@ public class MessageList : System.Web.UI.Page, System.Web.SessionState.IRequires
 	protected void MessageListRepeater_ItemDataBound(object sender, RepeaterItemEventArgs e)
 	{
 		Table MessageTable = (Table)e.Item.FindControl("MessageTable");
-		string asValue = ((Literal)MessageTable.FindControl("Answer")).Text;
-		if (asValue == null || asValue == "")
+		string answer = ((Literal)MessageTable.FindControl("Answer")).Text;
+		if (answer == null || answer == "")
 		{
 			MessageTable.Rows[17].Visible = false;
 		}

@@ -182,7 +182,7 @@ public partial class Order : System.Web.UI.Page, System.Web.SessionState.IRequir
         {
             // 生成订单 ID
             DateTime timestamp = DateTime.Now;
-            string orderId = timestamp.ToString("yyMMddhhmmssff") + Function.RandNum(4);
+            string orderNum = timestamp.ToString("yyMMddhhmmssff") + Function.RandNum(4);
             string memberId = (string)Session["MemberId"];
             string delivery = Request.Form["Delivery"].Trim();
             string[] deliveryArray = delivery.Split('|');
@@ -196,7 +196,7 @@ public partial class Order : System.Web.UI.Page, System.Web.SessionState.IRequir
 
             // 写入订单
             string[,] orderFieldArray = new string[,]{
-                {"OrderNum",orderId,"NVarChar","50"},
+                {"OrderNum",orderNum,"NVarChar","50"},
                 {"MemberId",memberId,"int","0"},
                 {"ConsigneeName",ConsigneeName.Text,"NVarChar","50"},
                 {"ConsigneeEmail",ConsigneeEmail.Text,"NVarChar","50"},
@@ -221,7 +221,7 @@ public partial class Order : System.Web.UI.Page, System.Web.SessionState.IRequir
             foreach (System.Collections.DictionaryEntry _de in _goodsList)
             {
                 string[,] goodsFieldArray = new string[,]{
-                    {"OrderNum",orderId,"NVarChar","50"},
+                    {"OrderNum",orderNum,"NVarChar","50"},
                     {"ProductId",_de.Key.ToString(),"int","0"},
                     {"Num",_de.Value.ToString(),"int","0"}
                 };

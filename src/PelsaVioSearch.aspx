@@ -5,7 +5,7 @@
         <div class="siteMapPath"><asp:Literal ID="SiteMapPath" runat="server" /></div>
         <p><asp:TextBox ID="KeyTextBox" runat="server" MaxLength="50" />
             <asp:Button ID="SearchButton" runat="server" Text="<%$ Resources:WebResourcesGlobal, SearchModule_SearchButton %>" CausesValidation="false" /></p>
-        <h1><asp:Literal ID="ArticleListTitle" runat="server" Text="搜索结果" /></h1>
+        <h1><asp:Literal ID="SearchListTitle" runat="server" Text="搜索结果" /></h1>
         <asp:Repeater ID="SearchList" runat="server">
             <HeaderTemplate><ul class="searchList"></HeaderTemplate>
             <ItemTemplate>
@@ -13,6 +13,6 @@
             </ItemTemplate>
             <FooterTemplate></ul></FooterTemplate>
         </asp:Repeater>
-        <webdiyer:AspNetPager ID="SearchListPager" runat="server" OnPageChanged="ArticleListPager_PageChanged" OnPageChanging="ArticleListPager_PageChanging" />
+        <webdiyer:AspNetPager ID="SearchListPager" runat="server" OnPageChanged="SearchListPager_PageChanged" OnPageChanging="SearchListPager_PageChanging" />
     </div>
 </asp:Content>

@@ -13,7 +13,7 @@ public class PelsaVioSearch : System.Web.UI.Page
 {
     protected Label SideMenuTitle;
     protected Literal SiteMapPath;
-    protected Literal ArticleListTitle;
+    protected Literal SearchListTitle;
     protected TextBox KeyTextBox;
     protected Button SearchButton;
     protected Repeater SearchList;
@@ -260,13 +260,13 @@ public class PelsaVioSearch : System.Web.UI.Page
         }
     }
 
-    protected void ArticleListPager_PageChanged(object src, EventArgs e)
+    protected void SearchListPager_PageChanged(object src, EventArgs e)
     {
 
 
         Bind();
     }
-    protected void ArticleListPager_PageChanging(object src, Wuqi.Webdiyer.PageChangingEventArgs e)
+    protected void SearchListPager_PageChanging(object src, Wuqi.Webdiyer.PageChangingEventArgs e)
     {
         SearchListPager.CurrentPageIndex = e.NewPageIndex;
     }

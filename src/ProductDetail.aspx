@@ -20,7 +20,7 @@
                 <div>分类：<asp:Label ID="ClassName" runat="server" /></div>
                 <div>编号：<asp:Label ID="ProductNumber" runat="server" /></div>
                 <div>价格：<asp:Label ID="Price" runat="server" CssClass="price" /></div>
-                <asp:Literal ID="Attribute1Literal" runat="server" />
+                <asp:Literal ID="AttributeLiteral" runat="server" />
                 <div><asp:Label ID="ProductShortContent" runat="server" /></div>
                 <asp:Button ID="CartButton" runat="server" Text="放入购物车" />
             </div>

@@ -153,7 +153,7 @@ public partial class ProductDetail : System.Web.UI.Page
                         // class, e.g. "attribute2".
                         _htmlAttributer.AppendFormat("<div>\n<span class=\"attributeLabel{3}\">{0}{1}</span>\n<span class=\"attribute{3}\">{2}</span>\n</div>\n", (string)_drAttribute["Attribute" + i.ToString()], this.GetLocalResourceObject("Colon.Text").ToString(), (string)_dr["Attribute" + i.ToString()], i.ToString());
                     }
-                    Attribute1Literal.Text = _htmlAttributer.ToString();
+                    AttributeLiteral.Text = _htmlAttributer.ToString();
 
                     DataTable _dt = _db.DataTable("ClassName,FileName,ParentId,ProductClassId", "productClass", "MenuId=" + (string)_dr["MenuId"], "OrderId ASC");
                     PageSideMenu.MenuAttributer = "Product";

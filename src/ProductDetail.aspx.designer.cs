@@ -46,9 +46,9 @@ public partial class ProductDetail {
     protected global::System.Web.UI.WebControls.Label Price;
     
     /// <summary>
-    /// Attribute1Literal 控件。
+    /// AttributeLiteral 控件。
     /// </summary>
-    protected global::System.Web.UI.WebControls.Literal Attribute1Literal;
+    protected global::System.Web.UI.WebControls.Literal AttributeLiteral;
     
     /// <summary>
     /// ProductShortContent 控件。
