@@ -123,17 +123,17 @@ public partial class Article : System.Web.UI.Page
                 PageSideMenu.DataBind();
 
                 //首页
-                string _ClassURL;
+                string _indexURL;
                 if (Website.IsURLRewriter())
                 {
-                    _ClassURL = "index_" + Website.GetLanguage() + "." + Website.HTMLExtension();
+                    _indexURL = "index_" + Website.GetLanguage() + "." + Website.HTMLExtension();
                 }
                 else
                 {
-                    _ClassURL = "Index.aspx?Language=" + Website.GetLanguage();
+                    _indexURL = "Index.aspx?Language=" + Website.GetLanguage();
                 }
                 //网站地图主栏目
-                SiteMapPath.Text = "<a href=\"" + _ClassURL + "\" >" + this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName") + "</a>" + Function.PopulateSiteMapPath(_dt, "ClassName", "ArticleClassId", "ParentId", (string)_dr["ArticleClassId"], "FileName", "1");//网站地图
+                SiteMapPath.Text = "<a href=\"" + _indexURL + "\" >" + this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName") + "</a>" + Function.PopulateSiteMapPath(_dt, "ClassName", "ArticleClassId", "ParentId", (string)_dr["ArticleClassId"], "FileName", "1");//网站地图
 
                 //文章信息列表
                 string _articleClassId = (string)_dr["ArticleClassId"];

@@ -20,19 +20,19 @@ public partial class MemberOrderDetail : System.Web.UI.Page
     private void Page_PreInit(object sender, EventArgs e)
     {
        
-        string configPath = string.Format("~/Master/{0}", Website.GetUICulture());
-        string configContent = string.Format("{0}/MemberOrderDetail.master", configPath);
+        string masterPath = string.Format("~/Master/{0}", Website.GetUICulture());
+        string masterPageFile = string.Format("{0}/MemberOrderDetail.master", masterPath);
         //1.Master下当前语言的MemberOrderDetail.master
-        if (FSO.FileValid(Server.MapPath(configContent)))
+        if (FSO.FileValid(Server.MapPath(masterPageFile)))
         {
-            this.MasterPageFile = configContent;
+            this.MasterPageFile = masterPageFile;
             return;
         }
         //2.Master下当前语言的Page.master
-        configContent = string.Format("{0}/Page.master",configPath);
-        if (FSO.FileValid(Server.MapPath(configContent)))
+        masterPageFile = string.Format("{0}/Page.master",masterPath);
+        if (FSO.FileValid(Server.MapPath(masterPageFile)))
         {
-            this.MasterPageFile = configContent;
+            this.MasterPageFile = masterPageFile;
             return;
         }
         // 3.Master下的Default/Page.master

@@ -105,19 +105,19 @@ public partial class Message : System.Web.UI.Page
             idb.Open();
             try
             {
-                DataRow newsConfig = idb.TopRow("*", "messageConfig", String.Format("FileName='{0}' AND SiteLanguage={1} ", FileName, Website.GetLanguage()), "");
-                if (newsConfig != null)
+                DataRow messageConfig = idb.TopRow("*", "messageConfig", String.Format("FileName='{0}' AND SiteLanguage={1} ", FileName, Website.GetLanguage()), "");
+                if (messageConfig != null)
                 {
-                    string MenuName = (string)newsConfig["MenuName"];
+                    string MenuName = (string)messageConfig["MenuName"];
                     Page.Title = String.Format("{0} - {1}", MenuName, Website.GetHtmlValue("WebsiteTitle"));
                     SideMenuTitle.Text = MenuName;
                     PageMainContentTitle.Text = MenuName;
                     //要展示的栏目数
-                    int fieldNum = Convert.ToInt32((string)newsConfig["FieldNum"]);
+                    int fieldNum = Convert.ToInt32((string)messageConfig["FieldNum"]);
                     FieldNum.Value = fieldNum.ToString();
-                    MenuId.Value = (string)newsConfig["MenuId"];
+                    MenuId.Value = (string)messageConfig["MenuId"];
 
-                    if ((string)newsConfig["Secrecy"] == "2")
+                    if ((string)messageConfig["Secrecy"] == "2")
                     {
                         MessageListLi.Visible = false;
                     }
@@ -140,9 +140,9 @@ public partial class Message : System.Web.UI.Page
                         TextBox tb = new TextBox();
                         tb.ID = FieldId;
                         textCell.Controls.Add(tb);
-                        String labelText = (string)newsConfig[FieldId] + GetLocalResourceObject("Colon.Text");
+                        String labelText = (string)messageConfig[FieldId] + GetLocalResourceObject("Colon.Text");
                         //若要求必需
-                        if (System.Convert.ToBoolean((string)newsConfig[RequiredId]))
+                        if (System.Convert.ToBoolean((string)messageConfig[RequiredId]))
                         {
                             //新增必需验证控件
                             RequiredFieldValidator rfv = new RequiredFieldValidator();
@@ -154,7 +154,7 @@ public partial class Message : System.Web.UI.Page
                             labelText = String.Format("<span class=\"requiredLabel\">{0}</span>{1}",
                                 GetLocalResourceObject("RequiredLabel.Text"), labelText);
                         }
-                        String rxValue = (string)newsConfig[rxId];
+                        String rxValue = (string)messageConfig[rxId];
                         //若有正则验证
                         if (rxValue != null && rxValue != "")
                         {
@@ -162,7 +162,7 @@ public partial class Message : System.Web.UI.Page
                             RegularExpressionValidator rxv = new RegularExpressionValidator();
                             rxv.ID = rxId;
                             rxv.ControlToValidate = FieldId;
-                            rxv.ErrorMessage = (string)newsConfig[rxMsgId];
+                            rxv.ErrorMessage = (string)messageConfig[rxMsgId];
                             rxv.Display = ValidatorDisplay.Dynamic;
                             rxv.ValidationExpression = rxValue;
                             textCell.Controls.Add(rxv);
@@ -188,8 +188,8 @@ public partial class Message : System.Web.UI.Page
                     //请先登录
                     PleaseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
                     //查加密字段
-                    DataRow dataRowMenu = idb.TopRow("Encrypt", "menu", String.Format("MenuId={0}", (String)newsConfig["MenuId"]), "");
-                    String requestChar = String.Format("4_{0}_b", (string)newsConfig["MessageConfigId"]);
+                    DataRow dataRowMenu = idb.TopRow("Encrypt", "menu", String.Format("MenuId={0}", (String)messageConfig["MenuId"]), "");
+                    String requestChar = String.Format("4_{0}_b", (string)messageConfig["MessageConfigId"]);
                     //分辨权限
                     if (PelsaVio.Web.MemberLogin.RoleValidate((string)dataRowMenu["Encrypt"], requestChar))
                     {

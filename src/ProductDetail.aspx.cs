@@ -161,16 +161,16 @@ public partial class ProductDetail : System.Web.UI.Page
                     PageSideMenu.DataBind();
 
                     //首页   网站地图主栏目
-                    string _ClassURL;
+                    string _indexURL;
                     if (Website.IsURLRewriter())
                     {
-                        _ClassURL = "index_" + Website.GetLanguage() + "." + Website.HTMLExtension();
+                        _indexURL = "index_" + Website.GetLanguage() + "." + Website.HTMLExtension();
                     }
                     else
                     {
-                        _ClassURL = "Index.aspx?Language=" + Website.GetLanguage();
+                        _indexURL = "Index.aspx?Language=" + Website.GetLanguage();
                     }
-                    SiteMapPath.Text = "<a href=\"" + _ClassURL + "\" >" + this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName") + "</a>" + Function.PopulateSiteMapPath(_dt, "ClassName", "ProductClassId", "ParentId", (string)_dr["ProductClassId"], "FileName", "3") + "&gt;" + this.GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString();//网站地图
+                    SiteMapPath.Text = "<a href=\"" + _indexURL + "\" >" + this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName") + "</a>" + Function.PopulateSiteMapPath(_dt, "ClassName", "ProductClassId", "ParentId", (string)_dr["ProductClassId"], "FileName", "3") + "&gt;" + this.GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString();//网站地图
 
                     PleaseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
 
