@@ -32,10 +32,10 @@ public class Job : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionS
 	}
 	private void Page_PreInit(object sender, EventArgs e)
 	{
-		string menu_name = (Request.QueryString["FileName"] ?? "").Trim();
+		string fileName = (Request.QueryString["FileName"] ?? "").Trim();
 		string SiteLanguage = Website.GetLanguage();
 		string MasterVirPath = @"~/Master/" + Website.GetUICulture();
-		string Master = @"" + MasterVirPath + "/" + menu_name + "-5_" + SiteLanguage + ".master";
+		string Master = @"" + MasterVirPath + "/" + fileName + "-5_" + SiteLanguage + ".master";
 		if (FSO.FileValid(Server.MapPath(Master)))
 		{
 			MasterPageFile = Master;
@@ -64,7 +64,7 @@ public class Job : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionS
 	}
 	protected void Page_Load(object sender, System.EventArgs e)
 	{
-		string menu_name = (Request.QueryString["FileName"] ?? "").Trim();
+		string fileName = (Request.QueryString["FileName"] ?? "").Trim();
 		this.JobListPager.EnableUrlRewriting = Website.IsURLRewriter();
 		this.JobListPager.UrlRewritePattern = "./%FileName%-5_%Language%_{0}." + Website.HTMLExtension();
 		this.JobListPager.RecordCount = 583640;
@@ -89,14 +89,14 @@ public class Job : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionS
 	protected void Bind()
 	{
 
-		string menu_name = (Request.QueryString["FileName"] ?? "").Trim();
-		if (Strings.RegexValid(menu_name, "^[a-z0-9_]{0,30}$"))
+		string fileName = (Request.QueryString["FileName"] ?? "").Trim();
+		if (Strings.RegexValid(fileName, "^[a-z0-9_]{0,30}$"))
 		{
 			//获取配置信息
 			DbFactory dbHelper = new DbFactory();
 			IDb dbObj = dbHelper.DriverDb();
 			dbObj.Open();
-			DataRow rowItem = dbObj.TopRow("MenuId,MenuName,JobConfigId", "jobConfig", "FileName='" + menu_name + "' AND SiteLanguage=" + Website.GetLanguage() + " ", "");
+			DataRow rowItem = dbObj.TopRow("MenuId,MenuName,JobConfigId", "jobConfig", "FileName='" + fileName + "' AND SiteLanguage=" + Website.GetLanguage() + " ", "");
 			if (rowItem != null)
 			{
 				string MenuName = (string)rowItem["MenuName"];

@@ -37,10 +37,10 @@ public class MessageList : System.Web.UI.Page, System.Web.SessionState.IRequires
 	}
 	private void Page_PreInit(object sender, EventArgs e)
 	{
-		string menu_name = (Request.QueryString["FileName"] ?? "").Trim();
+		string fileName = (Request.QueryString["FileName"] ?? "").Trim();
 		string SiteLanguage = Website.GetLanguage();
 		string MasterVirPath = @"~/Master/" + Website.GetUICulture();
-		string Master = @"" + MasterVirPath + "/" + menu_name + "-L4_" + SiteLanguage + ".master";
+		string Master = @"" + MasterVirPath + "/" + fileName + "-L4_" + SiteLanguage + ".master";
 		if (FSO.FileValid(Server.MapPath(Master)))
 		{
 			MasterPageFile = Master;
@@ -93,25 +93,25 @@ public class MessageList : System.Web.UI.Page, System.Web.SessionState.IRequires
 	protected void Bind()
 	{
 
-		string menu_name = (Request.QueryString["FileName"] ?? "").Trim();
-		if (Strings.RegexValid(menu_name, "^[a-z0-9_]{0,30}$"))
+		string fileName = (Request.QueryString["FileName"] ?? "").Trim();
+		if (Strings.RegexValid(fileName, "^[a-z0-9_]{0,30}$"))
 		{
 			if (Website.IsURLRewriter())
 			{
-				this.AddMessageLink.NavigateUrl = menu_name + "-4_" + Website.GetLanguage() + "." + Website.HTMLExtension();
-				this.MessageListLink.NavigateUrl = menu_name + "-L4_" + Website.GetLanguage() + "." + Website.HTMLExtension();
+				this.AddMessageLink.NavigateUrl = fileName + "-4_" + Website.GetLanguage() + "." + Website.HTMLExtension();
+				this.MessageListLink.NavigateUrl = fileName + "-L4_" + Website.GetLanguage() + "." + Website.HTMLExtension();
 			}
 			else
 			{
-				this.AddMessageLink.NavigateUrl = "~/Message.aspx?FileName=" + menu_name + "&Language=" + Website.GetLanguage();
-				this.MessageListLink.NavigateUrl = "~/MessageList.aspx?FileName=" + menu_name + "&Language=" + Website.GetLanguage();
+				this.AddMessageLink.NavigateUrl = "~/Message.aspx?FileName=" + fileName + "&Language=" + Website.GetLanguage();
+				this.MessageListLink.NavigateUrl = "~/MessageList.aspx?FileName=" + fileName + "&Language=" + Website.GetLanguage();
 			}
 
 			//获取配置信息
 			DbFactory dbHelper = new DbFactory();
 			IDb dbObj = dbHelper.DriverDb();
 			dbObj.Open();
-			this.myConfigDataRow = dbObj.TopRow("*", "messageConfig", "FileName='" + menu_name + "' AND SiteLanguage=" + Website.GetLanguage() + " ", "");
+			this.myConfigDataRow = dbObj.TopRow("*", "messageConfig", "FileName='" + fileName + "' AND SiteLanguage=" + Website.GetLanguage() + " ", "");
 			if (myConfigDataRow != null)
 			{
 				string MenuName = (string)myConfigDataRow["MenuName"];
