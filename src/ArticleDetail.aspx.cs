@@ -34,44 +34,43 @@ public partial class ArticleDetail : System.Web.UI.Page, System.Web.SessionState
         string _articleId = (Request.QueryString["Id"] ?? "").Trim();
         string _masterBasePath = string.Format("~/Master/{0}", Website.GetUICulture());
 
-        string _key = "{0}/{1}-D1_{2}_{3}.master";
-        string _object = string.Format(_key, _masterBasePath, _fileName, _articleId, _siteLanguage);
+        string _masterPageFile = string.Format("{0}/{1}-D1_{2}_{3}.master", _masterBasePath, _fileName, _articleId, _siteLanguage);
 
-        if (FSO.FileValid(Server.MapPath(_object)))
+        if (FSO.FileValid(Server.MapPath(_masterPageFile)))
         {
-            MasterPageFile = _object;
+            MasterPageFile = _masterPageFile;
             return;
         }
         
-        _object = string.Format("{0}/{1}-D1_{2}.master", _masterBasePath, _fileName, _siteLanguage);
+        _masterPageFile = string.Format("{0}/{1}-D1_{2}.master", _masterBasePath, _fileName, _siteLanguage);
 
-        if (FSO.FileValid(Server.MapPath(_object)))
+        if (FSO.FileValid(Server.MapPath(_masterPageFile)))
         {
-            MasterPageFile = _object;
+            MasterPageFile = _masterPageFile;
             return;
         }
 
-        _object = string.Format("{0}/{1}-1_{2}.master", _masterBasePath, _fileName, _siteLanguage);
+        _masterPageFile = string.Format("{0}/{1}-1_{2}.master", _masterBasePath, _fileName, _siteLanguage);
 
-        if (FSO.FileValid(Server.MapPath(_object)))
+        if (FSO.FileValid(Server.MapPath(_masterPageFile)))
         {
-            MasterPageFile = _object;
+            MasterPageFile = _masterPageFile;
             return;
         }
 
-        _object = string.Format("{0}/ArticleDetail.master", _masterBasePath);
+        _masterPageFile = string.Format("{0}/ArticleDetail.master", _masterBasePath);
 
-        if (FSO.FileValid(Server.MapPath(_object)))
+        if (FSO.FileValid(Server.MapPath(_masterPageFile)))
         {
-            MasterPageFile = _object;
+            MasterPageFile = _masterPageFile;
             return;
         }
 
-        _object = string.Format("{0}/Page.master", _masterBasePath);
+        _masterPageFile = string.Format("{0}/Page.master", _masterBasePath);
 
-        if (FSO.FileValid(Server.MapPath(_object)))
+        if (FSO.FileValid(Server.MapPath(_masterPageFile)))
         {
-            MasterPageFile = _object;
+            MasterPageFile = _masterPageFile;
             return;
         }
 

@@ -38,28 +38,27 @@ public partial class Pic : System.Web.UI.Page, System.Web.SessionState.IRequires
         string _siteLanguage = Website.GetLanguage();
         string _masterBasePath = string.Format("~/Master/{0}", Website.GetUICulture());
 
-        string _key = "{0}/{1}-2_{2}.master";
-        string _object = string.Format(_key, _masterBasePath, _fileName, _siteLanguage);
+        string _masterPageFile = string.Format("{0}/{1}-2_{2}.master", _masterBasePath, _fileName, _siteLanguage);
 
-        if (FSO.FileValid(Server.MapPath(_object)))
+        if (FSO.FileValid(Server.MapPath(_masterPageFile)))
         {
-            MasterPageFile = _object;
+            MasterPageFile = _masterPageFile;
             return;
         }
 
-        _object = string.Format("{0}/Pic.master", _masterBasePath);
+        _masterPageFile = string.Format("{0}/Pic.master", _masterBasePath);
 
-        if (FSO.FileValid(Server.MapPath(_object)))
+        if (FSO.FileValid(Server.MapPath(_masterPageFile)))
         {
-            MasterPageFile = _object;
+            MasterPageFile = _masterPageFile;
             return;
         }
 
-        _object = string.Format("{0}/Page.master", _masterBasePath);
+        _masterPageFile = string.Format("{0}/Page.master", _masterBasePath);
 
-        if (FSO.FileValid(Server.MapPath(_object)))
+        if (FSO.FileValid(Server.MapPath(_masterPageFile)))
         {
-            MasterPageFile = _object;
+            MasterPageFile = _masterPageFile;
             return;
         }
 
