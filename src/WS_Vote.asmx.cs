@@ -79,8 +79,8 @@ public class WS_Vote : System.Web.Services.WebService
                         {
                             // Each stored entry must be an integer string, otherwise Convert.ToInt32
                             // throws here.
-                            int singValue = Convert.ToInt32(valueConfigList[i]) + 1;
-                            valueConfigList[i] = singValue.ToString();
+                            int singleValue = Convert.ToInt32(valueConfigList[i]) + 1;
+                            valueConfigList[i] = singleValue.ToString();
                         }
                     }
 
