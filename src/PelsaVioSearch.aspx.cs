@@ -13,7 +13,7 @@ public class PelsaVioSearch : System.Web.UI.Page
 {
     protected Label SideMenuTitle;
     protected Literal SiteMapPath;
-    protected Literal ArticleListTitle;
+    protected Literal SearchListTitle;
     protected TextBox KeyTextBox;
     protected Button SearchButton;
     protected Repeater SearchList;
@@ -241,16 +241,16 @@ public class PelsaVioSearch : System.Web.UI.Page
                     dt.ImportRow(dr);
                 }
                 SearchListPager.RecordCount = dt.Rows.Count;
-                DataTable dt10 = dt.Clone();
+                DataTable pageTable = dt.Clone();
                 int rc = dt.Rows.Count;
                 for (int i = 0; i < rc; i++)
                 {
                     if (i > SearchListPager.PageSize * (SearchListPager.CurrentPageIndex - 1) - 1 && i < SearchListPager.PageSize * SearchListPager.CurrentPageIndex)
                     {
-                        dt10.ImportRow(dt.Rows[i]);
+                        pageTable.ImportRow(dt.Rows[i]);
                     }
                 }
-                SearchList.DataSource = dt10;
+                SearchList.DataSource = pageTable;
                 SearchList.DataBind();
             }
             finally
@@ -260,13 +260,13 @@ public class PelsaVioSearch : System.Web.UI.Page
         }
     }
 
-    protected void ArticleListPager_PageChanged(object src, EventArgs e)
+    protected void SearchListPager_PageChanged(object src, EventArgs e)
     {
 
 
         Bind();
     }
-    protected void ArticleListPager_PageChanging(object src, Wuqi.Webdiyer.PageChangingEventArgs e)
+    protected void SearchListPager_PageChanging(object src, Wuqi.Webdiyer.PageChangingEventArgs e)
     {
         SearchListPager.CurrentPageIndex = e.NewPageIndex;
     }

@@ -153,7 +153,7 @@ public partial class ProductDetail : System.Web.UI.Page
                         // class, e.g. "attribute2".
                         _htmlAttributer.AppendFormat("<div>\n<span class=\"attributeLabel{3}\">{0}{1}</span>\n<span class=\"attribute{3}\">{2}</span>\n</div>\n", (string)_drAttribute["Attribute" + i.ToString()], this.GetLocalResourceObject("Colon.Text").ToString(), (string)_dr["Attribute" + i.ToString()], i.ToString());
                     }
-                    Attribute1Literal.Text = _htmlAttributer.ToString();
+                    AttributeLiteral.Text = _htmlAttributer.ToString();
 
                     DataTable _dt = _db.DataTable("ClassName,FileName,ParentId,ProductClassId", "productClass", "MenuId=" + (string)_dr["MenuId"], "OrderId ASC");
                     PageSideMenu.MenuAttributer = "Product";
@@ -161,26 +161,26 @@ public partial class ProductDetail : System.Web.UI.Page
                     PageSideMenu.DataBind();
 
                     //首页   网站地图主栏目
-                    string _ClassURL;
+                    string _indexURL;
                     if (Website.IsURLRewriter())
                     {
-                        _ClassURL = "index_" + Website.GetLanguage() + "." + Website.HTMLExtension();
+                        _indexURL = "index_" + Website.GetLanguage() + "." + Website.HTMLExtension();
                     }
                     else
                     {
-                        _ClassURL = "Index.aspx?Language=" + Website.GetLanguage();
+                        _indexURL = "Index.aspx?Language=" + Website.GetLanguage();
                     }
-                    SiteMapPath.Text = "<a href=\"" + _ClassURL + "\" >" + this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName") + "</a>" + Function.PopulateSiteMapPath(_dt, "ClassName", "ProductClassId", "ParentId", (string)_dr["ProductClassId"], "FileName", "3") + "&gt;" + this.GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString();//网站地图
+                    SiteMapPath.Text = "<a href=\"" + _indexURL + "\" >" + this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName") + "</a>" + Function.PopulateSiteMapPath(_dt, "ClassName", "ProductClassId", "ParentId", (string)_dr["ProductClassId"], "FileName", "3") + "&gt;" + this.GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString();//网站地图
 
-                    PlealseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+                    PleaseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
 
                     //登录权限验证
-                    DataRow _drRold = _db.TopRow("Encrypt", "menu", "MenuId=" + (string)_dr["MenuId"], "");
+                    DataRow _drRole = _db.TopRow("Encrypt", "menu", "MenuId=" + (string)_dr["MenuId"], "");
                     // The rights key for a product class has the form "3_<ProductClassId>_b". When
                     // RoleValidate returns true, the guest notice is shown in place of the member
                     // content.
                     string _encrypt = "3_" + (string)_dr["ProductClassId"] + "_b";
-                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
+                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRole["Encrypt"], _encrypt))
                     {
                         NoLoginPanel.Visible = true; //游客登录页面层
                         LoginPanel.Visible = false; //会员登录用户层

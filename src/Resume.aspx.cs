@@ -146,13 +146,13 @@ public partial class Resume : System.Web.UI.Page
                     }
                     SiteMapPath.Text = "<a href=\"" + _urlIndex + "\" >" + this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName") + "</a>&gt;<a href=\"" + urlJob + "\" >" + _MenuName + "</a>" + "&gt;" + this.GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString();//网站地图
 
-                    PlealseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
+                    PleaseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PleaseLoginText").ToString();
 
                     //登录权限验证
-                    DataRow _drRold = _db.TopRow("Encrypt", "menu", "MenuId=" + _MenuId, "");
+                    DataRow _drRole = _db.TopRow("Encrypt", "menu", "MenuId=" + _MenuId, "");
                     // Job rights are keyed by menu rather than by class: "5_<MenuId>_b".
                     string _encrypt = "5_" + _MenuId + "_b";
-                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRold["Encrypt"], _encrypt))
+                    if (PelsaVio.Web.MemberLogin.RoleValidate((string)_drRole["Encrypt"], _encrypt))
                     {
                         NoLoginPanel.Visible = true;
                         LoginPanel.Visible = false;
