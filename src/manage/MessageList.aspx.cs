@@ -31,8 +31,8 @@ public partial class manage_MessageList : System.Web.UI.Page, IRequiresSessionSt
         MenuName.Text = menuName;
         EditMenuName.Text = menuName;
         DbFactory dbFactory = new DbFactory();
-        IDb myBD_Com = dbFactory.DriverDb();
-        myBD_Com.Open();
+        IDb db = dbFactory.DriverDb();
+        db.Open();
         //是否搜索
         string whereSql;
         if (IsSearch.Value == "1")
@@ -57,8 +57,8 @@ public partial class manage_MessageList : System.Web.UI.Page, IRequiresSessionSt
         {
             whereSql = string.Format("MenuId={0}",MenuId);
         }
-        DataTable MessageData = myBD_Com.DataTable("MessageId,Title,AddIp,AddTime,IsAnswer,IsAuditing", "Message", whereSql, "IsAnswer ASC,AddTime DESC");
-        myBD_Com.Close();
+        DataTable MessageData = db.DataTable("MessageId,Title,AddIp,AddTime,IsAnswer,IsAuditing", "Message", whereSql, "IsAnswer ASC,AddTime DESC");
+        db.Close();
         this.MessageList.DataSource = MessageData;
         this.MessageList.DataBind();
     }
@@ -82,10 +82,10 @@ public partial class manage_MessageList : System.Web.UI.Page, IRequiresSessionSt
         int rowIndex = e.RowIndex;
         string MessageId = this.MessageList.DataKeys[rowIndex].Values[0].ToString();
         DbFactory dbFactory = new DbFactory();
-        IDb myBD_Com = dbFactory.DriverDb();
-        myBD_Com.Open();
-        myBD_Com.Delete("Message", string.Format("MessageId={0}", MessageId));
-        myBD_Com.Close();
+        IDb db = dbFactory.DriverDb();
+        db.Open();
+        db.Delete("Message", string.Format("MessageId={0}", MessageId));
+        db.Close();
         Bind();
         Msg.Text = "反馈删除成功！";
         Msg.Visible = true;
@@ -173,11 +173,11 @@ public partial class manage_MessageList : System.Web.UI.Page, IRequiresSessionSt
                 EditId.Value = commandArgument;
                 string MessageId = commandArgument;
                 DbFactory dbFactory = new DbFactory();
-                IDb myBD_Com = dbFactory.DriverDb();
-                myBD_Com.Open();                
-                DataRow configData = myBD_Com.TopRow("MessageConfigId,FieldNum,Field0,Field1,Field2,Field3,Field4,Field5,Field6,Field7,Field8,Field9,Field10,Field11,Field12,Field13,Field14", "MessageConfig", string.Format("MenuId={0}", menuId), "");
-                DataRow MessageDataRow = myBD_Com.TopRow("MemberId,IsAuditing,IsAnswer,Title,AddIp,AddTime,MessageId,MessageContent,Answer,Field0,Field1,Field2,Field3,Field4,Field5,Field6,Field7,Field8,Field9,Field10,Field11,Field12,Field13,Field14", "Message", string.Format("MessageId={0}", MessageId), "");
-                myBD_Com.Close();
+                IDb db = dbFactory.DriverDb();
+                db.Open();                
+                DataRow configData = db.TopRow("MessageConfigId,FieldNum,Field0,Field1,Field2,Field3,Field4,Field5,Field6,Field7,Field8,Field9,Field10,Field11,Field12,Field13,Field14", "MessageConfig", string.Format("MenuId={0}", menuId), "");
+                DataRow MessageDataRow = db.TopRow("MemberId,IsAuditing,IsAnswer,Title,AddIp,AddTime,MessageId,MessageContent,Answer,Field0,Field1,Field2,Field3,Field4,Field5,Field6,Field7,Field8,Field9,Field10,Field11,Field12,Field13,Field14", "Message", string.Format("MessageId={0}", MessageId), "");
+                db.Close();
                 if (Convert.ToBoolean((string)MessageDataRow["IsAuditing"]))
                 {
                     IsAuditingLabel.Text = "已审核";
@@ -256,16 +256,16 @@ public partial class manage_MessageList : System.Web.UI.Page, IRequiresSessionSt
         if (IsValid)
         {
             DbFactory dbFactory = new DbFactory();
-            IDb myBD_Com = dbFactory.DriverDb();
-            myBD_Com.Open();
+            IDb db = dbFactory.DriverDb();
+            db.Open();
             string[,] row ={
                             {"Answer",Answer.Value.ToString(),"NText","0"},
                             {"AnswerTime",System.DateTime.Now.ToString(),"DateTime","0"},
                             {"IsAnswer",true.ToString(),"Bit","0"},
                             {"IsAuditing",true.ToString(),"Bit","0"}
                             };
-            myBD_Com.Update("Message", row, string.Format("MessageId ={0}", GetEditId()));
-            myBD_Com.Close();
+            db.Update("Message", row, string.Format("MessageId ={0}", GetEditId()));
+            db.Close();
             Msg.Text = "反馈回复成功！同时被审核。";
             Msg.Visible = true;
             Bind();
@@ -277,13 +277,13 @@ public partial class manage_MessageList : System.Web.UI.Page, IRequiresSessionSt
     protected void AuditingLinkButton_Click(object sender, EventArgs e)
     {
         DbFactory dbFactory = new DbFactory();
-        IDb myBD_Com = dbFactory.DriverDb();
-        myBD_Com.Open();
+        IDb db = dbFactory.DriverDb();
+        db.Open();
         string[,] row ={                            
                             {"IsAuditing",true.ToString(),"Bit","0"}
                             };
-        myBD_Com.Update("Message", row, string.Format("MessageId ={0}", GetEditId()));
-        myBD_Com.Close();
+        db.Update("Message", row, string.Format("MessageId ={0}", GetEditId()));
+        db.Close();
         Msg.Text = "审核成功！";
         Msg.Visible = true;
         Bind();
@@ -295,13 +295,13 @@ public partial class manage_MessageList : System.Web.UI.Page, IRequiresSessionSt
     protected void NoAuditingLinkButton_Click(object sender, EventArgs e)
     {
         DbFactory dbFactory = new DbFactory();
-        IDb myBD_Com = dbFactory.DriverDb();
-        myBD_Com.Open();
+        IDb db = dbFactory.DriverDb();
+        db.Open();
         string[,] row ={                            
                             {"IsAuditing",false.ToString(),"Bit","0"}
                             };
-        myBD_Com.Update("Message", row, string.Format("MessageId ={0}", GetEditId()));
-        myBD_Com.Close();
+        db.Update("Message", row, string.Format("MessageId ={0}", GetEditId()));
+        db.Close();
         Msg.Text = "取消审核成功！";
         Msg.Visible = true;
         Bind();

@@ -27,10 +27,10 @@ public partial class manage_Page : System.Web.UI.Page, IRequiresSessionState
     {
         string MenuId = ManageSiteInfo.GetMenuId();
         DbFactory dbFactory = new DbFactory();
-        IDb myBD_Com = dbFactory.DriverDb();
-        myBD_Com.Open();
-        DataRow menuRow = myBD_Com.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", MenuId), "");
-        DataRow singlePageRow = myBD_Com.TopRow("PageContent,SinglePageId", "singlePage", string.Format("MenuId={0} AND parentId=0", MenuId), "");
+        IDb db = dbFactory.DriverDb();
+        db.Open();
+        DataRow menuRow = db.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", MenuId), "");
+        DataRow singlePageRow = db.TopRow("PageContent,SinglePageId", "singlePage", string.Format("MenuId={0} AND parentId=0", MenuId), "");
         //创建单网页
         if (singlePageRow == null)
         {
@@ -41,7 +41,7 @@ public partial class manage_Page : System.Web.UI.Page, IRequiresSessionState
                             {"PageContent","","NVarChar","0"},
                             {"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
                             };
-            myBD_Com.Insert("SinglePage", row);
+            db.Insert("SinglePage", row);
         }
         else
         {
@@ -53,7 +53,7 @@ public partial class manage_Page : System.Web.UI.Page, IRequiresSessionState
                 UpDate.Enabled = false;
             }
         }
-        myBD_Com.Close();
+        db.Close();
         MenuName.Text = (string)menuRow["MenuName"];
     }
 
@@ -64,15 +64,15 @@ public partial class manage_Page : System.Web.UI.Page, IRequiresSessionState
         string FileName = ManageSiteInfo.GetFileName();
         string MenuName = ManageSiteInfo.GetMenuName();
         DbFactory dbFactory = new DbFactory();
-        IDb myBD_Com = dbFactory.DriverDb();
-        myBD_Com.Open();
+        IDb db = dbFactory.DriverDb();
+        db.Open();
         string[,] row ={
                             {"Title",MenuName,"NVarChar","0"},
                             {"FileName",FileName,"NVarChar","32"},
                             {"PageContent",PageContent.Value.ToString(),"NText","0"}
                             };
-        myBD_Com.Update("singlePage", row, string.Format("MenuId={0} AND ParentId =0", MenuId));
-        myBD_Com.Close();
+        db.Update("singlePage", row, string.Format("MenuId={0} AND ParentId =0", MenuId));
+        db.Close();
 
         Msg.Text = "内容更新成功！";
         Msg.Visible = true;
