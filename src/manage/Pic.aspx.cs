@@ -74,15 +74,15 @@ public class manage_Pic : System.Web.UI.Page
         int.TryParse(menuId, out menuIdValue);
         //从数据库获取当前菜单的信息
         DbFactory dbFactory = new DbFactory();
-        IDb dbTable = dbFactory.DriverDb();
-        dbTable.Open();
+        IDb db = dbFactory.DriverDb();
+        db.Open();
 
         try
         {
-            DataRow menuRow = dbTable.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", menuIdValue), "");
+            DataRow menuRow = db.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", menuIdValue), "");
 
             //检查图文分类是否存在
-            int count = dbTable.Scalar("count(PicClassId)", "PicClass", string.Format("MenuId={0}", menuIdValue));
+            int count = db.Scalar("count(PicClassId)", "PicClass", string.Format("MenuId={0}", menuIdValue));
             if (count < 1)
             {
                 //添加图文分类
@@ -92,10 +92,10 @@ public class manage_Pic : System.Web.UI.Page
                                            ,{"MenuId", menuId, "int", "0" }
                                            ,{"SiteLanguage", ManageSiteInfo.SiteLanguage(), "int", "0" }
                                        };
-                dbTable.Insert("PicClass", classValues);
+                db.Insert("PicClass", classValues);
             }
             //绑定类别
-            DataTable classTable = dbTable.DataTable("ClassName,ParentId,PicClassId", "PicClass", string.Format("MenuId={0}", menuIdValue), "OrderId ASC");
+            DataTable classTable = db.DataTable("ClassName,ParentId,PicClassId", "PicClass", string.Format("MenuId={0}", menuIdValue), "OrderId ASC");
             classTable.Columns.Add("ClassNameText");
             DataTable classTableTemp = classTable.Clone();
             PelsaVio.Web.Function.PopulateTable(classTable, classTableTemp, "ClassName", "PicClassId", "ParentId", 0, 0);
@@ -135,7 +135,7 @@ public class manage_Pic : System.Web.UI.Page
             {
                 searchSql = string.Format("MenuId={0}", menuIdValue);
             }
-            DataTable picListTable = dbTable.DataTable("ClassName,PicClassId,PicId,Title,PicPathSmall,PicPathBig,AddTime", "PicList", searchSql, "PicClassId ASC,OrderId ASC,AddTime DESC");
+            DataTable picListTable = db.DataTable("ClassName,PicClassId,PicId,Title,PicPathSmall,PicPathBig,AddTime", "PicList", searchSql, "PicClassId ASC,OrderId ASC,AddTime DESC");
 
             PicList.DataSource = picListTable;
             PicList.DataBind();
@@ -147,7 +147,7 @@ public class manage_Pic : System.Web.UI.Page
         }
         finally
         {
-            dbTable.Close();
+            db.Close();
         }
 
     }
@@ -194,8 +194,8 @@ public class manage_Pic : System.Web.UI.Page
 
                 //得到数据库对象
                 DbFactory dbFactory = new DbFactory();
-                IDb dbTable = dbFactory.DriverDb();
-                dbTable.Open();
+                IDb db = dbFactory.DriverDb();
+                db.Open();
                 //插入图文          
                 string[,] values ={
                                   {"PicPathSmall", PicSmallHyperLink.NavigateUrl, "NvarChar", "0" }
@@ -210,9 +210,9 @@ public class manage_Pic : System.Web.UI.Page
                                   
                               };
 
-                dbTable.Insert("Pic", values);
+                db.Insert("Pic", values);
 
-                dbTable.Close();
+                db.Close();
                 Msg.Text = "图文添加成功！";
                 Msg.Visible = true;
                 //清空表单
@@ -255,8 +255,8 @@ public class manage_Pic : System.Web.UI.Page
                 }
                 //得到数据库对象
                 DbFactory dbFactory = new DbFactory();
-                IDb dbTable = dbFactory.DriverDb();
-                dbTable.Open();
+                IDb db = dbFactory.DriverDb();
+                db.Open();
                 string classId = PicClassList.SelectedValue;
                 string addTime = AddTime.Text.ToString();
                 //编辑
@@ -272,10 +272,10 @@ public class manage_Pic : System.Web.UI.Page
                                   
                               };
 
-                dbTable.Update("Pic", values, string.Format("PicId ={0}", editId));
+                db.Update("Pic", values, string.Format("PicId ={0}", editId));
 
                 //释放该表
-                dbTable.Close();
+                db.Close();
 
                 Msg.Text = "图文更新成功！";
                 Msg.Visible = true;
@@ -315,11 +315,11 @@ public class manage_Pic : System.Web.UI.Page
         string picId = PicList.DataKeys[rowIndex].Values[0].ToString();
         //得到数据库对象
         DbFactory dbFactory = new DbFactory();
-        IDb dbTable = dbFactory.DriverDb();
-        dbTable.Open();
+        IDb db = dbFactory.DriverDb();
+        db.Open();
         //删除图文
-        dbTable.Delete("Pic", string.Format("PicId={0}", picId));
-        dbTable.Close();
+        db.Delete("Pic", string.Format("PicId={0}", picId));
+        db.Close();
         this.Bind();
         Msg.Text = "图文删除成功！";
         Msg.Visible = true;
@@ -409,13 +409,13 @@ public class manage_Pic : System.Web.UI.Page
                 EditId.Value = cmdArgs;
                 //得到数据库对象
                 DbFactory dbFactory = new DbFactory();
-                IDb dbTable = dbFactory.DriverDb();
-                dbTable.Open();
+                IDb db = dbFactory.DriverDb();
+                db.Open();
                 // 取得图文的数据库值
                 int picId;
                 int.TryParse(cmdArgs, out picId);
-                DataRow valueRow = dbTable.TopRow("Title,PicClassId,PicId,PicContent,PicShortContent,PicPathSmall,PicPathBig,AddTime", "Pic", string.Format("PicId={0}", picId), "");
-                dbTable.Close();
+                DataRow valueRow = db.TopRow("Title,PicClassId,PicId,PicContent,PicShortContent,PicPathSmall,PicPathBig,AddTime", "Pic", string.Format("PicId={0}", picId), "");
+                db.Close();
                 PicTitle.Text = (string)valueRow["Title"];
                 PicShortContent.Text = (string)valueRow["PicShortContent"];
                 PicContent.Value = (string)valueRow["PicContent"];

@@ -53,16 +53,16 @@ public partial class manage_Product : System.Web.UI.Page
 
         //从数据库获取当前菜单的信息
         DbFactory dbFactory = new DbFactory();
-        IDb dbTable = dbFactory.DriverDb();
-        dbTable.Open();
+        IDb db = dbFactory.DriverDb();
+        db.Open();
         try
         {
-            DataRow menuRow = dbTable.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", menuIdValue), "");
+            DataRow menuRow = db.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", menuIdValue), "");
 
 
 
             //检查产品分类是否存在
-            count = dbTable.Scalar("count(ProductClassId)", "ProductClass", string.Format("MenuId={0}", menuIdValue));
+            count = db.Scalar("count(ProductClassId)", "ProductClass", string.Format("MenuId={0}", menuIdValue));
             if (count < 1)
             {
                 //添加分类
@@ -72,11 +72,11 @@ public partial class manage_Product : System.Web.UI.Page
                                            ,{"MenuId", menuId, "int", "0" }
                                            ,{"SiteLanguage",ManageSiteInfo.SiteLanguage(),"int","0"}
                                        };
-                dbTable.Insert("ProductClass", classValues);
+                db.Insert("ProductClass", classValues);
             }
 
             //检查产品配置是否存在
-            count = dbTable.Scalar("count(ProductConfigId)", "ProductConfig", string.Format("MenuId={0}", menuIdValue));
+            count = db.Scalar("count(ProductConfigId)", "ProductConfig", string.Format("MenuId={0}", menuIdValue));
             if (count < 1)
             {
                 //添加产品配置
@@ -84,10 +84,10 @@ public partial class manage_Product : System.Web.UI.Page
                                       {"MenuId",  menuId, "int", "0" }
                                   };
                 //插入配置表
-                dbTable.Insert("ProductConfig", valuesInitial);
+                db.Insert("ProductConfig", valuesInitial);
             }
             //取得要查看的配置
-            DataRow row = dbTable.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", string.Format("MenuId={0}", menuIdValue), "");
+            DataRow row = db.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", string.Format("MenuId={0}", menuIdValue), "");
             this.ProductConfigId.Value = ((string)row["ProductConfigId"]).ToString();
             int k = System.Convert.ToInt32((string)row["AttributeNum"]);
             AttributeNum.SelectedValue = k.ToString();
@@ -112,7 +112,7 @@ public partial class manage_Product : System.Web.UI.Page
         }
         finally
         {
-            dbTable.Close();
+            db.Close();
         }
     }
 }
